@@ -1,0 +1,20 @@
+using System;
+using VikingTales.Common.Display;
+
+namespace VikingTales.Common.Common.Controls
+{
+    partial class BasePopup
+    {
+        public virtual void Close()
+        {
+            if (CloseHandler != null)
+                CloseHandler(this, EventArgs.Empty);
+
+            Visible = false;
+            // Parent must be set; closing a popup that was never added throws.
+            Parent.RemoveChild(this, true);
+            if (CloseDoneHandler != null)
+                CloseDoneHandler(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace VikingTales.Common.Model.Characters
+{
+    /// <summary>
+    /// Player states; Stone is the petrified state.
+    /// </summary>
+    enum PlayerCharacterState
+    {
+        Normal,
+        Stone
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Extensions;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Input.Touch;
+using VikingTales.Common.Common.Controls;
+using VikingTales.Common.Common.Display;
+using VikingTales.Common.Controls;
+using VikingTales.Common.Display;
+using VikingTales.Common.Localization;
+using VikingTales.Common.Model;
+using VikingTales.Common.Dependency;
+
+namespace VikingTales.Common.Screens
+{
+    internal class MainMenuScreen : BaseScreen
+    {
+        bool _once;
+        readonly TextBlock _textVersion;
+        private Button _highScoresButton;
+        private Button _purchaseButton;
+        private Button _removeBuyBtn;
+        private RectangleShape _rect;
+
+        #region ui
+
+        /// <summary>
+        /// These handlers are wired up outside this part of the class.
+        /// </summary>
+        void btnResults_Click(object s, EventArgs e)
+        {
+            Game1.ScreenManager.ActivateHighScoresScreen();
+        }
+
+        static void btnOrder_Click(object s, EventArgs e)
+        {
+            ConfirmPurchasePopup.Show();
+        }
+
+
+        //событие при нажатии на "играть"
+        void btnPlay_Click(object s, EventArgs e)
+        {
+            Game1.ScreenManager.ActivateMapScreen(false);
+        }
+
+        void btnNewGame_Click(object s, EventArgs e)
+        {
+            //ресет игрового процесса
+            Game1.Instance.GameState.Reset();
+            Game1.Instance.GameState.MapModel = new MapModel(1);
+
+            Game1.Instance.GameState.Save();
+
+            //делегат анонимный -создает экран карты и в зависимости от "первый ли это запуск" подключает обучение
+            Action act = () =>
+            {
+                // FirstRun is read before it is cleared below, so the map screen still sees the
+                // first-run value.
+                Game1.ScreenManager.ActivateMapScreen(Game1.Persistent.FirstRun);
+
+                //если первый запуск программы
+                if (Game1.Persistent.FirstRun)
+                {
+                    // The flag is cleared and saved before the prompt, so the question is asked
+                    // only once even if the app closes during it.
+                    Game1.Persistent.FirstRun = false;
+                    Game1.Persistent.Save();
+
+                    PopupYesNo.Show(LocalResources.MainMenu_FirstRunPrompt,
+                        () =>
+                        {
+                            Game1.Instance.GameState.MapModel.Tutorial(1, false);
+                            // The in-game music starts on both answers. The prompt holds it back
+                            // until the player has chosen.
+                            Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
+                        }, () => { Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true); });
+                }
+                else
+                {
+                    if (Game1.Persistent.TutorialEnabled)
+                    {
+                        Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
+                        // TutorialEnabled is a one-shot switch: the tutorial starts and the flag
+                        // is cleared.
+                        Game1.Persistent.TutorialEnabled = false;
+                        Game1.Instance.GameState.MapModel.Tutorial(1, false);
+                    }
+                }
+            };
+
+
+            //если интро ещё не показывалось
+            if (Game1.IntroOnce)
+            {
+                //активируем экран интро и после - анонимный метод (действие выше)
+                Game1.ScreenManager.ActivateIntroScreen(act, false);
+
+                // The intro plays once per game session. act runs after it through onDone.
+                Game1.IntroOnce = false;
+            }
+            else
+                act();
+        }
+
+        void btnRemoveBuy_Click(object s, EventArgs e)
+        {
+            Game1.RemoveBuyFullVersion();
+        }
+
+        #endregion
+    }
+
+    internal class VersionTextBlock : TextBlock
+    {
+        public VersionTextBlock(float width = 0) : base(width)
+        {
+        }
+
+        public VersionTextBlock(float width, float height, TextVAlignment textVAlignment = TextVAlignment.Center)
+            : base(width, height, textVAlignment)
+        {
+        }
+
+        public override void OnGesture(TouchGestureArgs args)
+        {
+            base.OnGesture(args);
+
+            // A hold shows the build version for 3 seconds, then restores the old text.
+            if (args.Gesture.GestureType == GestureType.Hold)
+            {
+                var oldText = Text;
+                var newText = $"build {Registrar.Service.GetCurrentVersion()}";
+                // A hold while the version is already showing does nothing, so the timer does not
+                // capture the version text as the text to restore.
+                if (oldText == newText)
+                {
+                    return;
+                }
+                // The width is reset so the block re-measures to fit the new text.
+                _width = 0;
+                Text = newText;
+                Common.Timer.Start(3000, () =>
+                {
+                    _width = 0;
+                    Text = oldText;
+                }, true);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.Xna.Framework;
+
+namespace TinyTween {
+	public partial class ColorTween : Tween<Color> {
+
+        /// <summary>
+        /// Interpolation is delegated to LerpFunc, which is passed to the base tween.
+        /// </summary>
+        public ColorTween() : base(LerpFunc) { }
+	}
+}
