@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using VikingTales.Common.Localization;
 using System.Threading;
+using Microsoft.Xna.Framework;
 
 namespace VikingTales.Common
 {
@@ -49,6 +50,32 @@ namespace VikingTales.Common
             }
             // Any character type without a case here throws.
             throw new InvalidOperationException();
+        }
+
+        /// <summary>
+        /// The atlas sprite that pictures the hero.
+        /// </summary>
+        public static string ToIconName(this PlayerCharacterType type)
+        {
+            switch (type)
+            {
+                case PlayerCharacterType.Ragnar:
+                    return "characters/ragnar_Armed_0";
+                case PlayerCharacterType.Rolan:
+                    return "characters/rolan_Armed_0";
+                case PlayerCharacterType.Rolana:
+                    return "characters/rolana_idle_0";
+            }
+            throw new InvalidOperationException();
+        }
+
+        /// <summary>
+        /// Hex "rrggbb", or "aarrggbb" with alpha first, in either case.
+        /// </summary>
+        public static Color ToColor(this string hex)
+        {
+            var v = Convert.ToUInt32(hex, 16);
+            return new Color((int)(v >> 16) & 255, (int)(v >> 8) & 255, (int)v & 255, hex.Length > 6 ? (int)(v >> 24) : 255);
         }
 
         #region Lock helpers

@@ -54,6 +54,16 @@ namespace VikingTales.Common
             Registrar.Service.SaveFile("persistent", bin);
         }
 
+        public void SaveToNode(XElement xml)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void LoadFromNode(XElement xml)
+        {
+            throw new NotImplementedException();
+        }
+
         public void Load()
         {
             var bin = Registrar.Service.LoadFile("persistent");

@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using VikingTales.Common.BackEnd;
 
 using System.Xml.Linq;
-using Microsoft.Xna.Framework.GamerServices;
 using VikingTales.Common.Model;
 
 namespace VikingTales.Common
@@ -29,6 +27,14 @@ namespace VikingTales.Common
       Key = xml.GetAttributeValue<string>("key");
       Name = xml.GetAttributeValue<string>("name");
       Country = xml.GetAttributeValue<string>("country");
+    }
+
+    public void SaveToNode(XElement xml)
+    {
+      xml.Add(new XAttribute("score", Score), new XAttribute("level", Level), new XAttribute("number", Number));
+      if (Key != null) xml.Add(new XAttribute("key", Key));
+      if (Name != null) xml.Add(new XAttribute("name", Name));
+      if (Country != null) xml.Add(new XAttribute("country", Country));
     }
 
     /// <summary>

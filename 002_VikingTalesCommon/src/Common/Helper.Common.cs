@@ -46,6 +46,16 @@ namespace VikingTales.Common.Common
             }
         }
 
+        /// <summary>
+        /// The smallest power of two at or above value, e.g. 100 gives 128.
+        /// </summary>
+        public static int ToPowerOfTwo(int value)
+        {
+            var result = 1;
+            while (result < value) result <<= 1;
+            return result;
+        }
+
         private static string GetCleanXml(string dirtyXml)
         {
             // Strips numeric character references of the form &#x followed by digits before

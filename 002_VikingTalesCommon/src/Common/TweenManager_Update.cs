@@ -8,6 +8,7 @@ namespace VikingTales.Common.Common
         public override void Update(Microsoft.Xna.Framework.GameTime gameTime)
         {
             base.Update(gameTime);
+            _host.Update(gameTime);
             _isUpdating = true;
             // Lazy query: it is evaluated again by ForEach and by ToArray, so a state change
             // inside onUpdate can change which tweens get removed.

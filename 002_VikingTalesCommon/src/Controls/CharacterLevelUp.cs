@@ -6,12 +6,8 @@ using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Display;
 using VikingTales.Common.Localization;
-using VikingTales.Common.Logic.Actions;
-using VikingTales.Common.Logic.Players;
 using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Characters;
-using VikingTales.Common.Model.Menus.Popup;
-using VikingTales.Common.Utils;
 using VikingTales.Common.View.Menus;
 
 namespace VikingTales.Common.Controls

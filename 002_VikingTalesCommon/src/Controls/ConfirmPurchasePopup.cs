@@ -1,9 +1,7 @@
 using Microsoft.Xna.Framework;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
-using VikingTales.Common.Common.SortedTween;
 using VikingTales.Common.Display;
-using VikingTales.Common.Settings;
 
 namespace VikingTales.Common.Controls
 {

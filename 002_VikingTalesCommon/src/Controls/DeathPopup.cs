@@ -4,10 +4,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
-using VikingTales.Common.Common.SortedTween;
 using VikingTales.Common.Display;
 using VikingTales.Common.Model.Characters;
-using VikingTales.Common.Settings;
 
 namespace VikingTales.Common.Controls
 {

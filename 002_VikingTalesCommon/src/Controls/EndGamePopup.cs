@@ -6,10 +6,8 @@ using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
 using VikingTales.Common.Display;
-using VikingTales.Common.Display.Effects;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model;
-using VikingTales.Common.Model.Diggers;
 using VikingTales.Common.Screens;
 
 namespace VikingTales.Common.Controls

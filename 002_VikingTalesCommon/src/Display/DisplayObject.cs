@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using TinyTween;
 using VikingTales.Common.Common;
 using VikingTales.Common.Dependency;
-using VikingTales.Common.VikingModel;
 
 namespace VikingTales.Common.Display
 {

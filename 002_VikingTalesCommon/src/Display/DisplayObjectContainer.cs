@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TinyTween;
 using VikingTales.Common.Common;
-using VikingTales.Common.Display.Widgets;
 
 namespace VikingTales.Common.Display
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using VikingTales.Common.Settings;
 
 namespace VikingTales.Common.Model
 {
@@ -118,6 +117,12 @@ namespace VikingTales.Common.Model
 			Level = xml.GetAttributeValue<int>("level");
 			PrayerDeclines = xml.GetAttributeValue<int>("prayerDeclines");
 			UsedPortalEndOfGame = xml.GetAttributeValue<bool>("usedPortalEndOfGame");
+		}
+
+		public void SaveToNode(XElement xml)
+		{
+			xml.Add(new XAttribute("kills", Kills), new XAttribute("roundBonus", RoundBonus), new XAttribute("level", Level),
+				new XAttribute("prayerDeclines", PrayerDeclines), new XAttribute("usedPortalEndOfGame", UsedPortalEndOfGame));
 		}
 	}
 }

@@ -7,12 +7,10 @@ using System.Xml.Linq;
 using Microsoft.Xna.Framework;
 using VikingTales.Common.Common;
 using VikingTales.Common.Controls;
-using VikingTales.Common.GameScreens;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Characters;
 using VikingTales.Common.Model.Items;
-using VikingTales.Common.Multiplatform;
 
 namespace VikingTales.Common.Model
 {
@@ -1569,6 +1567,11 @@ namespace VikingTales.Common.Model
                                             ChangedTiles.Add(model);
 				                        }, true);
 			}
+		}
+
+		public void SaveToNode(XElement xml)
+		{
+			throw new NotImplementedException();
 		}
 
 		public void LoadFromNode(XElement xml)

@@ -1,6 +1,6 @@
 using System;
 using System.Xml.Linq;
-using System.Extensions;
+using static System.Extensions;
 
 namespace VikingTales.Common.Model
 {
@@ -29,6 +29,12 @@ namespace VikingTales.Common.Model
             // Placement comes from the map's tile at the saved coordinates, so the map must
             // already hold its tiles.
             StandOnTile = MapModel.GetTile(x, y); 
+        }
+
+        public virtual void SaveToNode(XElement xml)
+        {
+            xml.Add(new XAttribute("X", StandOnTile.X), new XAttribute("Y", StandOnTile.Y),
+                new XAttribute("type", ObjectType), new XAttribute("canBePickedUp", CanBePickedUp));
         }
     }
 }

@@ -163,6 +163,11 @@ namespace VikingTales.Common.Model
       State = xml.GetAttributeValue<TileState>("state");
     }
 
+    public void SaveToNode(XElement xml)
+    {
+      xml.Add(new XAttribute("X", X), new XAttribute("Y", Y), new XAttribute("type", Type), new XAttribute("state", State));
+    }
+
     public bool IsDirty { get; set; }
   }
 }

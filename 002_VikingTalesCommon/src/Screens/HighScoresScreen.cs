@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Extensions;
+using static System.Extensions;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using VikingTales.Common.Common.Controls;

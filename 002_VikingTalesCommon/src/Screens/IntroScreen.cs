@@ -1,5 +1,5 @@
 using System;
-using System.Extensions;
+using static System.Extensions;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;

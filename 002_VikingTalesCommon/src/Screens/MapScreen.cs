@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common;
 using VikingTales.Common.Display;
 using VikingTales.Common.Model;
-using VikingTales.Common.Serialization;
 using VikingTales.Common.View;
 
 namespace VikingTales.Common.Screens

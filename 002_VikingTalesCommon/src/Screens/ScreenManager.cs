@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using VikingTales.Common.Entities;
 
 namespace VikingTales.Common.Screens
 {

@@ -2,6 +2,8 @@ namespace TinyTween
 {
     public partial class FloatTween : Tween<float>
     {
+        static readonly LerpFunc<float> LerpFunc = LerpFloat;
+
         public FloatTween()
             : base(LerpFunc)
         { }

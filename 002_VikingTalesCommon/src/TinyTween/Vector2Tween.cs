@@ -4,6 +4,8 @@ namespace TinyTween
 {
   public partial class Vector2Tween : Tween<Vector2>
   {
+    static readonly LerpFunc<Vector2> LerpFunc = Vector2.Lerp;
+
     /// <summary>
     /// Passes LerpFunc to the base tween as the interpolation for Vector2 values.
     /// </summary>

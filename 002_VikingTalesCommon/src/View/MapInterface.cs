@@ -5,7 +5,6 @@ using VikingTales.Common.Common;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
 using VikingTales.Common.Controls;
-using VikingTales.Common.Denim;
 using VikingTales.Common.Display;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model;

@@ -10,7 +10,7 @@ using VikingTales.Common.Controls;
 using VikingTales.Common.Display;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model;
-using VikingTales.Common.Model.Ai;
+using VikingTales.Common.Model.AI;
 using VikingTales.Common.Model.Characters;
 using VikingTales.Common.Model.Items;
 using VikingTales.Common.Screens;

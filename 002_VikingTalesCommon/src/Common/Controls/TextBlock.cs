@@ -7,7 +7,6 @@ namespace VikingTales.Common.Common.Controls
     using VikingTales.Common.Display;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using Platform = VikingTales.Common.Common.Global.Platform;
 
     /// <summary>
     /// Warning - do not put high volumes into this - will eat unmanaged resources like there's no tomorrow

@@ -23,6 +23,11 @@ namespace VikingTales.Common.Model.AI
                     .Where(x => x.DistanceTo(Self.StandOnTile) <= 2 && x != Self.StandOnTile && x.Type != TileType.Wall && x.Type != TileType.Hole);
         }
 
+        protected override MapEventArgs MakeMoveInternal(MapModel mapModel)
+        {
+            throw new NotImplementedException();
+        }
+
         public override void LoadFromNode(XElement xml)
         {
             _isCharging = xml.GetAttributeValue<bool>("isCharging");

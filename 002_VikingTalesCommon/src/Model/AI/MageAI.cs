@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Extensions;
+using static System.Extensions;
 using System.Linq;
 using VikingTales.Common.Model.Characters;
 

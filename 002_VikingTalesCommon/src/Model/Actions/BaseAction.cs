@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using VikingTales.Common.Dependency;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model.Characters;
-using VikingTales.Common.Model.Impediments;
 
 namespace VikingTales.Common.Model.Actions
 {
@@ -17,6 +16,13 @@ namespace VikingTales.Common.Model.Actions
             // remaining cooldown is restored, and the cost and full cooldown come from the
             // constructor.
             CoolDownRemains = xml.Attribute("cooldown").Value.To<int>();
+        }
+
+        public string NameWithState { get { throw new NotImplementedException(); } }
+
+        public virtual void SaveToNode(System.Xml.Linq.XElement xml)
+        {
+            xml.Add(new System.Xml.Linq.XAttribute("cooldown", CoolDownRemains));
         }
 
         public abstract IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel);

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using VikingTales.Common.Logic.Actions;
 using VikingTales.Common.Model.Actions;
-using VikingTales.Common.Utils;
 
 namespace VikingTales.Common.Model.Characters
 {

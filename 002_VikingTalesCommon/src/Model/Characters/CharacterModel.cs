@@ -39,6 +39,11 @@ namespace VikingTales.Common.Model.Characters
       SkipTurns = xml.GetAttributeValue<int>("skipTurns");
     }
 
+    public virtual void SaveToNode(XElement xml)
+    {
+      xml.Add(new XAttribute("X", StandOnTile.X), new XAttribute("Y", StandOnTile.Y), new XAttribute("skipTurns", SkipTurns));
+    }
+
     /// <summary>
     /// Derived types override this to stop a character acting on its turn.
     /// </summary>

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using VikingTales.Common.Logic.Levels;
 using VikingTales.Common.Model.Characters;
-using VikingTales.Common.Utils;
 
 namespace VikingTales.Common.Model.Characters
 {
@@ -47,6 +45,13 @@ namespace VikingTales.Common.Model.Characters
                 Actions = actions.Descendants( "action" ).Select( x => new ActionInfo( ).Load( x ) ).ToArray( );
             }
 
+        }
+
+        public void SaveToNode( XElement xml )
+        {
+            xml.Add( new XAttribute( "type", Type ), new XAttribute( "maxRage", MaxRage ), new XAttribute( "rage", Rage ),
+                new XAttribute( "lives", Lives ), new XAttribute( "maxLives", MaxLives ),
+                new XElement( "actions", Actions.Select( x => x.ToXml( "action" ) ) ) );
         }
     }
 }

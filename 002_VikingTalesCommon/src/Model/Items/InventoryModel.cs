@@ -44,8 +44,13 @@ namespace VikingTales.Common.Model.Items
 
         public void LoadFromNode(XElement xml)
         {
-            Items = xml.Element("items").Elements("item").Select(x => x.Load(new Item())).ToList();
+            Items = xml.Element("items").Elements("item").Select(x => new Item().Load(x)).ToList();
             Capacity = xml.GetAttributeValue("capacity", 4);
+        }
+
+        public void SaveToNode(XElement xml)
+        {
+            xml.Add(new XAttribute("capacity", Capacity), new XElement("items", Items.Select(x => x.ToXml("item"))));
         }
 
         public int Capacity { get; set; }

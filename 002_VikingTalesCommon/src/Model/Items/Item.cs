@@ -1,4 +1,4 @@
-using System.Extensions;
+using static System.Extensions;
 using System.Xml.Linq;
 
 namespace VikingTales.Common.Model.Items {

@@ -2,7 +2,6 @@ using System;
 using VikingTales.Common.Controls;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model.Actions;
-using VikingTales.Common.Model.Actions.PlayerChar;
 
 namespace VikingTales.Common.View.Menus
 {

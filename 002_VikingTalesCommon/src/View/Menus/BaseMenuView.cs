@@ -12,6 +12,11 @@ namespace VikingTales.Common.View.Menus
         protected float ContentY { get; set; }
 
         /// <summary>
+        /// The title shown when no title function is given.
+        /// </summary>
+        public virtual string Title { get { return null; } }
+
+        /// <summary>
         /// Lays out a framed menu centred on screen between the two margins, with the title drawn
         /// over its top.
         /// </summary>
@@ -54,7 +59,7 @@ namespace VikingTales.Common.View.Menus
                 {
                     TextHAlignment = VikingTales.Common.Common.Controls.TextHAlignment.Center,
                     TextColor = Color.White,
-                    TextFunc = titleFunc,
+                    TextFunc = titleFunc ?? (() => Title),
                     FontSize = 16,
                     Scale = ContentScale,
                     Priority = 2

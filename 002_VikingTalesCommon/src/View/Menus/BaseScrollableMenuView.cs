@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Display;
-using VikingTales.Common.Game;
 
 namespace VikingTales.Common.View.Menus
 {

@@ -5,7 +5,6 @@ using VikingTales.Common.Controls;
 using VikingTales.Common.Dependency;
 using VikingTales.Common.Display;
 using VikingTales.Common.Localization;
-using VikingTales.Common.View.Levels;
 using Microsoft.Xna.Framework;
 
 namespace VikingTales.Common.View.Menus

@@ -1,6 +1,4 @@
 using System;
-using VikingTales.Common.Game;
-using VikingTales.Common.Game.Bricks;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Characters;
 using VikingTales.Common.Model.Items;

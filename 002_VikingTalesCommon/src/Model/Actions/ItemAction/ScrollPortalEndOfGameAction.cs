@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using VikingTales.Common.Audio;
 using VikingTales.Common.Model.Items;
 
 namespace VikingTales.Common.Model.Actions.ItemAction

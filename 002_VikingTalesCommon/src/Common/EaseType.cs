@@ -1,0 +1,8 @@
+namespace VikingTales.Common.Common
+{
+    public enum EaseType
+    {
+        Linear,
+        QuadraticEaseInOut
+    }
+}
