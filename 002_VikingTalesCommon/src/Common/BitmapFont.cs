@@ -116,7 +116,7 @@ namespace VikingTales.Common.Common
                 // Offsets and advance are scaled by fontSize / SizeBase; with SizeBase 32 and
                 // fontSize 16 a glyph with XOffset 4 is drawn 2 px right of the pen.
                 var xy = new Vector2(xOff + g.XOffset * scale, yOff + g.YOffset * scale);
-                spriteBatch.Draw(_texture, xy, null, g.SourceRectangle, null, 0f, new Vector2(scale, scale), color);
+                spriteBatch.Draw(_texture, xy, g.SourceRectangle, color, 0f, Vector2.Zero, new Vector2(scale, scale), SpriteEffects.None, 0f);
                 xOff += g.XAdvance * scale;
             }
         }

@@ -29,6 +29,11 @@ namespace VikingTales.Common.Controls
 
 		private DisplayObjectContainer _itemDragContainer;
 
+		public CharacterLevelUp( PlayerCharInfo playerInfo )
+		{
+			throw new NotImplementedException( );
+		}
+
 		public ScrollableMenuItem AddItem( string text, string imgName, Action action, string description = null, Action onImageHold = null, Action onRemove = null, string descriptionName = null )
 		{
 			var item = new ScrollableMenuItem( imgName, action, description, onImageHold, onRemove, descriptionName );

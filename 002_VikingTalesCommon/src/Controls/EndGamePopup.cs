@@ -39,7 +39,7 @@ namespace VikingTales.Common.Controls
                 {
                     TextColor = color ?? Color.White,
                     Text = text,
-                    TextHAlignment = isRight ? TextHAlignment.Right : isFullWidth ? TextHAlignment.Stretch : TextHAlignment.Left,
+                    TextHAlignment = isRight ? TextHAlignment.Right : isFullWidth ? TextHAlignment.Center : TextHAlignment.Left,
                     FontSize = 16 * Game1.ScreenPoint
                 };
 

@@ -289,9 +289,9 @@ namespace VikingTales.Common.Display
       if (CacheAsTexture && Texture != null)
       {
         // Casting x and y throws if they are null, so this path needs a position from the caller.
-        spriteBatch.Draw(Texture, null,
+        spriteBatch.Draw(Texture,
           new Rectangle((int) x, (int) y, (int) (Texture.Width*scale), (int) (Texture.Height*scale)),
-          new Rectangle(0, 0, Texture.Width, Texture.Height));
+          new Rectangle(0, 0, Texture.Width, Texture.Height), Color.White);
       }
       else
       {

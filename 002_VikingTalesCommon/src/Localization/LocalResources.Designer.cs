@@ -866,6 +866,24 @@ namespace VikingTales.Common.Localization {
             }
         }
         
+        internal static string Level_Active {
+            get {
+                return ResourceManager.GetString("Level_Active", resourceCulture);
+            }
+        }
+        
+        internal static string Level_Defeated {
+            get {
+                return ResourceManager.GetString("Level_Defeated", resourceCulture);
+            }
+        }
+        
+        internal static string Level_X_It_S_Enemies {
+            get {
+                return ResourceManager.GetString("Level_X_It_S_Enemies", resourceCulture);
+            }
+        }
+        
         internal static string MainMenu_FirstRunPrompt {
             get {
                 return ResourceManager.GetString("MainMenu_FirstRunPrompt", resourceCulture);

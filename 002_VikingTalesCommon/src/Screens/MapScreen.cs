@@ -206,7 +206,7 @@ namespace VikingTales.Common.Screens
             // always pass first
             base.OnGameEvent(gameEvent);
 
-            if (gameEvent.EventType == GameEventType.NextLevel || gameEvent.EventType == GameEventType.Defeat)
+            if (gameEvent.EventType == GameEventType.Victory || gameEvent.EventType == GameEventType.Defeat)
             {
                 _loading.Visible = true;
                 _mapInterface.Visible = false;
@@ -275,7 +275,7 @@ namespace VikingTales.Common.Screens
                 MapModel model = _mapView.MapModel;
                 // NextLevel advances one level and Test always loads level 9. Defeat and Generate
                 // rebuild the same level as a fresh model.
-                if (eventType == GameEventType.NextLevel)
+                if (eventType == GameEventType.Victory)
                 {
                     model = new MapModel(model.Level + 1);
                 }

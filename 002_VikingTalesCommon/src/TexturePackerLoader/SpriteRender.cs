@@ -58,12 +58,11 @@ namespace TexturePackerLoader
 
 			spriteBatch.Draw(sprite.Texture,
 							 position,
-							 null,
 							 sprite.SourceRectangle,
-							 sourceOrigin,
+							 color ?? Color.White,
 							 rotation,
+							 sourceOrigin,
 							 new Vector2(scale, scale),
-							 color,
 							 spriteEffects,
 							 0);
 		}

@@ -69,16 +69,16 @@ namespace VikingTales.Common.View
             AddChild(_infoPanel);
 
             _buttonInventory = new Button("interface/inventory_button_enabled", "interface/inventory_button_disabled") { Scale = ScreenPoint, Priority = 1 };
-            _buttonInventory.Click += (s, e) => _ClickInventory();
+            _buttonInventory.ClickEventHandler += (s, e) => _ClickInventory();
             AddChild(_buttonInventory, 8 * ScreenPoint, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
 
             _buttonAbilities = new Button("interface/abilities_button_enabled", "interface/abilities_button_disabled") { Scale = ScreenPoint, Priority = 1 };
-            _buttonAbilities.Click += (s, e) => _ClickAbilities();
+            _buttonAbilities.ClickEventHandler += (s, e) => _ClickAbilities();
             AddChild(_buttonAbilities, (Game1.ScaledDisplayWidth - _buttonAbilities.ActualWidth)/2, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
 
             _buttonSettings = new Button("interface/settings_button_enabled", "interface/settings_button_disabled") { Scale = ScreenPoint, IsButtonEnabled = false, Priority = 1 };
             AddChild(_buttonSettings, Game1.ScaledDisplayWidth - _buttonSettings.ActualWidth - 8 * ScreenPoint, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
-            _buttonSettings.Click += (s, e) => _ClickSettings();
+            _buttonSettings.ClickEventHandler += (s, e) => _ClickSettings();
 
             // Each open menu is closed and the back press is marked handled; an active action is
             // cleared too. Several of these can fire on one press.
@@ -108,7 +108,7 @@ namespace VikingTales.Common.View
 
             NextLevelButton = new Button("interface/fast_travel", null, null) {Scale = Game1.ScreenPoint};
             AddChild(NextLevelButton, 7 * Game1.ScreenPoint, 62 * Game1.ScreenPoint);
-            NextLevelButton.Click += (s, e) =>
+            NextLevelButton.ClickEventHandler += (s, e) =>
                 {
                     // Skipping to victory is refused while any enemy remains, while the game is
                     // locked, or once victory is already set. This keeps the state change from
@@ -197,7 +197,7 @@ namespace VikingTales.Common.View
             if (_settings == null)
             {
                 _settings = new SettingsView(_menuTopMargin, _menuBottomMargin);
-                _settings.OnClosed += (ss, ee) =>
+                _settings.CloseDoneHandler += (ss, ee) =>
                     {
                         _settings = null;
                     };
@@ -220,7 +220,7 @@ namespace VikingTales.Common.View
             var abilities = _playerChar.Actions.Where(x => x.IsActive).ToArray();
 
             var abilitiesView = new AbilitiesView(abilities, _menuTopMargin, _menuBottomMargin);
-            abilitiesView.AbilityUse += (s, e) =>
+            abilitiesView.Ability += (s, e) =>
             {
                 // In the tutorial's show stages, only the taught action passes. Any other choice
                 // returns early and leaves the panel open.
@@ -293,7 +293,7 @@ namespace VikingTales.Common.View
             var index = Children.ToList().IndexOf(_buttonInventory);
             InsertChild(index, _inventory);
 
-            _inventory.UseItem += (s, e) =>
+            _inventory.ItemUsed += (s, e) =>
                 {
                     // Unusable items are rejected before the tutorial check, and the inventory
                     // stays open.
@@ -307,7 +307,7 @@ namespace VikingTales.Common.View
                     {
                         // At the item tutorial step only a medkit may be used. Other items return
                         // with the inventory still open.
-                        if (e.Item.Type != ItemType.Medkit)
+                        if (e.Item.Type != ItemType.HealingPotion)
                             return;
                         TutorialPopup.ClosePopup();
                     }
@@ -625,8 +625,8 @@ namespace VikingTales.Common.View
                     popup = new VictoryPopup(_menuTopMargin);
                     // A black cover goes onto the screen manager just before the popup closes. It
                     // stays there while the callback runs and is removed afterwards.
-                    popup.OnBeforeClosed += (s, e) => Game1.ScreenManager.AddChild(rect1);
-                    popup.OnClosed += (s, e) =>
+                    popup.CloseHandler += (s, e) => Game1.ScreenManager.AddChild(rect1);
+                    popup.CloseDoneHandler += (s, e) =>
                         {
                             action();
                             Game1.ScreenManager.RemoveChild(rect1, true);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -1310,7 +1309,7 @@ namespace VikingTales.Common.View
                              });
 
             bool isDone = false;
-            if (e.Object.ObjectType == ObjectType.BossEgg || e.Object.ObjectType == ObjectType.Simple)
+            if (e.Object.ObjectType == ObjectType.BossEgg || e.Object.ObjectType == ObjectType.Bomb)
             {
                 Game1.SoundManager.PlaySound("Sounds/bomb_explosion", false);
             }
@@ -1392,7 +1391,7 @@ namespace VikingTales.Common.View
             obj.IsFlying = true;
 
             bool once = true;
-            if (e.Object.ObjectType == ObjectType.Simple || e.Object.ObjectType == ObjectType.BossEgg)
+            if (e.Object.ObjectType == ObjectType.Bomb || e.Object.ObjectType == ObjectType.BossEgg)
             {
                 Game1.SoundManager.PlaySound("Sounds/bomb_throw", false);
             }
@@ -1422,7 +1421,7 @@ namespace VikingTales.Common.View
                                               },
                                           () =>
                                               {
-                                                  if (e.Object.ObjectType == ObjectType.Simple)
+                                                  if (e.Object.ObjectType == ObjectType.Bomb)
                                                   {
                                                       Game1.SoundManager.PlaySound("Sounds/bomb_landing", false);
                                                   }
@@ -1629,7 +1628,7 @@ namespace VikingTales.Common.View
                                                           }
                                                       }
                                                   }
-                                                  if (aiChar != null && aiChar.MonsterType == MonsterType.Bears)
+                                                  if (aiChar != null && aiChar.MonsterType == MonsterType.Melee)
                                                   {
                                                       Game1.SoundManager.PlaySound("Sounds/axe_slash", false);
                                                   }
@@ -2068,7 +2067,7 @@ namespace VikingTales.Common.View
             {
                 return;
             }
-            if (updateResult.ResultType != MapUpdateResultType.Cont)
+            if (updateResult.ResultType != MapUpdateResultType.Normal)
             {
                 _OnMapEnd(updateResult);
                 return;

@@ -37,6 +37,11 @@ namespace VikingTales.Common.View
 
         private readonly bool _isTileLayer;
 
+        public TileView(TileModel tileModel, bool isWall = false, bool isTileLayer = false)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Random offsets within the tile footprint; _random must be assigned before these are
         /// called.

@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("VikingTales.Common")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+b9372e2db682313b86fd5747f0b56ba8bd4fe942")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+9f31366e85175711e889fd2801337a160775f1e6")]
 [assembly: System.Reflection.AssemblyProductAttribute("VikingTales.Common")]
 [assembly: System.Reflection.AssemblyTitleAttribute("VikingTales.Common")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]

@@ -12,10 +12,10 @@ namespace VikingTales.Common.Common.Controls
         /// <summary>
         /// Raised before the popup is hidden and removed.
         /// </summary>
-        EventHandler CloseHandler;
+        public event EventHandler CloseHandler;
         /// <summary>
         /// Raised after the popup has left its parent.
         /// </summary>
-        EventHandler CloseDoneHandler;
+        public event EventHandler CloseDoneHandler;
     }
 }

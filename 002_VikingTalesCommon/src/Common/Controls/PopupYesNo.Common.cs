@@ -31,7 +31,7 @@ namespace VikingTales.Common.Common.Controls
                 var cornerTopLeft = new SpriteDisplayObject("interface/border") { Scale = Game1.ScreenPoint };
                 AddChild(cornerTopLeft);
                 var cornerBottomLeft = new SpriteDisplayObject("interface/border") { Scale = cornerTopLeft.Scale };
-                AddChild(cornerBottomLeft, X: 0, Y: Game1.ScaledDisplayHeight - cornerBottomLeft.ActualHeight);
+                AddChild(cornerBottomLeft, x: 0, y: Game1.ScaledDisplayHeight - cornerBottomLeft.ActualHeight);
                 // Rounding to two places before Ceiling stops a float error like 4.0001 from
                 // adding an extra tile.
                 var cornersTopCount = (int)Math.Ceiling(Math.Round(Game1.ScaledDisplayWidth / cornerTopLeft.ActualWidth, 2));
@@ -39,12 +39,12 @@ namespace VikingTales.Common.Common.Controls
                 for (int i = 1; i < cornersTopCount; i++)
                 {
                     var cornerTop = new SpriteDisplayObject("interface/border") { Scale = cornerTopLeft.Scale };
-                    AddChild(cornerTop, X: cornerTopLeft.ActualWidth * i, Y: 0);
+                    AddChild(cornerTop, x: cornerTopLeft.ActualWidth * i, y: 0);
 
                     var cornerBottom = new SpriteDisplayObject("interface/border") { Scale = cornerTopLeft.Scale };
                     // Bottom row aligns with cornerBottomLeft, which is already positioned by this
                     // point.
-                    AddChild(cornerBottom, X: cornerTopLeft.ActualWidth * i, Y: cornerBottomLeft.Y);
+                    AddChild(cornerBottom, x: cornerTopLeft.ActualWidth * i, y: cornerBottomLeft.Y);
                 }
 
                 var textBlock = new TextBlock(Game1.ScaledDisplayWidth * 0.8f)
@@ -54,7 +54,7 @@ namespace VikingTales.Common.Common.Controls
                     FontSize = 22 * scaleFactor,
                     Text = text
                 };
-                AddChild(textBlock, X: Game1.ScaledDisplayWidth * 0.1f, Y: 101 * scaleFactor);
+                AddChild(textBlock, x: Game1.ScaledDisplayWidth * 0.1f, y: 101 * scaleFactor);
 
                 if (description != null)
                 {
@@ -70,7 +70,7 @@ namespace VikingTales.Common.Common.Controls
                         TextColor = Colors.Yellow2,
                     };
                     // Centred horizontally using its measured width.
-                    AddChild(descriptionTextBlock, X: (Game1.ScaledDisplayWidth - descriptionTextBlock.ActualWidth) / 2, Y: 159 * scaleFactor);
+                    AddChild(descriptionTextBlock, x: (Game1.ScaledDisplayWidth - descriptionTextBlock.ActualWidth) / 2, y: 159 * scaleFactor);
                 }
 
                 var yesTriangle = new SpriteDisplayObject("interface/yes_no_triangle") { Scale = 1f, OverlayColor = Colors.Yellow2 };
@@ -84,7 +84,7 @@ namespace VikingTales.Common.Common.Controls
                     },
                     Scale = scaleFactor
                 };
-                yesButton.Click += (s, e) =>
+                yesButton.ClickEventHandler += (s, e) =>
                 {
                     if (yesAction != null)
                         yesAction();
@@ -96,7 +96,7 @@ namespace VikingTales.Common.Common.Controls
                     yesButton.TextBlock.X = yesTriangle.Width * yesTriangle.Scale + 3;
                     yesTriangle.Y = 7;
                 }
-                AddChild(yesButton, X: Game1.ScaledDisplayWidth * 0.15f, Y: 305 * scaleFactor);
+                AddChild(yesButton, x: Game1.ScaledDisplayWidth * 0.15f, y: 305 * scaleFactor);
 
                 var noTriangle = new SpriteDisplayObject("interface/yes_no_triangle") { Scale = 1f, OverlayColor = Colors.Yellow2 };
                 var noButton = new Button(Localization.LocalResources.PopupYesNo_NO)
@@ -109,7 +109,7 @@ namespace VikingTales.Common.Common.Controls
                     },
                     Scale = scaleFactor
                 };
-                noButton.Click += (s, e) =>
+                noButton.ClickEventHandler += (s, e) =>
                     {
                         if (noAction != null)
                             noAction();
@@ -122,7 +122,7 @@ namespace VikingTales.Common.Common.Controls
                 }
                 // Right-aligned so its right edge is at 85% of the width, mirroring the yes button
                 // at 15%.
-                AddChild(noButton, X: Game1.ScaledDisplayWidth * 0.85f - noButton.Width, Y: 305 * scaleFactor);
+                AddChild(noButton, x: Game1.ScaledDisplayWidth * 0.85f - noButton.Width, y: 305 * scaleFactor);
             }
         }
     }

@@ -379,7 +379,7 @@ namespace VikingTales.Common.Common.Controls
             {
                 // The texture is drawn at its own pixel size, which on iOS includes the
                 // power-of-two padding.
-                spriteBatch.Draw(Texture, position: null, destinationRectangle: new Rectangle((int)x.Value, (int)y.Value, Texture.Width, Texture.Height), sourceRectangle: new Rectangle(0, 0, Texture.Width, Texture.Height));
+                spriteBatch.Draw(Texture, destinationRectangle: new Rectangle((int)x.Value, (int)y.Value, Texture.Width, Texture.Height), sourceRectangle: new Rectangle(0, 0, Texture.Width, Texture.Height), color: Color.White);
             }
         }
 

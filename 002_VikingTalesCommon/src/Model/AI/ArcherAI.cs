@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,7 +19,7 @@ internal class ArcherAI : BaseAI {
 		var line = tileFrom.LineTo(tileTarget);
 		// Tiles along the line, except as TakeBut leaves out, must be open floor, stairs or holes
 		// with no other character.
-		bool volnost = line.TakeBut().All(_CanShootThroughTile);
+		bool volnost = line.TakeBut(1).All(_CanShootThroughTile);
 
 		return rozdileni && volnost && (tileTarget.Type == TileType.Normal || tileTarget.Type == TileType.StairsDown);
 	}

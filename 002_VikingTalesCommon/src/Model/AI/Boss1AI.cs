@@ -21,7 +21,7 @@ namespace VikingTales.Common.Model.AI
             var np = tileFrom.LineTo(tileTo);
             // The landing tile must be clear and be floor or stairs down. Walls, holes and
             // occupied tiles are rejected.
-            var destinationOk = tileTo.IsClear && (tileTo.Type == TileType.Floor || tileTo.Type == TileType.StairsDown);
+            var destinationOk = tileTo.IsClear && (tileTo.Type == TileType.Normal || tileTo.Type == TileType.StairsDown);
 
             return distanceOk && destinationOk;
         }

@@ -26,7 +26,7 @@ namespace VikingTales.Common.Model.AI
             // A tile off the map does not block the shot.
             if (tile == null) return true;
             var stop = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this.Self);
-            return stop == false ? tile.Type == TileType.Hole || tile.Type == TileType.Empty || tile.Type == TileType.StairsDown : false;
+            return stop == false ? tile.Type == TileType.Hole || tile.Type == TileType.Normal || tile.Type == TileType.StairsDown : false;
         }
 
         private bool _CanShootTargetFromTile(TileModel tileTarget, TileModel tileFrom)
@@ -38,7 +38,7 @@ namespace VikingTales.Common.Model.AI
             // The last tile of the line is the target itself; it holds a hero, so it is left out
             // of the blocking check.
             var canShootRoute = route.TakeBut(1).All(_CanShootThroughTile);
-            return isNeighbor && canShootRoute && (tileTarget.Type == TileType.Empty || tileTarget.Type == TileType.StairsDown);
+            return isNeighbor && canShootRoute && (tileTarget.Type == TileType.Normal || tileTarget.Type == TileType.StairsDown);
         }
 
         protected override MapEventArgs OnHitInternal(ref bool skipDamage)

@@ -21,7 +21,7 @@ namespace VikingTales.Common.Model.AI
             var occupied = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x!= Self && x is PlayerCharacterModel);
 
             // Holes can be shot across, but a hole is never a valid target tile.
-            return !occupied && (tile.Type == TileType.Floor || tile.Type == TileType.StairsDown || tile.Type == TileType.Hole);
+            return !occupied && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown || tile.Type == TileType.Hole);
 
         }
 
@@ -35,7 +35,7 @@ namespace VikingTales.Common.Model.AI
             // through. A null tile counts as passable.
             var tilesOk = tiles.TakeBut(1).All(_CanShootThroughTile); 
 
-            return distance >= 1 && tilesOk && (tileTarget.Type == TileType.Floor || tileTarget.Type == TileType.StairsDown);
+            return distance >= 1 && tilesOk && (tileTarget.Type == TileType.Normal || tileTarget.Type == TileType.StairsDown);
         }
 
         protected override MapEventArgs MakeMoveInternal(MapModel mapModel)

@@ -166,6 +166,11 @@ namespace VikingTales.Common.Model.Actions
         {
         }
 
+        public void Activate()
+        {
+            throw new NotImplementedException();
+        }
+
         public virtual void Init(ActionInfo actionInfo)
         {
             ActionInfo = actionInfo;

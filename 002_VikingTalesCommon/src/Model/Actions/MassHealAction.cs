@@ -9,7 +9,7 @@ namespace VikingTales.Common.Model.Actions
     class MassHealAction : BaseRageCostUpgradeableAction
     {
         public MassHealAction()
-            : base(100,0,false,20,40)
+            : base(100,0,false,false,20,40)
         { }
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)

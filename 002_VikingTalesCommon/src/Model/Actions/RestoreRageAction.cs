@@ -7,7 +7,7 @@ namespace VikingTales.Common.Model.Actions
     class RestoreRageAction : BaseRageCostUpgradeableAction
     {
         public RestoreRageAction()
-            : base(100, 0, false, 25, 50) { }
+            : base(100, 0, false, false, 25, 50) { }
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)
         {

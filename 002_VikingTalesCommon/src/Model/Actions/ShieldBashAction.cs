@@ -8,12 +8,12 @@ namespace VikingTales.Common.Model.Actions
     class ShieldBashAction : BaseRageCostUpgradeableAction
     {
         public ShieldBashAction()
-            : base(40, 0, true, 10, 20)
+            : base(40, 0, true, false, 10, 20)
         { }
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)
         {
-            return mapModel.Tiles.Where(x => MapModel.Distance(x, SelfTile) == 1 && x != SelfTile && (x.Type == TileType.Path || x.Type == TileType.StairsDown));
+            return mapModel.Tiles.Where(x => MapModel.Distance(x, SelfTile) == 1 && x != SelfTile && (x.Type == TileType.Normal || x.Type == TileType.StairsDown));
         }
 
         public override bool IsTargetedAction

@@ -36,7 +36,7 @@ namespace VikingTales.Common.Model.Actions
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)
         {
-            return mapModel.Tiles.Where(x => MapModel.Distance(x, SelfTile) == 1 && x != SelfTile && (x.Type == TileType.Path || x.Type == TileType.StairsDown));
+            return mapModel.Tiles.Where(x => MapModel.Distance(x, SelfTile) == 1 && x != SelfTile && (x.Type == TileType.Normal || x.Type == TileType.StairsDown));
         }
 
         public override bool IsTargetedAction
@@ -63,7 +63,7 @@ namespace VikingTales.Common.Model.Actions
             // Bosses are excluded, so they are never pushed. SingleOrDefault throws if a character
             // and an object share the tile.
             return tile.MapModel.AICharacters.Where(x=>!x.IsBoss).Cast<ObjectOnTile>().Union(
-                tile.MapModel.Objects.Where(x=>x.ObjectType==ObjectType.Barrel || x.ObjectType==ObjectType.BarrelClosed || x.ObjectType==ObjectType.BarrelOpen || x.ObjectType==ObjectType.BossEgg).Cast<ObjectOnTile>()).SingleOrDefault(x => x.StandOnTile == tile);
+                tile.MapModel.Objects.Where(x=>x.ObjectType==ObjectType.Bomb || x.ObjectType==ObjectType.BarrelClosed || x.ObjectType==ObjectType.BarrelOpen || x.ObjectType==ObjectType.BossEgg).Cast<ObjectOnTile>()).SingleOrDefault(x => x.StandOnTile == tile);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace VikingTales.Common.Model.Actions
                     var barrel = targetObj as ObjectModel;
                     if (barrel != null)
                     {
-                        if (barrel.ObjectType == ObjectType.Barrel || barrel.ObjectType == ObjectType.BossEgg)
+                        if (barrel.ObjectType == ObjectType.Bomb || barrel.ObjectType == ObjectType.BossEgg)
                         {
                             return MapModel.EventArgsTriggerBomb(barrel, arg);
                         }
@@ -201,7 +201,7 @@ namespace VikingTales.Common.Model.Actions
                 }
                 else if (resultTile != null && resultTile.Type != TileType.Hole)
                 {
-                    if (resultTile.Type == TileType.Path || resultTile.Type == TileType.StairsDown)
+                    if (resultTile.Type == TileType.Normal || resultTile.Type == TileType.StairsDown)
                     {
                         if (resultTile.IsClear)
                         {
@@ -237,7 +237,7 @@ namespace VikingTales.Common.Model.Actions
         /// </summary>
         private static bool _CanPushOnTile(TileModel tile)
         {
-            return tile == null || tile.Type == TileType.Hole || (((tile.Type == TileType.Path || tile.Type == TileType.StairsDown) && tile.IsClear));
+            return tile == null || tile.Type == TileType.Hole || (((tile.Type == TileType.Normal || tile.Type == TileType.StairsDown) && tile.IsClear));
         }
 }
 

@@ -8,7 +8,7 @@ namespace VikingTales.Common.Model.Actions
     class ShieldSwingAction : BaseRageCostUpgradeableAction
     {
         public ShieldSwingAction()
-            : base(100, 0, false, 20, 60)
+            : base(100, 0, false, false, 20, 60)
         {
             // Constructed inactive, so the ability is not offered unless something sets IsActive
             // later.

@@ -8,7 +8,7 @@ namespace VikingTales.Common.Model.Actions
     class StompAction : BaseRageCostUpgradeableAction
     {
         public StompAction()
-            : base(70, 0,false, 20, 30)
+            : base(70, 0,false, false, 20, 30)
         { }
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)

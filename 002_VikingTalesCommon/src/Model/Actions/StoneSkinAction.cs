@@ -7,7 +7,7 @@ namespace VikingTales.Common.Model.Actions
     class StoneSkinAction : BaseRageCostUpgradeableAction
     {
         public StoneSkinAction()
-            : base(50,0 ,true, 20, 10)
+            : base(50,0 ,true, false, 20, 10)
         { }
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)

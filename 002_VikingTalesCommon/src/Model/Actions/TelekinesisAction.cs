@@ -8,15 +8,15 @@ namespace VikingTales.Common.Model.Actions
     class TelekinesisAction : BaseRageCostUpgradeableAction
     {
         public TelekinesisAction()
-            : base(60, 0, false, 20, 20)
+            : base(60, 0, false, false, 20, 20)
         {}
 
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)
         {
             // Characters qualify only when they have a free neighbouring tile they can step on.
-            // Only Barrel objects are included, so closed and open barrels are excluded.
+            // Only bombs are included, so closed and open barrels are excluded.
             return
-                mapModel.Tiles.Where(x => x.Character != null && x.PlayerCharacter!=Self && x.Character.StandOnTile.Neighbors.Any(y=>y.IsClear && x.Character.CanStepOnTile(y))).Union(mapModel.Tiles.Where(x=>x.Object!=null && x.Object.ObjectType == ObjectType.Barrel && x.Neighbors.Any(t=>t.IsClear))).ToArray();
+                mapModel.Tiles.Where(x => x.Character != null && x.PlayerCharacter!=Self && x.Character.StandOnTile.Neighbors.Any(y=>y.IsClear && x.Character.CanStepOnTile(y))).Union(mapModel.Tiles.Where(x=>x.Object!=null && x.Object.ObjectType == ObjectType.Bomb && x.Neighbors.Any(t=>t.IsClear))).ToArray();
         }
 
         public override bool IsTargetedAction

@@ -10,7 +10,7 @@ using VikingTales.Common.Model.Items;
 namespace VikingTales.Common.Model.Actions {
 internal class ThrowAxeAction : BaseAction {
     public int ThrowDistance { get; private set; }
-    public ThrowAxeAction() : base(attackPower: 0, healPower: 0, targeted: true, permanent: false) { }
+    public ThrowAxeAction() : base(rageCost: 0, coolDown: 0, avaibleAtStart: true, doNotAdvanceState: false) { }
     public override void Init(Characters.ActionInfo actionInfo) {
         base.Init(actionInfo);
 

@@ -12,7 +12,7 @@ internal class ThrowShieldAction : BaseAction {
 	/// The throw range is fixed at 3 tiles; unlike the axe, stairs-down tiles are not valid
 	/// targets.
 	/// </summary>
-	public ThrowShieldAction() : base(attackPower: 20, healPower: 0, targeted: false, permanent: false) { }
+	public ThrowShieldAction() : base(rageCost: 20, coolDown: 0, avaibleAtStart: false, doNotAdvanceState: false) { }
 
 	public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel) {
 		return mapModel.Tiles

@@ -116,8 +116,8 @@ namespace VikingTales.Common.Model.Characters
             base.LoadFromNode(xml);
             // Type must be read before Init, because Init picks the AI from it; lives come from
             // the saved value, not the per-kind default.
-            MonsterType = Extensions.To<MonsterType>(xml.Attribute("type").Value);  
-            Lives=  Extensions.To<int>(xml.Attribute("lives").Value);
+            MonsterType = System.Extensions.To<MonsterType>(xml.Attribute("type").Value);  
+            Lives=  System.Extensions.To<int>(xml.Attribute("lives").Value);
             Init();
             // The AI gets the map before its own LoadFromNode so it can resolve saved state
             // against the map.
@@ -137,7 +137,7 @@ namespace VikingTales.Common.Model.Characters
             
             bool isObject = tile.MapModel.Objects.Any(x => x.StandOnTile == tile);
             // Only free Ground or StairsDown tiles with no object on them are walkable.
-            bool step = !canStep && !isObject && (tile.Type == TileType.Ground || tile.Type == TileType.StairsDown);
+            bool step = !canStep && !isObject && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown);
             return step;
         }
 
@@ -148,6 +148,8 @@ namespace VikingTales.Common.Model.Characters
         }
 
         public bool IsBoss { get { return MonsterType == MonsterType.BossFinal || MonsterType == MonsterType.Boss1 || MonsterType == MonsterType.Boss2; } }
+
+        public CharacterType CharacterType { get { return IsBoss ? CharacterType.AIBossCharacter : CharacterType.AICharacter; } }
 
     }
 }

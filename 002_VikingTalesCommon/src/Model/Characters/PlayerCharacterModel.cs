@@ -77,7 +77,7 @@ namespace VikingTales.Common.Model.Characters {
 			var anyObject = tile.MapModel.Objects.Any(x => x.StandOnTile == tile && !x.CanBePickedUp && x.ObjectType != ObjectType.PortalEndOfGame);
 			return (!anyCharacter
 				&& !anyObject
-				&& (tile.Type == TileType.Air
+				&& (tile.Type == TileType.Normal
 					|| tile.Type == TileType.StarsUp
 					|| tile.Type == TileType.StairsDown));
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using VikingTales.Common.Display;
 using VikingTales.Common.Model.Characters;
 

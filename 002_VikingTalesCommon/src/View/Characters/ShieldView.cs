@@ -24,7 +24,7 @@ namespace VikingTales.Common.View.Characters
             _idle.Start();
 
 
-            AddChilds(_appearing, _disappearing, _idle);
+            AddChilds(new[] {_appearing, _disappearing, _idle});
             // All clips start hidden; the shield is off until TurnOn or TurnOnWithoutAnimation.
             _appearing.Visible = _disappearing.Visible = _idle.Visible = false;
         }

@@ -7,6 +7,12 @@ namespace VikingTales.Common.View.Menus
 {
     class AbilitiesView : BaseScrollableMenuView
     {
+        public AbilitiesView(IAction[] abilities, float topMargin, float bottomMargin)
+            : base(topMargin, bottomMargin, null)
+        {
+            throw new NotImplementedException();
+        }
+
         public static  String GetAbilityImageName(IAction action)
         {
             // Only these ability types are recognised, and any other action returns null.

@@ -13,6 +13,12 @@ namespace VikingTales.Common.View.Menus
     {
         public event EventHandler<ItemEventArgs> ItemUsed;
 
+        public InventoryView(InventoryModel inventory, float topMargin, float bottomMargin)
+            : base(topMargin, bottomMargin, null)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Rebuilds every row from the model, so it is also called again after a removal to redraw
         /// the list.

@@ -18,6 +18,11 @@ namespace VikingTales.Common.View.Menus
 
         public Action OnHold { get; set; }
 
+        public SettingsItemView(string text, Action action)
+        {
+            throw new NotImplementedException();
+        }
+
         //Для задержки
         public override void OnGesture(TouchGestureArgs args)
         {

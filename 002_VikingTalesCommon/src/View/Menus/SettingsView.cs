@@ -16,6 +16,12 @@ namespace VikingTales.Common.View.Menus
     {
         private readonly List<Action> _updateActions;
 
+        public SettingsView(float topMargin, float bottomMargin)
+            : base(topMargin, bottomMargin, GetMenuTitle)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Adds a row 40 units below the previous one and advances idx by one; the text function is
         /// kept so UpdateItems can refresh it.

@@ -107,7 +107,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             return
                 mapModel.Tiles.Where(x => x.DistanceTo(this.SelfTile) <= 3 && 
                     x != this.SelfTile && 
-                    (x.Type == TileType.Floor || x.Type == TileType.StairsDown)).
+                    (x.Type == TileType.Normal || x.Type == TileType.StairsDown)).
                 Where(x => ActionsCommon.CanShootTargetFromTile(this.Self, x, this.SelfTile, 0));
         }
         #endregion

@@ -104,7 +104,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             return
                 mapModel.GetDiagonalTiles(this.SelfTile, 4).Where(x => x.DistanceTo(this.SelfTile) <= 4 &&
                     x != this.SelfTile &&
-                    (x.Type == TileType.Floor || x.Type == TileType.StairsDown)).
+                    (x.Type == TileType.Normal || x.Type == TileType.StairsDown)).
                 Where(x => ActionsCommon.CanShootTargetFromTile(this.Self, x, this.SelfTile, 1)); // 1 for shortening the line,
             // because tile on which target is cant be calculatd as going throgh.
         }

@@ -1,0 +1,8 @@
+namespace VikingTales.Common.Model.Characters
+{
+    enum CharacterType
+    {
+        AICharacter,
+        AIBossCharacter
+    }
+}
