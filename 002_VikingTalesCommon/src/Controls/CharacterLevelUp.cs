@@ -29,9 +29,54 @@ namespace VikingTales.Common.Controls
 
 		private DisplayObjectContainer _itemDragContainer;
 
+		/// <summary>
+		/// The handlers read Game1.PlayerInfo, so it is set to this panel's hero while the rows are
+		/// built and again before each choice runs, as every panel is built before the first shows.
+		/// </summary>
 		public CharacterLevelUp( PlayerCharInfo playerInfo )
 		{
-			throw new NotImplementedException( );
+			Game1.PlayerInfo = playerInfo;
+			Func<Action, Action> forHero = a => ( ) =>
+			{
+				Game1.PlayerInfo = playerInfo;
+				a( );
+			};
+
+			var back = new SpriteDisplayObject( "interface/menu_back" );
+			AddChild( back );
+			Y = ( Game1.ScaledDisplayHeight - back.Height * Game1.ScreenPoint ) / 2;
+			AddChild( new TextBlock( back.Width ) { Text = LocalResources.Prayer_CHOOSEYOURGIFT, TextColor = Color.White, TextHAlignment = TextHAlignment.Center, FontSize = 16 }, 0f, 8f );
+
+			// Tapping the hero lists the abilities he already has.
+			Button = new Button( playerInfo.Type.ToIconName( ) );
+			Button.ClickEventHandler += ( s, e ) => forHero( getAbilities )( );
+			AddChild( Button, 17f, 34f );
+			AddChild( new TextBlock( 140 ) { Text = playerInfo.Type.ToName( ) + " " + LocalResources.Prayer_Prays, TextColor = Colors.Yellow1, FontSize = 14 }, 50f, 44f );
+
+			var clip = new DisplayObjectContainer { ClipHeight = 232 };
+			AddChild( clip, 17f, 80f );
+			_itemDragContainer = new DisplayObjectContainer( );
+			clip.AddChild( _itemDragContainer );
+
+			foreach ( var ability in hasAbilities( ) )
+			{
+				var a = ability;
+				AddItem( a.Item1, AbilitiesView.GetAbilityImageName( a.Item4.Action ), forHero( ( ) => useAbility( a ) ), a.Item3, null, null, a.Item4.Action.Name );
+			}
+			foreach ( var info in GetPossilbeUpgrades( ).ToArray( ) )
+			{
+				var x = info;
+				AddItem( LocalResources.Prayer_UPGRADE + " " + x.Action.Name, AbilitiesView.GetAbilityImageName( x.Action ), forHero( ( ) =>
+				{
+					levelUp( x );
+					RaiseDone( );
+				} ), x.Action.DescriptionLevelUp, null, null, x.Action.Name ).TextBlock.TextColor = Colors.ActionUpgradeable.ToColor( );
+			}
+			AddItem( LocalResources.Prayer_INCREASELIVES, "interface/heart_full", forHero( double_lives_Click1 ), LocalResources.Prayer_IncreaseLivesDesc );
+			AddItem( LocalResources.Prayer_RESTORELIVES, "interface/heart_empty", forHero( useAbilities ), LocalResources.Prayer_RestoresAllSpentLives );
+			AddItem( LocalResources.Prayer_INCREASERAGE, "inventory/rune_of_rage", forHero( double_rage_Click ), LocalResources.Prayer_IncreaseRageDesc );
+			AddItem( LocalResources.Prayer_EXPANDINVENTORY, "interface/inventory_button_enabled", forHero( double_lives_Click ), LocalResources.Prayer_ExpandInventoryDesc );
+			AddItem( LocalResources.Prayer_NOTHANKS, null, forHero( decline_Click ), LocalResources.Prayer_NoThanksDesc );
 		}
 
 		public ScrollableMenuItem AddItem( string text, string imgName, Action action, string description = null, Action onImageHold = null, Action onRemove = null, string descriptionName = null )

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
 using VikingTales.Common.Display;
+using VikingTales.Common.Localization;
 using VikingTales.Common.Model.Characters;
 
 namespace VikingTales.Common.Controls
@@ -110,6 +112,57 @@ namespace VikingTales.Common.Controls
             base.Close();
 	    }
 
+		/// <summary>
+		/// The title, GameStatistics' score lines (label on the left, value on the right; the victory
+		/// bonus only after the portal) with the record flags, and the name field with its hint.
+		/// addText(text, height, isRight) adds a line at height points. EndGamePopup shares it.
+		/// </summary>
+		internal static TextEdit AddScore(DisplayObjectContainer content, Func<string, float, bool, TextBlock> addText, string title)
+		{
+			var game = Game1.Instance;
+			var stats = game.GameState.GameStatistics;
+			var score = stats.GetTotalScore();
+			var titleText = addText(title, 30, false);
+			titleText.FontSize = 32 * game.ScreenPoint;
+			titleText.TextHAlignment = TextHAlignment.Center;
+
+			var lines = new List<Tuple<string, string>>
+			{
+				Tuple.Create(LocalResources.Popup_Level, stats.Level.ToString()),
+				Tuple.Create(LocalResources.Popup_BaseScore, stats.BaseScore.ToString()),
+				Tuple.Create(LocalResources.Popup_PrayerBonus, "x" + stats.PrayerBonus.ToString("0.00"))
+			};
+			if (stats.UsedPortalEndOfGame)
+				lines.Add(Tuple.Create(LocalResources.Popup_VictoryBonus, "x" + stats.VictoryBonus.ToString("0.00")));
+			lines.Add(Tuple.Create(LocalResources.Popup_TotalScore, score.ToString()));
+			if (stats.IsNewPersonalRecord)
+				lines.Add(Tuple.Create(LocalResources.Popup_NewPersonalRecord, ""));
+			if (stats.IsNewGlobalRecord)
+				lines.Add(Tuple.Create(LocalResources.Popup_NewGlobalRecord, ""));
+
+			var y = 120f;
+			foreach (var line in lines)
+			{
+				addText(line.Item1, y, false);
+				addText(line.Item2, y, true);
+				y += 30;
+			}
+
+			addText(LocalResources.Popup_EnterYourName, y + 20, false).TextHAlignment = TextHAlignment.Center;
+			var x = game.ScaledDisplayWidth * 0.2f;
+			var nameEdit = new TextEdit(game.ScaledDisplayWidth * 0.6f, 30 * game.ScreenPoint)
+			{
+				Text = game.Persistent.Name,
+				TextColor = Colors.Yellow1,
+				TextHAlignment = TextHAlignment.Center,
+				FontSize = 18 * game.ScreenPoint
+			};
+			content.AddChild(new RectangleShape(nameEdit.Width, nameEdit.Height, Color.Gray), x, (y + 50) * game.ScreenPoint);
+			content.AddChild(nameEdit, x, (y + 50) * game.ScreenPoint);
+			addText(LocalResources.Popup_TapToContinue, y + 110, false).TextHAlignment = TextHAlignment.Center;
+			return nameEdit;
+		}
+
 	    public override void OnTouch(TouchGestureArgs state)
 		{
 			state.IsHandled = true;
@@ -118,6 +171,15 @@ namespace VikingTales.Common.Controls
 		private partial class Content : DisplayObjectContainer
 		{
 		    public TextEdit NameEdit { get; private set; }
+
+		    public Content()
+		    {
+		        // The hero whose death ended the game.
+		        var fallen = Game1.Instance.GameState.PlayerInfo.ActivePlayers.FirstOrDefault(x => x.Lives <= 0);
+		        if (fallen != null)
+		            _AddText(fallen.Type.ToName() + " " + LocalResources.Popup_HasFallen, 80, false, null, false, 0.8f, true);
+		        NameEdit = AddScore(this, (text, height, isRight) => _AddText(text, height, false, null, isRight), LocalResources.DeathPopup_DEFEAT);
+		    }
 
 		    /// <summary>
 		    /// width is a fraction of the screen width and the block is centred horizontally; e.g.

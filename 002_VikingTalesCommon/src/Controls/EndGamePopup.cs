@@ -26,6 +26,11 @@ namespace VikingTales.Common.Controls
                 private set;
             }
 
+            public Content()
+            {
+                NameEdit = DeathPopup.AddScore(this, (text, height, isRight) => _AddText(text, height, false, null, isRight), LocalResources.EndGamePopup_VICTORY);
+            }
+
             /// <summary>
             /// width is a fraction of the display width and the block is centred by offsetting it
             /// by half the remainder. With width 0.8, left is 0.1. height is the vertical offset in

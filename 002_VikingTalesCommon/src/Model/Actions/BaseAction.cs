@@ -18,7 +18,17 @@ namespace VikingTales.Common.Model.Actions
             CoolDownRemains = xml.Attribute("cooldown").Value.To<int>();
         }
 
-        public string NameWithState { get { throw new NotImplementedException(); } }
+        /// <summary>
+        /// The name, followed by the reasons the action can't be used now, e.g. "Throw Axe (No axe)".
+        /// </summary>
+        public string NameWithState
+        {
+            get
+            {
+                var reasons = string.Join(", ", UnAvaibalityReasons);
+                return reasons.Length == 0 ? Name : Name + " (" + reasons + ")";
+            }
+        }
 
         public virtual void SaveToNode(System.Xml.Linq.XElement xml)
         {
@@ -166,9 +176,23 @@ namespace VikingTales.Common.Model.Actions
         {
         }
 
+        /// <summary>
+        /// Raises the ActionInfo value that Init derives Level from by one and reads it back.
+        /// </summary>
+        protected void LevelUp(string key, int value)
+        {
+            ActionInfo.SetValue(key, value + 1);
+            Init(ActionInfo);
+        }
+
+        /// <summary>
+        /// Unlocks an action that starts locked; "isActive" is kept in ActionInfo, so Init reads it
+        /// back after a load.
+        /// </summary>
         public void Activate()
         {
-            throw new NotImplementedException();
+            ActionInfo.SetValue("isActive", true);
+            IsActive = true;
         }
 
         public virtual void Init(ActionInfo actionInfo)

@@ -49,6 +49,10 @@ namespace VikingTales.Common.Model.Actions {
 			}
 		}
 
+		public override void LevelUp() {
+			this.LevelUp("level", this._level);
+		}
+
 		public override void Init(ActionInfo actionInfo) {
 			base.Init(actionInfo);
 			// A missing level counts as 0, so the cost is the starting cost; level 2 with step 2

@@ -26,6 +26,11 @@ namespace VikingTales.Common.Model.Actions
 
         public int LeapDistance { get; private set; }
 
+        public override void LevelUp()
+        {
+            LevelUp("leapDistance", LeapDistance);
+        }
+
         public override int Level
         {
             get

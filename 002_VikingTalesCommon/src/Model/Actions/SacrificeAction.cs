@@ -20,6 +20,11 @@ namespace VikingTales.Common.Model.Actions
 
         public int LivesHeal { get; private set; }
 
+        public override void LevelUp()
+        {
+            LevelUp("livesHeal", LivesHeal);
+        }
+
         public override int Level
         {
             get { return LivesHeal; }

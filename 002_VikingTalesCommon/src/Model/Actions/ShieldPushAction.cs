@@ -34,6 +34,17 @@ namespace VikingTales.Common.Model.Actions
             get { return 3; }
         }
 
+        /// <summary>
+        /// Distance and force go up in turn, distance first.
+        /// </summary>
+        public override void LevelUp()
+        {
+            if (Distance <= Force)
+                LevelUp("distance", Distance);
+            else
+                LevelUp("force", Force);
+        }
+
         public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel)
         {
             return mapModel.Tiles.Where(x => MapModel.Distance(x, SelfTile) == 1 && x != SelfTile && (x.Type == TileType.Normal || x.Type == TileType.StairsDown));

@@ -19,6 +19,11 @@ namespace VikingTales.Common.Model.Actions
 
         public int WolfLives { get; private set; }
 
+        public override void LevelUp()
+        {
+            LevelUp("wolfLives", WolfLives);
+        }
+
         public override int Level
         {
             // With the default of 2 wolf lives the level is 1, and MaxLevel 3 corresponds to 4

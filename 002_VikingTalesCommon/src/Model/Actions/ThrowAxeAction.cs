@@ -34,6 +34,10 @@ internal class ThrowAxeAction : BaseAction {
         get { return 3; }
     }
 
+    public override void LevelUp() {
+        LevelUp("throwDistance", ThrowDistance);
+    }
+
     public override IEnumerable<TileModel> GetAttackableTiles(MapModel mapModel) {
         // Targets are tiles within ThrowDistance, excluding the thrower's own tile, that are plain
         // floor or stairs down and reachable by a clear shot.

@@ -10,7 +10,17 @@ namespace VikingTales.Common.View.Menus
         public AbilitiesView(IAction[] abilities, float topMargin, float bottomMargin)
             : base(topMargin, bottomMargin, null)
         {
-            throw new NotImplementedException();
+            // One row per ability: its name and state over its rage cost and cooldown. A row that
+            // can't be used now is greyed and ignores taps; a hold shows the description.
+            foreach (var action in abilities)
+            {
+                var a = action;
+                var text = a.NameWithState + "\n" + LocalResources.Abilities_Rage + " " + a.RageCost + ", " + LocalResources.Abilities_Cooldown + " " + a.CoolDown;
+                var item = AddItem(text, GetAbilityImageName(a), () => _OnAbility(a), a.Description, null, null, a.Name);
+                item.IsEnabled = a.IsEnabled;
+                if (!item.IsEnabled)
+                    item.TextBlock.TextColor = "a59785".ToColor();
+            }
         }
 
         public static  String GetAbilityImageName(IAction action)

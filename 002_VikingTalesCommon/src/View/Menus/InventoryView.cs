@@ -14,9 +14,9 @@ namespace VikingTales.Common.View.Menus
         public event EventHandler<ItemEventArgs> ItemUsed;
 
         public InventoryView(InventoryModel inventory, float topMargin, float bottomMargin)
-            : base(topMargin, bottomMargin, null)
+            : base(topMargin, bottomMargin, () => LocalResources.Interface_INVENTORY)
         {
-            throw new NotImplementedException();
+            _Init(inventory);
         }
 
         /// <summary>
