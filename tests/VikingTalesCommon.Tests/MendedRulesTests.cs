@@ -1,0 +1,203 @@
+using System;
+using System.Linq;
+using TinyTween;
+using VikingTales.Common;
+using VikingTales.Common.Model;
+using VikingTales.Common.Model.Actions;
+using VikingTales.Common.Model.Actions.ItemAction;
+using VikingTales.Common.Model.Characters;
+using Xunit;
+
+namespace VikingTalesCommon.Tests
+{
+    /// <summary>
+    /// Rules of the first commit whose code was mended to compile: walkability and targets on
+    /// TileType.Normal, the action constructors, lines of fire, the pushable bomb, and the tween,
+    /// colour and tutorial numbers the other parts rest on. None of them needs Game1.
+    /// </summary>
+    public class MendedRulesTests
+    {
+        // A hexagonal map of Normal tiles in axial coordinates around (0,0).
+        static MapModel Map(int radius = 4)
+        {
+            var map = new MapModel();
+            for (int x = -radius; x <= radius; x++)
+                for (int y = -radius; y <= radius; y++)
+                    if (Math.Abs(x + y) <= radius)
+                        map.TilesAdd(new TileModel(map) { X = x, Y = y });
+            return map;
+        }
+
+        static PlayerCharacterModel Hero(MapModel map, int x, int y)
+        {
+            var hero = new PlayerCharacterModel(map) { StandOnTile = map.GetTile(x, y) };
+            map.PlayerCharacters.Add(hero);
+            return hero;
+        }
+
+        static AICharacterModel Monster(MapModel map, MonsterType type, int x, int y)
+        {
+            var monster = new AICharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
+            map.AICharacterAdd(monster);
+            return monster;
+        }
+
+        static BaseAction Action(Type type, PlayerCharacterModel self, int level = 0)
+        {
+            var info = new ActionInfo { ActionType = type };
+            info.SetValue("level", level);
+            return info.CreateAction(self);
+        }
+
+        [Theory]
+        [InlineData(null, TileType.Normal, true)]
+        [InlineData(null, TileType.StairsDown, true)]
+        [InlineData(null, TileType.Wall, false)]
+        [InlineData(null, TileType.Hole, false)]
+        [InlineData(MonsterType.Archer, TileType.Normal, true)]
+        [InlineData(MonsterType.Archer, TileType.Wall, false)]
+        [InlineData(MonsterType.Archer, TileType.Hole, false)]
+        public void CanStepOnTile_HeroAndMonsterWalkOnNormalTilesOnly(object monster, object tileType, bool expected)
+        {
+            var map = Map(2);
+            CharacterModel walker = monster == null ? Hero(map, 0, 0) : Monster(map, (MonsterType)monster, 0, 0);
+            var tile = map.GetTile(1, 0);
+            tile.Type = (TileType)tileType;
+
+            Assert.Equal(expected, walker.CanStepOnTile(tile));
+        }
+
+        [Theory]
+        [InlineData(typeof(ShieldPushAction), 1)]
+        [InlineData(typeof(ShieldBashAction), 1)]
+        [InlineData(typeof(ThrowDaggerAction), 3)]
+        [InlineData(typeof(ThrowSpearAction), 4)]
+        public void HeroActionTargets_NormalTileInRange_NotWall(Type actionType, int range)
+        {
+            var map = Map();
+            var action = Action(actionType, Hero(map, 0, 0));
+            map.GetTile(range, 0).Type = TileType.Wall;
+
+            var targets = action.GetAttackableTiles(map).ToArray();
+
+            Assert.Contains(map.GetTile(0, range), targets);
+            Assert.DoesNotContain(map.GetTile(range, 0), targets);
+        }
+
+        /// <summary>
+        /// The hero's own tile ends the line and must not block the shot; a character standing
+        /// between does (for the lich, only a hero blocks).
+        /// </summary>
+        [Theory]
+        [InlineData(MonsterType.Archer)]
+        [InlineData(MonsterType.Lich)]
+        [InlineData(MonsterType.Boss2)]
+        public void MonsterRangedAttack_HitsHeroOnNormalTile_NotWallOrPastAHero(object monsterType)
+        {
+            var map = Map();
+            var monster = Monster(map, (MonsterType)monsterType, 0, 0);
+            var target = Hero(map, 0, 3);
+            Hero(map, -1, 1);
+            Hero(map, -3, 3);
+            map.GetTile(3, 0).Type = TileType.Wall;
+
+            var targets = monster.AI.GetAttackableTiles(map).ToArray();
+
+            Assert.Contains(target.StandOnTile, targets);
+            Assert.DoesNotContain(map.GetTile(3, 0), targets);
+            Assert.DoesNotContain(map.GetTile(-3, 3), targets);
+        }
+
+        /// <summary>
+        /// Each mended constructor call gives the starting rage cost, no cooldown, the lock at
+        /// start, the number of levels, and the minimum cost reached at the last level.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(StompAction), 70, false, 3, 30)]
+        [InlineData(typeof(ThrowShieldAction), 20, false, 0, 20)]
+        [InlineData(typeof(ThrowAxeAction), 0, true, 3, 0)]
+        [InlineData(typeof(MassHealAction), 100, false, 4, 40)]
+        [InlineData(typeof(RestoreRageAction), 100, false, 3, 50)]
+        [InlineData(typeof(ShieldBashAction), 40, true, 3, 20)]
+        [InlineData(typeof(ShieldSwingAction), 100, false, 3, 60)]
+        [InlineData(typeof(StoneSkinAction), 50, true, 3, 10)]
+        [InlineData(typeof(TelekinesisAction), 60, false, 3, 20)]
+        public void MendedActionConstructors_GiveTheCallersCostCooldownLockAndLevels(Type actionType, int rageCost, bool activeAtStart, int maxLevel, int minRageCost)
+        {
+            var hero = Hero(Map(1), 0, 0);
+            var action = Action(actionType, hero);
+
+            Assert.Equal(rageCost, action.RageCost);
+            Assert.Equal(0, action.CoolDown);
+            Assert.Equal(activeAtStart, action.IsActive);
+            Assert.Equal(maxLevel, action.MaxLevel);
+            Assert.False(action.DoNotAdvanceState);
+            Assert.Equal(minRageCost, Action(actionType, hero, Math.Max(maxLevel - 1, 0)).RageCost);
+        }
+
+        [Fact]
+        public void Bomb_IsWhatTelekinesisTargetsAndShieldPushMoves()
+        {
+            var map = Map();
+            var hero = Hero(map, 0, 0);
+            map.ActiveCharacter = hero;
+            var bomb = new ObjectModel(map) { ObjectType = ObjectType.Bomb, StandOnTile = map.GetTile(0, 2) };
+            var barrel = new ObjectModel(map) { ObjectType = ObjectType.BarrelClosed, StandOnTile = map.GetTile(2, 0) };
+            map.Objects.Add(bomb);
+            map.Objects.Add(barrel);
+
+            var targets = Action(typeof(TelekinesisAction), hero).GetAttackableTiles(map).ToArray();
+            Assert.Contains(bomb.StandOnTile, targets);
+            Assert.DoesNotContain(barrel.StandOnTile, targets);
+
+            bomb.StandOnTile = map.GetTile(0, 1);
+            var pushed = ShieldPushAction.PushCharOrObj(hero, bomb, map);
+            Assert.Equal(map.GetTile(0, 2), bomb.StandOnTile);
+            // A free Normal tile takes the bomb without a bump, so it does not go off.
+            Assert.Equal(new[] { MapEventType.Empty, MapEventType.Move }, pushed.AllEvents.Select(e => e.Type));
+        }
+
+        [Fact]
+        public void Tween_FollowsEasedProgressAndStopsAtTheEndValue()
+        {
+            var tween = new FloatTween();
+            tween.Start(0, 100, 1000, ScaleFuncs.QuadraticEaseInOut);
+
+            tween.Update(250);
+            Assert.Equal(12.5f, tween.CurrentValue, 3);
+            Assert.Equal(TweenState.Running, tween.State);
+
+            tween.Update(1000);
+            Assert.Equal(100f, tween.CurrentValue);
+            Assert.Equal(TweenState.Stopped, tween.State);
+        }
+
+        [Theory]
+        [InlineData("d69c41", 214, 156, 65, 255)]
+        [InlineData("00dcdcdc", 220, 220, 220, 0)]
+        public void ToColor_ReadsRgbAndAlphaFirstHex(string hex, int r, int g, int b, int a)
+        {
+            var color = hex.ToColor();
+
+            Assert.Equal(new[] { r, g, b, a }, new int[] { color.R, color.G, color.B, color.A });
+        }
+
+        /// <summary>
+        /// BattleAssist (4, 6), MapModel.LoadFromNode (8, 11), BomberAI and MapView (16) and the
+        /// chest drop (18) compare plain numbers with the stages the tutorial script names.
+        /// </summary>
+        [Theory]
+        [InlineData(TutorialStages.T1_4, 4)]
+        [InlineData(TutorialStages.T1_6, 6)]
+        [InlineData(TutorialStages.T2_1, 8)]
+        [InlineData(TutorialStages.T2_4, 11)]
+        [InlineData(TutorialStages.T3_4, 16)]
+        [InlineData(TutorialStages.T4_1, 18)]
+        [InlineData(TutorialStage.Inventory_UseItem, 21)]
+        [InlineData(TutorialStage.ShieldPush_Description, 16)]
+        public void TutorialStageNumbers_MatchTheNumbersTheCodeCompares(object stage, int number)
+        {
+            Assert.Equal(number, Convert.ToInt32(stage));
+        }
+    }
+}
