@@ -261,7 +261,10 @@ namespace VikingTales.Common
                 GestureType.HorizontalDrag |
                 GestureType.Flick |
                 GestureType.DoubleTap |
-                GestureType.Pinch;
+                GestureType.Pinch |
+                GestureType.Hold |
+                GestureType.FreeDrag |
+                GestureType.DragComplete;
 
             // Mouse input is reported as touches and gestures, so desktop play uses the same input
             // path as touch.
@@ -374,6 +377,7 @@ namespace VikingTales.Common
 
         protected override void Update(GameTime gameTime)
         {
+            _HandleInput();
             base.Update(gameTime);
         }
 
@@ -503,7 +507,7 @@ namespace VikingTales.Common
         {
             Service.RemoveFullVersionPurchase();
 
-            Persistent.IsBought = true;
+            Persistent.IsBought = false;
             Persistent.Save();
         }
 

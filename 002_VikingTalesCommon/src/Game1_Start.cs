@@ -1,6 +1,17 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
+using VikingTales.Common.Common;
+using VikingTales.Common.Display;
+using VikingTales.Common.Model;
 using VikingTales.Common.Model.Characters;
+using VikingTales.Common.Screens;
 
 namespace VikingTales.Common
 {
@@ -12,6 +23,120 @@ namespace VikingTales.Common
         public event EventHandler<CancelEventArgs> AndroidPressBack;
 
         internal PlayerCharInfo PlayerInfo { get; set; }
+
+        private bool _escapeDown;
+
+        /// <summary>
+        /// Registrar.Service must be set first: the saved settings and the saved game are loaded
+        /// here, before Initialize.
+        /// </summary>
+        public Game1()
+        {
+            Instance = this;
+            graphics = new GraphicsDeviceManager(this)
+            {
+                PreferredBackBufferWidth = 540,
+                PreferredBackBufferHeight = 960,
+                SupportedOrientations = DisplayOrientation.Portrait
+            };
+            graphics.PreparingDeviceSettings += prepareAction;
+            graphics.DeviceCreated += (s, e) => _SetDisplayMetrics();
+            Content.RootDirectory = "Content";
+            IsMouseVisible = true;
+            Platform = Platform.Windows;
+            IsDesktop = true;
+            // A desktop window shows the game unscaled.
+            Scale = 1;
+
+            Lock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
+            Counter = new FrameCounter();
+            TweenManager = new TweenManager();
+            Components.Add(TweenManager);
+
+            Persistent = new Persistent();
+            Persistent.Load();
+            CultureInfo = new CultureInfo(Persistent.CultureCode);
+            IntroOnce = true;
+
+            GameState = new GameState();
+            GameState.Load();
+
+            Activated += (s, e) => OnResume();
+            Deactivated += (s, e) => OnPause();
+        }
+
+        /// <summary>
+        /// Runs once the device exists, before Initialize lays out the first screen.
+        /// </summary>
+        private void _SetDisplayMetrics()
+        {
+            DisplayWidth = GraphicsDevice.PresentationParameters.BackBufferWidth;
+            DisplayHeight = GraphicsDevice.PresentationParameters.BackBufferHeight;
+            ScaledDisplayWidth = DisplayWidth / Scale;
+            ScaledDisplayHeight = DisplayHeight / Scale;
+            // One point is a pixel of the 320x568 layout that TargetWidth x TargetHeight doubles.
+            ScreenPoint = Math.Min(ScaledDisplayWidth / (TargetWidth / 2), ScaledDisplayHeight / (TargetHeight / 2));
+        }
+
+        /// <summary>
+        /// Hands this frame's touches, gestures, wheel and Escape key to the active screen.
+        /// </summary>
+        private void _HandleInput()
+        {
+            if (ScreenManager == null || _isPaused)
+                return;
+
+            var mapScreen = ScreenManager.ActiveScreen as MapScreen;
+            foreach (var touch in TouchPanel.GetState())
+                ScreenManager.OnTouch(new TouchGestureArgs(touch));
+
+            while (TouchPanel.IsGestureAvailable)
+            {
+                var gesture = TouchPanel.ReadGesture();
+                if (gesture.GestureType == GestureType.Pinch && mapScreen != null)
+                {
+                    var distance = Vector2.Distance(gesture.Position, gesture.Position2);
+                    if (!_pinching)
+                    {
+                        _pinching = true;
+                        _pinchInitialDistance = distance;
+                        _startScale = mapScreen.MapView.Scale;
+                        mapScreen.StartZoom();
+                    }
+                    _Zoom(mapScreen, _startScale * distance / _pinchInitialDistance);
+                    continue;
+                }
+                if (gesture.GestureType == GestureType.PinchComplete && _pinching)
+                {
+                    _pinching = false;
+                    mapScreen?.StopZoom();
+                    continue;
+                }
+                ScreenManager.OnGesture(new TouchGestureArgs(gesture));
+            }
+
+            var wheel = Mouse.GetState().ScrollWheelValue;
+            if (wheel != _scrollWheelVal && mapScreen != null)
+            {
+                mapScreen.StartZoom();
+                _Zoom(mapScreen, mapScreen.MapView.Scale * (float)Math.Pow(1.1, (wheel - _scrollWheelVal) / 120));
+                mapScreen.StopZoom();
+            }
+            _scrollWheelVal = wheel;
+
+            var escapeDown = Keyboard.GetState().IsKeyDown(Keys.Escape);
+            if (escapeDown && !_escapeDown && AndroidPressBack != null)
+                AndroidPressBack(this, new CancelEventArgs());
+            _escapeDown = escapeDown;
+        }
+
+        /// <summary>
+        /// The map zooms between half and three times the scale that fits it to the display.
+        /// </summary>
+        private void _Zoom(MapScreen mapScreen, float scale)
+        {
+            mapScreen.ModifyZoom(scale - mapScreen.MapView.Scale, ZoomScale / 2, MathHelper.Clamp(scale, ZoomScale / 2, ZoomScale * 3));
+        }
 
         public bool UpdateTopScore()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using Microsoft.Xna.Framework;
@@ -54,14 +55,52 @@ namespace VikingTales.Common
             Registrar.Service.SaveFile("persistent", bin);
         }
 
-        public void SaveToNode(XElement xml)
+        /// <summary>
+        /// First-run settings: music on, a new player key and empty score records.
+        /// </summary>
+        public Persistent()
         {
-            throw new NotImplementedException();
+            CultureCode = "en-US";
+            IsMusicEnabled = true;
+            UniqueKey = Guid.NewGuid().ToString("N");
+            FirstRun = true;
+            TopScoreInfo = new ScoreInfo();
+            TopLevelScoreInfo = new ScoreInfo();
         }
 
+        public void SaveToNode(XElement xml)
+        {
+            Func<string, IEnumerable<ScoreInfo>, XElement> scores = (name, list) =>
+                list == null ? null : new XElement(name, list.Select(x => x.ToXml("score")));
+            xml.Add(Name == null ? null : new XAttribute("name", Name),
+                new XAttribute("cultureCode", CultureCode), new XAttribute("isMusicEnabled", IsMusicEnabled),
+                new XAttribute("uniqueKey", UniqueKey), new XAttribute("tutorialEnabled", TutorialEnabled),
+                new XAttribute("firstRun", FirstRun), new XAttribute("isBought", IsBought),
+                TopScoreInfo.ToXml("topScore"), TopLevelScoreInfo.ToXml("topLevelScore"),
+                scores("highscoresByScores", HighscoresByScores), scores("highscoresByLevel", HighscoresByLevel),
+                scores("lowscoresByScores", LowscoresByScores), scores("lowscoresByLevel", LowscoresByLevel));
+        }
+
+        /// <summary>
+        /// What the node does not hold keeps its current value.
+        /// </summary>
         public void LoadFromNode(XElement xml)
         {
-            throw new NotImplementedException();
+            Func<string, IEnumerable<ScoreInfo>, IEnumerable<ScoreInfo>> scores = (name, list) =>
+                xml.Element(name) == null ? list : xml.Element(name).Elements("score").Select(x => new ScoreInfo().Load(x)).ToArray();
+            Name = xml.GetAttributeValue("name", Name);
+            CultureCode = xml.GetAttributeValue("cultureCode", CultureCode);
+            IsMusicEnabled = xml.GetAttributeValue("isMusicEnabled", IsMusicEnabled);
+            UniqueKey = xml.GetAttributeValue("uniqueKey", UniqueKey);
+            TutorialEnabled = xml.GetAttributeValue("tutorialEnabled", TutorialEnabled);
+            FirstRun = xml.GetAttributeValue("firstRun", FirstRun);
+            IsBought = xml.GetAttributeValue("isBought", IsBought);
+            TopScoreInfo = xml.Element("topScore") == null ? TopScoreInfo : new ScoreInfo().Load(xml.Element("topScore"));
+            TopLevelScoreInfo = xml.Element("topLevelScore") == null ? TopLevelScoreInfo : new ScoreInfo().Load(xml.Element("topLevelScore"));
+            HighscoresByScores = scores("highscoresByScores", HighscoresByScores);
+            HighscoresByLevel = scores("highscoresByLevel", HighscoresByLevel);
+            LowscoresByScores = scores("lowscoresByScores", LowscoresByScores);
+            LowscoresByLevel = scores("lowscoresByLevel", LowscoresByLevel);
         }
 
         public void Load()

@@ -7,7 +7,8 @@ namespace VikingTales.Common.Model
 	{
 		public void Generate()
 		{
-			throw new NotImplementedException();
+			// Interim board until the level generator of issue 6 lands.
+			_GenerateLevel5();
 		}
 
 		public MapUpdateResult UpdateState()

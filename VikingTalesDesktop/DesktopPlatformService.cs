@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Threading.Tasks;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Input;
+using VikingTales.Common;
+using VikingTales.Common.Common.Sounds;
+using VikingTales.Common.Dependency;
+using VikingTales.Stubs.Store;
+
+namespace VikingTales.Desktop
+{
+    /// <summary>
+    /// The platform service of the desktop program: saved files in one folder, content read from
+    /// the program's Content folder, sounds through MonoGame, the keyboard through the window.
+    /// </summary>
+    public class DesktopPlatformService : IPlatformService
+    {
+        private readonly string _saveFolder;
+        private readonly AppStore _store;
+        private readonly ConcurrentQueue<Action> _mainThreadActions = new ConcurrentQueue<Action>();
+        private readonly Dictionary<string, SoundEffect> _soundEffects = new Dictionary<string, SoundEffect>();
+        private readonly List<Tuple<SoundEffectInstance, DelegateSound>> _playing = new List<Tuple<SoundEffectInstance, DelegateSound>>();
+        private ITextReciever _reciever;
+        private bool _isTextInputHooked;
+
+        public DesktopPlatformService(string saveFolder, AppStore store)
+        {
+            _saveFolder = saveFolder;
+            _store = store;
+            CultureInfo = new CultureInfo("en-US");
+        }
+
+        private string _SavePath(string path)
+        {
+            return Path.Combine(_saveFolder, path);
+        }
+
+        private static string _ContentPath(string path)
+        {
+            return Path.Combine(AppContext.BaseDirectory, path);
+        }
+
+        public string[] ReadAllLines(string path)
+        {
+            return File.ReadAllLines(_ContentPath(path));
+        }
+
+        public void SaveFile(string path, byte[] contents)
+        {
+            Directory.CreateDirectory(_saveFolder);
+            File.WriteAllBytes(_SavePath(path), contents);
+        }
+
+        public byte[] LoadFile(string path)
+        {
+            return File.Exists(_SavePath(path)) ? File.ReadAllBytes(_SavePath(path)) : null;
+        }
+
+        public byte[] LoadContentFile(string path)
+        {
+            return File.ReadAllBytes(_ContentPath(path));
+        }
+
+        public void MoveFile(string path, string newPath)
+        {
+            if (File.Exists(_SavePath(path)))
+                File.Move(_SavePath(path), _SavePath(newPath), true);
+        }
+
+        public void DeleteFile(string path)
+        {
+            File.Delete(_SavePath(path));
+        }
+
+        public void BeginInvokeOnMainThread(Action action)
+        {
+            _mainThreadActions.Enqueue(action);
+        }
+
+        public Task<bool> SendStringAsync(string msg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<string> SendRequestAsync(string msg)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool IsNetworkAvaible
+        {
+            get { return false; }
+        }
+
+        public CultureInfo CultureInfo { get; set; }
+
+        /// <summary>
+        /// The sound "Sounds/name" is Content/Sounds/name.wav; it is returned ready, and starts on
+        /// Start.
+        /// </summary>
+        public ISound PlaySound(string sound, bool loop)
+        {
+            SoundEffect effect;
+            if (!_soundEffects.TryGetValue(sound, out effect))
+            {
+                effect = SoundEffect.FromFile(_ContentPath(Path.Combine("Content", sound + ".wav")));
+                _soundEffects[sound] = effect;
+            }
+
+            var instance = effect.CreateInstance();
+            instance.IsLooped = loop;
+            var result = new DelegateSound
+            {
+                Name = sound,
+                StopAction = instance.Stop,
+                OnVolumeChanged = v => instance.Volume = v,
+                DisposeAction = instance.Dispose
+            };
+            result.StartAction = () =>
+            {
+                instance.Play();
+                lock (_playing) _playing.Add(Tuple.Create(instance, result));
+            };
+            return result;
+        }
+
+        /// <summary>
+        /// While a receiver is set, the window's text input goes to it; Enter or Escape ends the
+        /// edit.
+        /// </summary>
+        public void SetKeyboardVisible(bool value, ITextReciever reciever)
+        {
+            _reciever = value ? reciever : null;
+            if (!value || _isTextInputHooked)
+                return;
+
+            _isTextInputHooked = true;
+            Game1.Instance.Window.TextInput += (s, e) =>
+            {
+                var target = _reciever;
+                if (target == null)
+                    return;
+                if (e.Key == Keys.Enter || e.Key == Keys.Escape)
+                    target.ExitEdit();
+                else if (e.Key == Keys.Back)
+                    target.Text = string.IsNullOrEmpty(target.Text) ? target.Text : target.Text.Substring(0, target.Text.Length - 1);
+                else if (!char.IsControl(e.Character))
+                    target.Text += e.Character;
+            };
+        }
+
+        public string GetCurrentVersion()
+        {
+            return typeof(DesktopPlatformService).Assembly.GetName().Version.ToString();
+        }
+
+        public void CheckFullVersionBought(Action<bool?> res)
+        {
+            _store.CheckBought(res);
+        }
+
+        public void BuyFullVersion(Action<PurchaseResult> onDone)
+        {
+            _store.Buy((success, message) => onDone(new PurchaseResult { Success = success, Message = message }));
+        }
+
+        public void RemoveFullVersionPurchase()
+        {
+            _store.RemovePurchase();
+        }
+
+        public void RateApp()
+        {
+            Console.WriteLine("Rate the game: there is no app store on this machine.");
+        }
+
+        /// <summary>
+        /// The game component that, once a frame on the game's thread, runs the queued actions
+        /// and reports the sounds that have played to their end.
+        /// </summary>
+        public GameComponent CreateMainThreadQueue(Game game)
+        {
+            return new MainThreadQueue(game, this);
+        }
+
+        private class MainThreadQueue : GameComponent
+        {
+            private readonly DesktopPlatformService _service;
+
+            public MainThreadQueue(Game game, DesktopPlatformService service)
+                : base(game)
+            {
+                _service = service;
+            }
+
+            public override void Update(GameTime gameTime)
+            {
+                Action action;
+                while (_service._mainThreadActions.TryDequeue(out action))
+                    action();
+
+                Tuple<SoundEffectInstance, DelegateSound>[] ended;
+                lock (_service._playing)
+                {
+                    _service._playing.RemoveAll(x => x.Item2.IsDisposed);
+                    ended = _service._playing.FindAll(x => x.Item1.State == SoundState.Stopped).ToArray();
+                }
+                foreach (var sound in ended)
+                    sound.Item2.RaiseCompleted();
+            }
+        }
+    }
+}
