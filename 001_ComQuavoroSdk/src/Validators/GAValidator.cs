@@ -46,7 +46,7 @@ namespace Com.Quavoro.Sdk.Validators {
     protected GAValidator (global::System.IntPtr javaReference, global::Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer) {}
 
     [global::Android.Runtime.Register (".ctor", "()V", "")]
-    public GAValidator () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
+    public unsafe GAValidator () : base (global::System.IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)
     {
       // A subclass's construction path may already have set the handle, and in that case no second
       // Java object is created.
