@@ -3,6 +3,7 @@
 // a map, a list, a JSON object or an instance of a class of ../QuavoroSdkJava).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json.Nodes;
@@ -116,6 +117,7 @@ namespace Android.Runtime
 		internal static string ToJavaString (object value) => value switch {
 			bool b => b ? "true" : "false",
 			JsonNode node => node.ToJsonString (),
+			IFormattable number => number.ToString (null, CultureInfo.InvariantCulture),
 			_ => value?.ToString (),
 		};
 	}
