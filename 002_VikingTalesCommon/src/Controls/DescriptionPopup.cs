@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Common.Display;
 using VikingTales.Common.Display;
@@ -20,7 +21,7 @@ namespace VikingTales.Common.Controls
         /// </summary>
         public static void Show(string title, string description, string imageName, Action onClose = null, bool isMessage = false)
         {
-            var popup = new BasePopup { Scale = Game1.Scale, Priority = 20, AutoClose = true };
+            var popup = new TapPopup { Scale = Game1.Scale, Priority = 20, AutoClose = true };
             var panel = CreatePanel(imageName,
                 Tuple.Create(title, Colors.Yellow1, 18f),
                 Tuple.Create(description, Color.White, 14f),
@@ -58,6 +59,20 @@ namespace VikingTales.Common.Controls
             panel.AddChild(new RectangleShape(width, y + 4, Color.Black) { IsFilled = true, Alpha = 0.85f, Priority = -1 }, 0, 0);
             panel.AddChild(new RectangleShape(width, y + 4, Colors.Yellow1) { Priority = -1 }, 0, 0);
             return panel;
+        }
+
+        /// <summary>
+        /// Closed by any tap once AutoClose is set. The dimmed background takes every gesture, so
+        /// nothing under it reacts, and BasePopup's own AutoClose never sees a tap it left unhandled.
+        /// </summary>
+        internal class TapPopup : BasePopup
+        {
+            public override void OnGesture(TouchGestureArgs args)
+            {
+                base.OnGesture(args);
+                if (AutoClose && args.IsHandled && args.Gesture.GestureType == GestureType.Tap)
+                    Close();
+            }
         }
     }
 }

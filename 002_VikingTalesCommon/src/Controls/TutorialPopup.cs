@@ -45,12 +45,12 @@ namespace VikingTales.Common.Controls
             var panel = DescriptionPopup.CreatePanel(null, Tuple.Create(text, Color.White, 14f),
                 Tuple.Create(noTap ? null : LocalResources.Popup_TapToContinue, Color.Gray, 12f));
 
-            BasePopup popup = null;
+            DescriptionPopup.TapPopup popup = null;
             if (noTap)
                 _popup = new DisplayObjectContainer { Priority = 3 };
             else
             {
-                _popup = popup = new BasePopup { Priority = 3 };
+                _popup = popup = new DescriptionPopup.TapPopup { Priority = 3 };
                 popup.Children.First().Alpha = 0.3f;
                 popup.CloseDoneHandler += (s, e) =>
                 {
