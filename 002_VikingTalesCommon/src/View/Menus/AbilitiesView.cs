@@ -17,6 +17,7 @@ namespace VikingTales.Common.View.Menus
                 var a = action;
                 var text = a.NameWithState + "\n" + LocalResources.Abilities_Rage + " " + a.RageCost + ", " + LocalResources.Abilities_Cooldown + " " + a.CoolDown;
                 var item = AddItem(text, GetAbilityImageName(a), () => _OnAbility(a), a.Description, null, null, a.Name);
+                item.TextBlock.FontSize = 11;
                 item.IsEnabled = a.IsEnabled;
                 if (!item.IsEnabled)
                     item.TextBlock.TextColor = "a59785".ToColor();
