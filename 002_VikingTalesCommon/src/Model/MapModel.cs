@@ -1571,7 +1571,15 @@ namespace VikingTales.Common.Model
 
 		public void SaveToNode(XElement xml)
 		{
-			throw new NotImplementedException();
+			xml.Add(new XAttribute("level", Level), new XAttribute("round", Round), new XAttribute("kills", Kills),
+				new XAttribute("playerHit", PlayerHit), new XAttribute("totalMonsters", TotalMonsters),
+				new XAttribute("rewardPending", RewardPending), new XAttribute("isBossLevel", IsBossLevel),
+				new XAttribute("tutorialStage", TutorialStage), new XAttribute("DeclinedPrayer", DeclinedPrayer),
+				new XElement("tiles", Tiles.Select(x => x.ToXml("tile"))),
+				new XElement("playerChars", PlayerCharacters.Select(x => x.ToXml("character"))),
+				new XElement("aiChars", AICharacters.Select(x => x.ToXml("character"))),
+				new XElement("objects", Objects.Where(x => !(x is ItemObjectModel)).Select(x => x.ToXml("object"))),
+				new XElement("items", Objects.OfType<ItemObjectModel>().Select(x => x.ToXml("item"))));
 		}
 
 		public void LoadFromNode(XElement xml)

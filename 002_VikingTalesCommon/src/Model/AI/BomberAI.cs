@@ -110,5 +110,10 @@ internal class BomberAI : BaseAI {
         // Only the reload counter is restored; a missing "skip" attribute means armed.
         _skip = xml.GetAttributeValue( "skip", 0);
     }
+
+    public override void SaveToNode( System.Xml.Linq.XElement xml)
+    {
+        xml.Add( new System.Xml.Linq.XAttribute( "skip", _skip));
+    }
 }
 }

@@ -139,5 +139,11 @@ namespace VikingTales.Common.Model.AI
             base.LoadFromNode(xml);
             this.IsShielded = xml.GetAttributeValue<bool>("isShielded");
         }
+
+        public override void SaveToNode(XElement xml)
+        {
+            base.SaveToNode(xml);
+            xml.Add(new XAttribute("isShielded", this.IsShielded));
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace VikingTales.Common.Model.AI
     {
         private int _meteorCooldown;
         private bool _spawnState;
-        readonly List<TileModel> _meteorTiles;
+        readonly List<TileModel> _meteorTiles = new List<TileModel>();
         readonly System.Random _random;
 
         /// <summary>
@@ -292,6 +292,13 @@ namespace VikingTales.Common.Model.AI
                     _meteorTiles.AddRange(arr);
                 }
             }
+        }
+
+        public override void SaveToNode(XElement xml)
+        {
+            base.SaveToNode(xml);
+            xml.Add(new XAttribute("spawnState", this._spawnState), new XAttribute("meteorCooldown", this._meteorCooldown),
+                new XElement("tiles", _meteorTiles.Select(x => x.ToXml("tile"))));
         }
     }
 }

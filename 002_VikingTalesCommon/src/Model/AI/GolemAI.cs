@@ -33,6 +33,11 @@ namespace VikingTales.Common.Model.AI
             _isCharging = xml.GetAttributeValue<bool>("isCharging");
         }
 
+        public override void SaveToNode(XElement xml)
+        {
+            xml.Add(new XAttribute("isCharging", _isCharging));
+        }
+
         /// <summary>
         /// Resets every tile in the golem's strike area to Normal, so its markings don't stay on
         /// the map after it is disposed.

@@ -135,5 +135,11 @@ namespace VikingTales.Common.Model.AI
             // reload.
             _skipOne = xml.GetAttributeValue<bool>("skipOne");
         }
+
+        public override void SaveToNode(XElement xml)
+        {
+            base.SaveToNode(xml);
+            xml.Add(new XAttribute("skipOne", _skipOne));
+        }
     }
 }

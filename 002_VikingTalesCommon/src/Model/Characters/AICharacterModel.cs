@@ -125,6 +125,13 @@ namespace VikingTales.Common.Model.Characters
             AI.LoadFromNode(xml);
         }
 
+        public override void SaveToNode(XElement xml)
+        {
+            base.SaveToNode(xml);
+            xml.Add(new XAttribute("type", MonsterType), new XAttribute("lives", Lives));
+            AI.SaveToNode(xml);
+        }
+
         public override bool CanStepOnTile(TileModel tile)
         {
             // Despite its name, canStep is true when another character blocks the tile.

@@ -141,6 +141,12 @@ namespace VikingTales.Common.Model.Characters {
 			}
 		}
 
+		public override void SaveToNode(XElement xml) {
+			base.SaveToNode(xml);
+			xml.Add(new XAttribute("type", this.Type), new XAttribute("hasAxe", this.HasAxe), new XAttribute("hasShield", this.HasShield),
+				new XAttribute("state", this.State), new XElement("actions", this.Actions.Select(x => x.ToXml("action"))));
+		}
+
 		/// <summary>
 		/// Wolf and Spirit always fight in melee; Rolan and Ragnar only while holding their axe.
 		/// </summary>
