@@ -3,6 +3,8 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
@@ -16,12 +18,14 @@ namespace VikingTales.Desktop
 {
     /// <summary>
     /// The platform service of the desktop program: saved files in one folder, content read from
-    /// the program's Content folder, sounds through MonoGame, the keyboard through the window.
+    /// the program's Content folder, sounds through MonoGame, the keyboard through the window,
+    /// messages to the score server named by a setting.
     /// </summary>
     public class DesktopPlatformService : IPlatformService
     {
         private readonly string _saveFolder;
         private readonly AppStore _store;
+        private static readonly HttpClient _http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         private readonly ConcurrentQueue<Action> _mainThreadActions = new ConcurrentQueue<Action>();
         private readonly Dictionary<string, SoundEffect> _soundEffects = new Dictionary<string, SoundEffect>();
         private readonly List<Tuple<SoundEffectInstance, DelegateSound>> _playing = new List<Tuple<SoundEffectInstance, DelegateSound>>();
@@ -33,6 +37,7 @@ namespace VikingTales.Desktop
             _saveFolder = saveFolder;
             _store = store;
             CultureInfo = new CultureInfo("en-US");
+            ScoreServerUrl = Environment.GetEnvironmentVariable("VIKINGTALES_SCORE_SERVER");
         }
 
         private string _SavePath(string path)
@@ -82,19 +87,51 @@ namespace VikingTales.Desktop
             _mainThreadActions.Enqueue(action);
         }
 
-        public Task<bool> SendStringAsync(string msg)
+        /// <summary>
+        /// The score server's address, from VIKINGTALES_SCORE_SERVER (such as
+        /// http://127.0.0.1:5080/); with none set there is no network.
+        /// </summary>
+        public string ScoreServerUrl { get; set; }
+
+        private Task<HttpResponseMessage> _Post(string msg)
         {
-            throw new NotImplementedException();
+            return _http.PostAsync(ScoreServerUrl, new StringContent(msg, Encoding.UTF8, "application/json"));
         }
 
-        public Task<string> SendRequestAsync(string msg)
+        public async Task<bool> SendStringAsync(string msg)
         {
-            throw new NotImplementedException();
+            try
+            {
+                return (await _Post(msg)).IsSuccessStatusCode;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
+        public async Task<string> SendRequestAsync(string msg)
+        {
+            var response = (await _Post(msg)).EnsureSuccessStatusCode();
+            return await response.Content.ReadAsStringAsync();
+        }
+
+        /// <summary>
+        /// Whether the score server answers; this waits for it, at most a few seconds.
+        /// </summary>
         public bool IsNetworkAvaible
         {
-            get { return false; }
+            get
+            {
+                try
+                {
+                    return !string.IsNullOrEmpty(ScoreServerUrl) && _http.GetAsync(ScoreServerUrl).Result.IsSuccessStatusCode;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
         }
 
         public CultureInfo CultureInfo { get; set; }

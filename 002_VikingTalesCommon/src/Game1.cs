@@ -378,6 +378,7 @@ namespace VikingTales.Common
         protected override void Update(GameTime gameTime)
         {
             _HandleInput();
+            _CheckScores(gameTime);
             base.Update(gameTime);
         }
 

@@ -57,6 +57,10 @@ namespace VikingTales.Common
             Persistent.Load();
             CultureInfo = new CultureInfo(Persistent.CultureCode);
             IntroOnce = true;
+            _networkCheckInterval = TimeSpan.FromSeconds(10);
+            _updateScoreCheckInterval = TimeSpan.FromSeconds(30);
+            // The world scores are asked for once at start.
+            UpdateScoresPending = true;
 
             GameState = new GameState();
             GameState.Load();
@@ -136,16 +140,6 @@ namespace VikingTales.Common
         private void _Zoom(MapScreen mapScreen, float scale)
         {
             mapScreen.ModifyZoom(scale - mapScreen.MapView.Scale, ZoomScale / 2, MathHelper.Clamp(scale, ZoomScale / 2, ZoomScale * 3));
-        }
-
-        public bool UpdateTopScore()
-        {
-            throw new NotImplementedException();
-        }
-
-        public void SendReport(string text)
-        {
-            throw new NotImplementedException();
         }
     }
 }
