@@ -44,14 +44,16 @@ namespace VikingTales.Common.Controls
 
 			var back = new SpriteDisplayObject( "interface/menu_back" );
 			AddChild( back );
+			// The texts are not cached: LevelupPopup fades the panel in from a black overlay, and a
+			// cached text would keep the colour it was first drawn in.
 			Y = ( Game1.ScaledDisplayHeight - back.Height * Game1.ScreenPoint ) / 2;
-			AddChild( new TextBlock( back.Width ) { Text = LocalResources.Prayer_CHOOSEYOURGIFT, TextColor = Color.White, TextHAlignment = TextHAlignment.Center, FontSize = 16 }, 0f, 8f );
+			AddChild( new TextBlock( back.Width ) { Text = LocalResources.Prayer_CHOOSEYOURGIFT, TextColor = Color.White, TextHAlignment = TextHAlignment.Center, FontSize = 16, EnableCaching = false }, 0f, 8f );
 
 			// Tapping the hero lists the abilities he already has.
 			Button = new Button( playerInfo.Type.ToIconName( ) );
 			Button.ClickEventHandler += ( s, e ) => forHero( getAbilities )( );
 			AddChild( Button, 17f, 34f );
-			AddChild( new TextBlock( 140 ) { Text = playerInfo.Type.ToName( ) + " " + LocalResources.Prayer_Prays, TextColor = Colors.Yellow1, FontSize = 14 }, 50f, 44f );
+			AddChild( new TextBlock( 140 ) { Text = playerInfo.Type.ToName( ) + " " + LocalResources.Prayer_Prays, TextColor = Colors.Yellow1, FontSize = 14, EnableCaching = false }, 50f, 44f );
 
 			var clip = new DisplayObjectContainer { ClipHeight = 232 };
 			AddChild( clip, 17f, 80f );

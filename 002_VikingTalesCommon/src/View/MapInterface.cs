@@ -363,7 +363,7 @@ namespace VikingTales.Common.View
             // stay enabled, and settings is always off.
             if (MapModel.TutorialStage > (int) TutorialStage.Off)
             {
-                _buttonInventory.IsButtonEnabled = MapModel.TutorialStage == (int)TutorialStage.Inventory_UseItem;
+                _buttonInventory.IsButtonEnabled = MapModel.TutorialStage == (int)TutorialStage.Inventory_Show || MapModel.TutorialStage == (int)TutorialStage.Inventory_UseItem;
                 _buttonSettings.IsButtonEnabled = false;
                 _buttonAbilities.IsButtonEnabled = (MapModel.TutorialStage == 7 ||
                                                     MapModel.TutorialStage == 10 || MapModel.TutorialStage == 13 ||
