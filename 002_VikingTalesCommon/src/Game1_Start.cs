@@ -91,9 +91,6 @@ namespace VikingTales.Common
                 return;
 
             var mapScreen = ScreenManager.ActiveScreen as MapScreen;
-            foreach (var touch in TouchPanel.GetState())
-                ScreenManager.OnTouch(new TouchGestureArgs(touch));
-
             while (TouchPanel.IsGestureAvailable)
             {
                 var gesture = TouchPanel.ReadGesture();
@@ -118,6 +115,11 @@ namespace VikingTales.Common
                 }
                 ScreenManager.OnGesture(new TouchGestureArgs(gesture));
             }
+
+            // Gestures go first: a button pressed by an earlier touch still holds the tap that its
+            // release brings, so the tap does not reach what lies under a menu that the click closes.
+            foreach (var touch in TouchPanel.GetState())
+                ScreenManager.OnTouch(new TouchGestureArgs(touch));
 
             var wheel = Mouse.GetState().ScrollWheelValue;
             if (wheel != _scrollWheelVal && mapScreen != null)

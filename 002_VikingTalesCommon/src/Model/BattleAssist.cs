@@ -114,7 +114,7 @@ namespace VikingTales.Common.Model {
       if (AssistTiles != null && AssistTiles.Count() == res.Count) {
         var changed = false;
         foreach (var f in AssistTiles) {
-          var ee = res.SingleOrDefault(x => x.Key == f.Key);
+          var ee = res.FirstOrDefault(x => x.Key == f.Key);
           if (ee == null) { // new one found
             changed = true;
             break;
