@@ -25,6 +25,7 @@ namespace VikingTales.Common
         internal PlayerCharInfo PlayerInfo { get; set; }
 
         private bool _escapeDown;
+        private bool _mouseDown;
 
         /// <summary>
         /// Registrar.Service must be set first: the saved settings and the saved game are loaded
@@ -115,7 +116,20 @@ namespace VikingTales.Common
                 ScreenManager.OnGesture(new TouchGestureArgs(gesture));
             }
 
-            var wheel = Mouse.GetState().ScrollWheelValue;
+            // DesktopGL turns no mouse button into touches, so the left button is handed on as one
+            // touch, and its release as a tap.
+            var mouse = Mouse.GetState();
+            if (IsDesktop && (_mouseDown || mouse.LeftButton == ButtonState.Pressed))
+            {
+                var position = mouse.Position.ToVector2();
+                var state = !_mouseDown ? TouchLocationState.Pressed : mouse.LeftButton == ButtonState.Pressed ? TouchLocationState.Moved : TouchLocationState.Released;
+                ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, position)));
+                if (state == TouchLocationState.Released)
+                    ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero)));
+                _mouseDown = state != TouchLocationState.Released;
+            }
+
+            var wheel = mouse.ScrollWheelValue;
             if (wheel != _scrollWheelVal && mapScreen != null)
             {
                 mapScreen.StartZoom();

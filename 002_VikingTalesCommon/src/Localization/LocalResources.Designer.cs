@@ -884,9 +884,39 @@ namespace VikingTales.Common.Localization {
             }
         }
         
+        internal static string MainMenu_Continue {
+            get {
+                return ResourceManager.GetString("MainMenu_Continue", resourceCulture);
+            }
+        }
+        
         internal static string MainMenu_FirstRunPrompt {
             get {
                 return ResourceManager.GetString("MainMenu_FirstRunPrompt", resourceCulture);
+            }
+        }
+        
+        internal static string MainMenu_HighScores {
+            get {
+                return ResourceManager.GetString("MainMenu_HighScores", resourceCulture);
+            }
+        }
+        
+        internal static string MainMenu_NewGame {
+            get {
+                return ResourceManager.GetString("MainMenu_NewGame", resourceCulture);
+            }
+        }
+        
+        internal static string MainMenu_Order {
+            get {
+                return ResourceManager.GetString("MainMenu_Order", resourceCulture);
+            }
+        }
+        
+        internal static string MainMenu_RemovePurchase {
+            get {
+                return ResourceManager.GetString("MainMenu_RemovePurchase", resourceCulture);
             }
         }
         

@@ -22,6 +22,49 @@ namespace VikingTales.Common.Screens
         private Button _removeBuyBtn;
         private RectangleShape _rect;
 
+        /// <summary>
+        /// One column of text buttons, 40 points apart, over a black backdrop; the version shows at
+        /// the bottom left.
+        /// </summary>
+        public MainMenuScreen()
+        {
+            _rect = new RectangleShape(Game1.ScaledDisplayWidth, Game1.ScaledDisplayHeight, Color.Black) { IsFilled = true };
+            AddChild(_rect);
+
+            var y = 150 * Game1.ScreenPoint;
+            Func<string, EventHandler, Button> addButton = (text, onClick) =>
+            {
+                var button = new Button(text, 160, 28, "3a2a1a".ToColor())
+                {
+                    TextBlock = { TextColor = Colors.Yellow1, FontSize = 16 },
+                    Scale = Game1.ScreenPoint
+                };
+                button.ClickEventHandler += onClick;
+                AddChild(button, (Game1.ScaledDisplayWidth - button.ActualWidth) / 2, y);
+                y += 40 * Game1.ScreenPoint;
+                return button;
+            };
+            addButton(LocalResources.MainMenu_Continue, btnPlay_Click);
+            addButton(LocalResources.MainMenu_NewGame, btnNewGame_Click);
+            _highScoresButton = addButton(LocalResources.MainMenu_HighScores, btnResults_Click);
+            _purchaseButton = addButton(LocalResources.MainMenu_Order, btnOrder_Click);
+            // Remove purchase takes the purchase button's place: Update shows one of the two.
+            y -= 40 * Game1.ScreenPoint;
+            _removeBuyBtn = addButton(LocalResources.MainMenu_RemovePurchase, btnRemoveBuy_Click);
+
+            _textVersion = new VersionTextBlock { Text = Registrar.Service.GetCurrentVersion(), TextColor = Color.Gray, FontSize = 12 * Game1.ScreenPoint };
+            AddChild(_textVersion, 10 * Game1.ScreenPoint, Game1.ScaledDisplayHeight - 20 * Game1.ScreenPoint);
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);
+            // The store's answer may come after the menu is built, so the purchase state is read
+            // on each frame: the offer while unpaid, its removal only while bought.
+            _purchaseButton.Visible = !Game1.Persistent.IsBought;
+            _removeBuyBtn.Visible = Game1.Persistent.IsBought;
+        }
+
         #region ui
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace VikingTales.Common.Common.Controls
                 }
 
                 var yesTriangle = new SpriteDisplayObject("interface/yes_no_triangle") { Scale = 1f, OverlayColor = Colors.Yellow2 };
-                var yesButton = new Button(Localization.LocalResources.PopupYesNo_YES)
+                var yesButton = new Button(Localization.LocalResources.PopupYesNo_YES, 60, 20)
                 {
                     TextBlock =
                     {
@@ -99,7 +99,7 @@ namespace VikingTales.Common.Common.Controls
                 AddChild(yesButton, x: Game1.ScaledDisplayWidth * 0.15f, y: 305 * scaleFactor);
 
                 var noTriangle = new SpriteDisplayObject("interface/yes_no_triangle") { Scale = 1f, OverlayColor = Colors.Yellow2 };
-                var noButton = new Button(Localization.LocalResources.PopupYesNo_NO)
+                var noButton = new Button(Localization.LocalResources.PopupYesNo_NO, 60, 20)
                 {
                     TextBlock =
                     {

@@ -18,9 +18,17 @@ namespace VikingTales.Common.View.Menus
 
         public Action OnHold { get; set; }
 
+        /// <summary>
+        /// A 176 x 36 text button that runs action when clicked; TextBlock is the button's label.
+        /// </summary>
         public SettingsItemView(string text, Action action)
         {
-            throw new NotImplementedException();
+            Button = new Button(text, 176, 36, Color.Black * 0.4f) { HighlightColor = Color.FromNonPremultiplied(0xFF, 0xCC, 0x29, 0x32) };
+            TextBlock = Button.TextBlock;
+            TextBlock.TextColor = Colors.Yellow1;
+            TextBlock.FontSize = 14;
+            Button.ClickEventHandler += (s, e) => action();
+            AddChild(Button);
         }
 
         //Для задержки

@@ -19,7 +19,17 @@ namespace VikingTales.Common.View.Menus
         public SettingsView(float topMargin, float bottomMargin)
             : base(topMargin, bottomMargin, GetMenuTitle)
         {
-            throw new NotImplementedException();
+            _updateActions = new List<Action>();
+            // The rows stand under the title strip, centred across the 210-unit menu back.
+            var itemContainer = new DisplayObjectContainer { Scale = ContentScale };
+            AddChild(itemContainer, ContentX + 17 * ContentScale, ContentY + 45 * ContentScale);
+            var idx = 0;
+            CreateSettingsItem(itemContainer, ref idx, GetMainMenuText, OnMainMenu);
+            CreateSettingsItem(itemContainer, ref idx, GetSoundText, OnSoundToggle);
+            CreateSettingsItem(itemContainer, ref idx, GetTutorialText, OnTutorialToggle);
+            CreateSettingsItem(itemContainer, ref idx, GetLanguageText, OnLanguageToggle);
+            CreateSettingsItem(itemContainer, ref idx, GetLeaderboardText, OnLeaderboard);
+            CreateSettingsItem(itemContainer, ref idx, GetRateText, OnRate);
         }
 
         /// <summary>
