@@ -117,15 +117,16 @@ namespace VikingTales.Common
             }
 
             // DesktopGL turns no mouse button into touches, so the left button is handed on as one
-            // touch, and its release as a tap.
+            // touch, and its release as a tap too. The tap goes first, while a pressed button still
+            // holds it, so that a screen opened by the click does not get it.
             var mouse = Mouse.GetState();
             if (IsDesktop && (_mouseDown || mouse.LeftButton == ButtonState.Pressed))
             {
                 var position = mouse.Position.ToVector2();
                 var state = !_mouseDown ? TouchLocationState.Pressed : mouse.LeftButton == ButtonState.Pressed ? TouchLocationState.Moved : TouchLocationState.Released;
-                ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, position)));
                 if (state == TouchLocationState.Released)
                     ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero)));
+                ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, position)));
                 _mouseDown = state != TouchLocationState.Released;
             }
 
