@@ -1,0 +1,261 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using VikingTales.Common;
+using VikingTales.Common.Common.Controls;
+using VikingTales.Common.Controls;
+using VikingTales.Common.Display;
+using VikingTales.Common.Localization;
+using VikingTales.Common.Screens;
+using VikingTales.Common.View.Menus;
+using Xunit;
+
+namespace VikingTalesCommon.Tests
+{
+    /// <summary>
+    /// The main menu, the intro, the high scores, the in-game settings and the purchase popups,
+    /// driven as a player drives them: touches on a button's centre, taps and holds on the screen.
+    /// </summary>
+    [Collection("Game")]
+    public class MenuScreensTests
+    {
+        private readonly GameFixture _game;
+        private Game1 Game => _game.Game;
+
+        public MenuScreensTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        static IEnumerable<DisplayObject> All(DisplayObject root)
+        {
+            yield return root;
+            if (root is DisplayObjectContainer container)
+                foreach (var child in container.Children.SelectMany(All))
+                    yield return child;
+        }
+
+        IEnumerable<string> Texts() => All(Game.ScreenManager).OfType<TextBlock>().Select(x => x.Text);
+
+        Button ButtonOf(string label) => All(Game.ScreenManager.ActiveScreen).OfType<Button>().Last(x => x.TextBlock?.Text == label);
+
+        // A press and a release on the button's centre: the touches that click a button.
+        void Click(DisplayObject button)
+        {
+            var centre = new Vector2(button.GlobalX + button.Width * button.GlobalScale / 2, button.GlobalY + button.Height * button.GlobalScale / 2);
+            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, centre)));
+            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, centre)));
+        }
+
+        void Gesture(GestureType type)
+        {
+            Game.ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(type, TimeSpan.Zero, new Vector2(100, 700), Vector2.Zero, Vector2.Zero, Vector2.Zero)));
+        }
+
+        void ToMainMenu(bool bought = false)
+        {
+            _game.Run(() =>
+            {
+                Game.Persistent.IsBought = bought;
+                Game.ScreenManager.ActivateMainMenuScreen();
+            });
+            _game.Frames(2);
+        }
+
+        [Fact]
+        public void MainMenu_ShowsItsButtons_RemovePurchaseOnlyWhileBought()
+        {
+            ToMainMenu();
+            var labels = new[] { LocalResources.MainMenu_Continue, LocalResources.MainMenu_NewGame, LocalResources.MainMenu_HighScores, LocalResources.MainMenu_Order };
+            Assert.All(labels, x => Assert.True(_game.Run(() => ButtonOf(x).Visible)));
+            Assert.False(_game.Run(() => ButtonOf(LocalResources.MainMenu_RemovePurchase).Visible));
+
+            ToMainMenu(bought: true);
+            Assert.False(_game.Run(() => ButtonOf(LocalResources.MainMenu_Order).Visible));
+            _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_RemovePurchase)));
+            _game.Frames(2);
+
+            Assert.False(_game.Run(() => Game.Persistent.IsBought));
+            Assert.True(_game.Run(() => ButtonOf(LocalResources.MainMenu_Order).Visible && !ButtonOf(LocalResources.MainMenu_RemovePurchase).Visible));
+        }
+
+        [Fact]
+        public void NewGame_SavesANewGameAndPlaysTheIntroOncePerSession()
+        {
+            ToMainMenu();
+            _game.Run(() =>
+            {
+                Game.IntroOnce = true;
+                // MapModel.SaveToNode is another issue's: the save is made without the map.
+                Game.GameState.DonotSaveMap = true;
+                _game.Service.DeleteFile("save");
+                Click(ButtonOf(LocalResources.MainMenu_NewGame));
+            });
+
+            Assert.IsType<IntroScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+            Assert.False(_game.Run(() => Game.IntroOnce));
+            Assert.Equal(1, _game.Run(() => Game.GameState.MapModel.Level));
+            Assert.NotNull(_game.Service.LoadFile("save"));
+        }
+
+        [Fact]
+        public void Intro_TapsShowTheTenFramesInTurn_TheNextTapEnds()
+        {
+            var done = 0;
+            _game.Run(() => Game.ScreenManager.ActivateIntroScreen(() => done++));
+            for (var n = 1; n <= 10; n++)
+            {
+                var frame = Game.SpriteSheetAtlas1.Sprite(string.Format("intro/frame_{0:00}", n));
+                Assert.Contains(LocalResources.ResourceManager.GetString(string.Format("Intro_{0:00}", n)), _game.Run(() => Texts().ToArray()));
+                Assert.Contains(_game.Run(() => All(Game.ScreenManager.ActiveScreen).OfType<SpriteDisplayObject>().ToArray()), x => x.SpriteFrame == frame);
+                _game.Run(() => Gesture(GestureType.Tap));
+                Assert.Equal(n == 10 ? 1 : 0, done);
+            }
+        }
+
+        [Fact]
+        public void Intro_HoldSkipsIt_TheEndingHasOneFrame()
+        {
+            var done = 0;
+            _game.Run(() => Game.ScreenManager.ActivateIntroScreen(() => done++));
+            _game.Run(() => Gesture(GestureType.Hold));
+            Assert.Equal(1, done);
+
+            _game.Run(() => Game.ScreenManager.ActivateIntroScreen(() => done++, true));
+            Assert.Contains(LocalResources.Intro_end_01, _game.Run(() => Texts().ToArray()));
+            Assert.Contains(_game.Run(() => All(Game.ScreenManager.ActiveScreen).OfType<SpriteDisplayObject>().ToArray()),
+                x => x.SpriteFrame == Game.SpriteSheetAtlas1.Sprite("intro/end_01"));
+            _game.Run(() => Gesture(GestureType.Tap));
+            Assert.Equal(2, done);
+        }
+
+        [Fact]
+        public void HighScores_ShowTheSavedTablesByScoreAndByLevel_BackReturns()
+        {
+            _game.Run(() =>
+            {
+                Game.Persistent.HighscoresByScores = new[] { new ScoreInfo { Score = 900, Level = 3, Number = 1, Name = "Olaf", Key = "o" }, new ScoreInfo { Score = 50, Level = 1, Number = 2, Name = "Me", Key = Game.Persistent.UniqueKey } };
+                Game.Persistent.LowscoresByScores = new[] { new ScoreInfo { Score = 10, Level = 1, Number = 9, Name = "Last", Key = "l" } };
+                Game.Persistent.HighscoresByLevel = new[] { new ScoreInfo { Score = 300, Level = 8, Number = 1, Name = "Sigrid" } };
+            });
+            ToMainMenu();
+            _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_HighScores)));
+            _game.Frames(2);
+            Func<string, TextBlock> row = name => All(Game.ScreenManager.ActiveScreen).OfType<TextBlock>().Single(x => x.Text == name);
+            Func<string, bool> shown = name => _game.Run(() => row(name).ParentChain.All(x => x.Visible));
+
+            Assert.IsType<HighScoresScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+            Assert.True(shown("Olaf") && shown("Last") && shown(new string('.', 16)));
+            Assert.Equal(Colors.Yellow1, _game.Run(() => row("Me").TextColor));
+            Assert.False(shown("Sigrid"));
+
+            var buttons = _game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<Button>().ToArray());
+            _game.Run(() => Click(buttons[2]));
+            _game.Frames(2);
+            Assert.True(shown("Sigrid"));
+            Assert.False(shown("Olaf"));
+
+            _game.Run(() => Click(buttons[0]));
+            Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+        }
+
+        SettingsView OpenSettings()
+        {
+            var view = new SettingsView(0, 0);
+            Game.ScreenManager.ActiveScreen.AddChild(view);
+            return view;
+        }
+
+        string SoundText() => string.Format(LocalResources.Settings_Sound, Game.Persistent.IsMusicEnabled ? LocalResources.Settings_On : LocalResources.Settings_Off);
+
+        string LanguageText() => string.Format(LocalResources.Settings_Language, Game.IsEng ? LocalResources.Settings_Lang_Eng : LocalResources.Settings_Lang_Rus);
+
+        [Fact]
+        public void Settings_SoundIsSavedAndMutes_LanguageAndTutorialSwitch_MainMenuReturns()
+        {
+            ToMainMenu();
+            var sound = _game.Run(() => Game.Persistent.IsMusicEnabled);
+            _game.Run(() => { OpenSettings(); Click(ButtonOf(SoundText())); });
+
+            var saved = new Persistent();
+            saved.Load();
+            Assert.Equal(!sound, saved.IsMusicEnabled);
+            Assert.Equal(sound, _game.Run(() => Game.SoundManager.IsMuted));
+            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts().ToArray()));
+            _game.Run(() => Click(ButtonOf(SoundText())));
+            Assert.Equal(sound, _game.Run(() => Game.Persistent.IsMusicEnabled));
+
+            _game.Run(() => Click(ButtonOf(LanguageText())));
+            Assert.Equal("ru-RU", _game.Run(() => Game.CultureInfo.Name));
+            Assert.Contains(string.Format(LocalResources.Settings_Language, LocalResources.Settings_Lang_Rus), _game.Run(() => Texts().ToArray()));
+            _game.Run(() => Click(ButtonOf(LanguageText())));
+            Assert.Equal("en-US", _game.Run(() => Game.CultureInfo.Name));
+
+            var tutorial = _game.Run(() => Game.Persistent.TutorialEnabled);
+            _game.Run(() => Click(ButtonOf(string.Format(LocalResources.Settings_Tutorial, tutorial ? LocalResources.Settings_On : LocalResources.Settings_Off))));
+            Assert.Equal(!tutorial, _game.Run(() => Game.Persistent.TutorialEnabled));
+
+            var menu = _game.Run(() => Game.ScreenManager.ActiveScreen);
+            _game.Run(() => Click(ButtonOf(LocalResources.Settings_MainMenu)));
+            Assert.NotSame(menu, _game.Run(() => Game.ScreenManager.ActiveScreen));
+            Assert.Empty(_game.Run(() => All(Game.ScreenManager).OfType<SettingsView>().ToArray()));
+        }
+
+        [Fact]
+        public void Settings_LeaderboardIsRefusedWhileUnpaid_OpensOnceBought()
+        {
+            ToMainMenu();
+            var notices = _game.Run(() => Texts().Count(x => x == LocalResources.Settings_OnlyInFullVersion));
+            _game.Run(() => { OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
+
+            Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+            Assert.Equal(notices + 1, _game.Run(() => Texts().Count(x => x == LocalResources.Settings_OnlyInFullVersion)));
+            Assert.Empty(_game.Run(() => All(Game.ScreenManager).OfType<SettingsView>().ToArray()));
+
+            _game.Run(() => { Game.Persistent.IsBought = true; OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
+            Assert.IsType<HighScoresScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+            ToMainMenu();
+        }
+
+        [Fact]
+        public void Order_PurchaseFailsInThePopup_TheGameStaysUnpaid_BackReturns()
+        {
+            ToMainMenu();
+            var failed = _game.Run(() => Texts().Count(x => x == "FAILED"));
+            _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_Order)));
+            Assert.Single(_game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<ConfirmPurchasePopup>().ToArray()));
+
+            _game.Run(() => Click(ButtonOf(LocalResources.ConfirmPurchasePopup_PURCHASE)));
+            Assert.Equal(failed + 1, _game.Run(() => Texts().Count(x => x == "FAILED")));
+            Assert.False(_game.Run(() => Game.Persistent.IsBought));
+            Assert.Single(_game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<ConfirmPurchasePopup>().ToArray()));
+
+            var menu = _game.Run(() => Game.ScreenManager.ActiveScreen);
+            _game.Run(() => Click(ButtonOf(LocalResources.ConfirmPurchasePopup_BACK)));
+            Assert.NotSame(menu, _game.Run(() => Game.ScreenManager.ActiveScreen));
+            Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+        }
+
+        [Fact]
+        public void FullVersionPopup_MutesWhileShown_PurchaseNowFails_BackToMenuCloses()
+        {
+            ToMainMenu();
+            var muted = _game.Run(() => Game.SoundManager.IsMuted);
+            var failed = _game.Run(() => Texts().Count(x => x == "FAILED"));
+            _game.Run(() => FullVersionPopup.Show(() => { }));
+            Assert.True(FullVersionPopup.IsShown && _game.Run(() => Game.SoundManager.IsMuted));
+
+            _game.Run(() => Click(ButtonOf(LocalResources.FullVersionPopup_PURCHASENOW)));
+            Assert.Equal(failed + 1, _game.Run(() => Texts().Count(x => x == "FAILED")));
+            Assert.True(FullVersionPopup.IsShown);
+            Assert.False(_game.Run(() => Game.Persistent.IsBought));
+
+            _game.Run(() => Click(ButtonOf(LocalResources.FullVersionPopup_BACKTOMENU)));
+            Assert.False(FullVersionPopup.IsShown);
+            Assert.Equal(muted, _game.Run(() => Game.SoundManager.IsMuted));
+            Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+        }
+    }
+}
