@@ -88,8 +88,6 @@ namespace VikingTalesCommon.Tests
             _game.Run(() =>
             {
                 Game.IntroOnce = true;
-                // MapModel.SaveToNode is another issue's: the save is made without the map.
-                Game.GameState.DonotSaveMap = true;
                 _game.Service.DeleteFile("save");
                 Click(ButtonOf(LocalResources.MainMenu_NewGame));
             });
@@ -97,7 +95,7 @@ namespace VikingTalesCommon.Tests
             Assert.IsType<IntroScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
             Assert.False(_game.Run(() => Game.IntroOnce));
             Assert.Equal(1, _game.Run(() => Game.GameState.MapModel.Level));
-            Assert.NotNull(_game.Service.LoadFile("save"));
+            Assert.Contains("<map", System.Text.Encoding.UTF8.GetString(_game.Service.LoadFile("save")));
         }
 
         [Fact]
