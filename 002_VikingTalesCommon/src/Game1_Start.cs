@@ -25,6 +25,7 @@ namespace VikingTales.Common
         internal PlayerCharInfo PlayerInfo { get; set; }
 
         private bool _escapeDown;
+        private bool _mouseDown;
 
         /// <summary>
         /// Registrar.Service must be set first: the saved settings and the saved game are loaded
@@ -91,6 +92,9 @@ namespace VikingTales.Common
                 return;
 
             var mapScreen = ScreenManager.ActiveScreen as MapScreen;
+            foreach (var touch in TouchPanel.GetState())
+                ScreenManager.OnTouch(new TouchGestureArgs(touch));
+
             while (TouchPanel.IsGestureAvailable)
             {
                 var gesture = TouchPanel.ReadGesture();
@@ -116,12 +120,21 @@ namespace VikingTales.Common
                 ScreenManager.OnGesture(new TouchGestureArgs(gesture));
             }
 
-            // Gestures go first: a button pressed by an earlier touch still holds the tap that its
-            // release brings, so the tap does not reach what lies under a menu that the click closes.
-            foreach (var touch in TouchPanel.GetState())
-                ScreenManager.OnTouch(new TouchGestureArgs(touch));
+            // DesktopGL turns no mouse button into touches, so the left button is handed on as one
+            // touch, and its release as a tap too. The tap goes first, while a pressed button still
+            // holds it, so that a screen opened by the click does not get it.
+            var mouse = Mouse.GetState();
+            if (IsDesktop && (_mouseDown || mouse.LeftButton == ButtonState.Pressed))
+            {
+                var position = mouse.Position.ToVector2();
+                var state = !_mouseDown ? TouchLocationState.Pressed : mouse.LeftButton == ButtonState.Pressed ? TouchLocationState.Moved : TouchLocationState.Released;
+                if (state == TouchLocationState.Released)
+                    ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero)));
+                ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, position)));
+                _mouseDown = state != TouchLocationState.Released;
+            }
 
-            var wheel = Mouse.GetState().ScrollWheelValue;
+            var wheel = mouse.ScrollWheelValue;
             if (wheel != _scrollWheelVal && mapScreen != null)
             {
                 mapScreen.StartZoom();
