@@ -13,6 +13,7 @@ namespace VikingTales.Common.Common
         public Action Elapsed { get; set; }
 
         private bool _isStarted;
+        private double _elapsedMilliseconds;
         public bool IsStarted
         {
             get { return _isStarted; }
@@ -20,6 +21,7 @@ namespace VikingTales.Common.Common
             {
                 // Adding to Game1.Instance.Components is what makes Update run; removing it stops
                 // the calls.
+                _isStarted = value;
                 if (value)
                     Game1.Instance.Components.Add(this);
                 else
@@ -39,8 +41,13 @@ namespace VikingTales.Common.Common
         {
             base.Update(gameTime);
 
-            // Elapsed is queued with Task.Factory.StartNew on every Update, so it may run off the
-            // game thread, after the frame.
+            _elapsedMilliseconds += gameTime.ElapsedGameTime.TotalMilliseconds;
+            if (_elapsedMilliseconds < IntervalMilliseconds)
+                return;
+
+            // Fires once when the interval has passed, then stops. Elapsed is queued with
+            // Task.Factory.StartNew, so it may run off the game thread, after the frame.
+            IsStarted = false;
             Task.Factory.StartNew(()=> Elapsed());
         }
 

@@ -27,6 +27,16 @@ namespace VikingTales.Common.Display
         private Action _onDone;
 
         /// <summary>
+        /// Particles are drawn with one white pixel, tinted by their colour.
+        /// </summary>
+        public ParticleFactoryDisplayObject()
+        {
+            _random = new Random();
+            _texture = new Texture2D(Game1.Instance.GraphicsDevice, 1, 1);
+            _texture.SetData(new[] { Color.White });
+        }
+
+        /// <summary>
         /// Adds Count hidden particles. Calling Start again adds more particles and replaces the
         /// callback.
         /// </summary>

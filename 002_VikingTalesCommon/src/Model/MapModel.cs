@@ -29,6 +29,7 @@ namespace VikingTales.Common.Model
 			TilesClear();
 
 			RewardPending = true;
+			State = MapState.StateTurn;
 			ChangedTiles = new List<TileModel>();
 			BattleAssist = new BattleAssist(this);
 		}

@@ -576,6 +576,11 @@ namespace VikingTales.Common.View
                 // only if a boss is still in the character list.
                 Timer.Start(500, () => MapView.ShowBossDeadPopup(()=>
                     {
+                        // The cleared board brings the prayer for a reward, once per level.
+                        if (MapModel.RewardPending)
+                        {
+                            AddChild(new LevelupPopup());
+                        }
                         var _boss = MapModel.Characters.FirstOrDefault(x => x is AICharacterModel && ((AICharacterModel)x).CharacterType == CharacterType.AIBossCharacter);
                         if (_boss != null)
                         {

@@ -37,9 +37,33 @@ namespace VikingTales.Common.View
 
         private readonly bool _isTileLayer;
 
-        public TileView(TileModel tileModel, bool isWall = false, bool isTileLayer = false)
+        /// <summary>
+        /// A tile-layer view draws the ground of its type (isWall adds the wall sprite on a wall
+        /// tile); a front view in the map layer draws only a wall or the way up, over the
+        /// characters behind them, and the highlights.
+        /// </summary>
+        public TileView(TileModel tileModel, bool isWall = false, bool isTileLayer = true)
         {
-            throw new NotImplementedException();
+            TileModel = tileModel;
+            _isTileLayer = isTileLayer;
+            _random = _random ?? new Random();
+
+            var type = tileModel.Type;
+            if (isTileLayer)
+            {
+                AddChild(new SpriteDisplayObject(type == TileType.Hole ? "map/hole"
+                    : type == TileType.StairsDown ? "map/stairs_down"
+                    : type == TileType.StarsUp ? "map/stairs_up"
+                    : "map/tile_" + _random.Next(4)));
+            }
+            if (type == TileType.Wall && (isWall || !isTileLayer))
+            {
+                AddChild(new SpriteDisplayObject("map/wall"), 0, -5);
+            }
+            if (type == TileType.StarsUp && !isTileLayer)
+            {
+                AddChild(new SpriteDisplayObject("map/stairs_up"));
+            }
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace VikingTales.Common.Model.AI
     {
         private int _meteorCooldown;
         private bool _spawnState;
-        readonly List<TileModel> _meteorTiles;
+        readonly List<TileModel> _meteorTiles = new List<TileModel>();
         readonly System.Random _random;
 
         /// <summary>

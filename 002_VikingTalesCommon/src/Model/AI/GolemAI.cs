@@ -25,7 +25,34 @@ namespace VikingTales.Common.Model.AI
 
         protected override MapEventArgs MakeMoveInternal(MapModel mapModel)
         {
-            throw new NotImplementedException();
+            var area = GetAttackableTiles(mapModel).ToArray();
+
+            // A charged golem strikes its marked area: every hero still standing on it loses a
+            // life, and the marks are cleared.
+            if (_isCharging)
+            {
+                _isCharging = false;
+                area.ForEach(x => x.State = TileState.Normal);
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_GOLEM);
+                var attack = mapModel.EventArgsCharacterAnimation(Self, MapEventType.GolemAttack);
+                mapModel.PlayerCharacters.Where(x => area.Contains(x.StandOnTile)).ToArray()
+                        .ForEach(x => attack.AddChild(mapModel.EventArgsDecreasePlayerLives(x)));
+                return attack;
+            }
+
+            // A hero within reach makes the golem mark its area and charge; the strike follows on
+            // its next turn, so the hero can step away.
+            if (mapModel.PlayerCharacters.Any(x => area.Contains(x.StandOnTile)))
+            {
+                _isCharging = true;
+                area.ForEach(x => x.State = TileState.Warning);
+                return mapModel.EventArgsTremble(Self);
+            }
+
+            // Otherwise it walks one step toward the nearest hero.
+            var target = mapModel.PlayerCharacters.OrderBy(x => x.StandOnTile.DistanceTo(Self.StandOnTile)).FirstOrDefault();
+            var route = target == null ? null : mapModel.GetRoute(Self.StandOnTile, target.StandOnTile, Self.CanStepOnTile);
+            return route == null || route.Count == 0 ? null : mapModel.EventArgsMove(Self, route[0]);
         }
 
         public override void LoadFromNode(XElement xml)
