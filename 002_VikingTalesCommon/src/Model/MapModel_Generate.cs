@@ -208,6 +208,7 @@ namespace VikingTales.Common.Model
 				{
 					ActiveCharacter = hero;
 					InterfaceUpdatePending = true;
+					BattleAssist.Set();
 					result.DoNotAdvanceState = true;
 					return result;
 				}
