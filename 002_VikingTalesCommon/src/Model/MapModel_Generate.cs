@@ -133,10 +133,10 @@ namespace VikingTales.Common.Model
 		}
 
 		/// <summary>
-		/// One step of the turn after a hero acted. The next hero who can act gets the turn (a
-		/// stunned one loses it); when all had theirs, ripe bombs explode and then each monster
-		/// moves, one step per call in Priority order, before the round ends with the heroes'
-		/// end-of-turn rules. Each step's events play before MapView asks for the next one.
+		/// One step of the turn after a hero acted: the next hero who can act gets the turn; when
+		/// all had theirs, ripe bombs explode and each monster moves, one per call in Priority
+		/// order, before the round ends with the heroes' end-of-turn rules. MapView plays each
+		/// step's events before it asks for the next one.
 		/// </summary>
 		public MapUpdateResult UpdateState()
 		{
@@ -173,30 +173,59 @@ namespace VikingTales.Common.Model
 
 			var result = new MapUpdateResult();
 
-			if (State == MapState.AITurn)
-			{
-				_aiTurn = _aiTurn ?? AICharacters.OrderByDescending(x => x.Priority).ToList();
-
-				var ai = _aiTurn.FirstOrDefault(x => AICharacters.Contains(x));
-				if (ai != null)
-				{
-					_aiTurn.Remove(ai);
-					ActiveCharacter = ai;
-					ai.AI.MapModel = this;
-					return ai.AI.MakeMove(this);
-				}
-
-				_aiTurn = null;
-				_actedHeroes.Clear();
-				Round++;
-				PlayerCharacters.ToArray().ForEach(x => result.AddChild(x.UpdateState()));
-				State = MapState.StateTurn;
-			}
-			else
+			if (State == MapState.StateTurn)
 			{
 				_actedHeroes.Add(ActiveCharacter);
+				if (_GiveTurnToHero())
+				{
+					result.DoNotAdvanceState = true;
+					return result;
+				}
+
+				// Bombs and boss eggs explode on the turn after they were thrown, or later for
+				// those set to skip turns.
+				foreach (var bomb in Objects.Where(x => x.ObjectType == ObjectType.Bomb || x.ObjectType == ObjectType.BossEgg).ToArray())
+				{
+					if (bomb.SkipTurn-- <= 0)
+					{
+						result.AddChild(EventArgsTriggerBomb(bomb));
+					}
+				}
+
+				State = MapState.AITurn;
+				if (result.Children.Any())
+				{
+					return result;
+				}
 			}
 
+			_aiTurn = _aiTurn ?? AICharacters.OrderByDescending(x => x.Priority).ToList();
+			var ai = _aiTurn.FirstOrDefault(x => AICharacters.Contains(x));
+			if (ai != null)
+			{
+				_aiTurn.Remove(ai);
+				ActiveCharacter = ai;
+				ai.AI.MapModel = this;
+				return ai.AI.MakeMove(this);
+			}
+
+			// The round ends: the heroes' end-of-turn rules, then the first hero who can act.
+			// With none, the next call goes on to the monsters again.
+			_aiTurn = null;
+			_actedHeroes.Clear();
+			Round++;
+			PlayerCharacters.ToArray().ForEach(x => result.AddChild(x.UpdateState()));
+			State = MapState.StateTurn;
+			result.DoNotAdvanceState = _GiveTurnToHero();
+			result.ForceAdvance = !result.DoNotAdvanceState && !result.Children.Any();
+			return result;
+		}
+
+		/// <summary>
+		/// The next hero who has not had the turn this round gets it; a stunned one loses it.
+		/// </summary>
+		private bool _GiveTurnToHero()
+		{
 			foreach (var hero in PlayerCharacters.Where(x => !_actedHeroes.Contains(x)).ToArray())
 			{
 				_actedHeroes.Add(hero);
@@ -209,24 +238,10 @@ namespace VikingTales.Common.Model
 					ActiveCharacter = hero;
 					InterfaceUpdatePending = true;
 					BattleAssist.Set();
-					result.DoNotAdvanceState = true;
-					return result;
+					return true;
 				}
 			}
-
-			// Bombs and boss eggs explode on the turn after they were thrown, or later for those
-			// set to skip turns.
-			foreach (var bomb in Objects.Where(x => x.ObjectType == ObjectType.Bomb || x.ObjectType == ObjectType.BossEgg).ToArray())
-			{
-				if (bomb.SkipTurn-- <= 0)
-				{
-					result.AddChild(EventArgsTriggerBomb(bomb));
-				}
-			}
-
-			State = MapState.AITurn;
-			result.ForceAdvance = !result.Children.Any();
-			return result;
+			return false;
 		}
 
 		/// <summary>
