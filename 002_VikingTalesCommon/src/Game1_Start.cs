@@ -47,6 +47,8 @@ namespace VikingTales.Common
             IsDesktop = true;
             // A desktop window shows the game unscaled.
             Scale = 1;
+            // MapScreen fits each map from the last zoom, so the first one starts from 1.
+            ZoomScale = 1;
 
             Lock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
             Counter = new FrameCounter();

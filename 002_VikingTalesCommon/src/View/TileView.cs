@@ -48,11 +48,11 @@ namespace VikingTales.Common.View
             _isTileLayer = isTileLayer;
             _random = _random ?? new Random();
 
+            // Holes are left empty: the background shows through them.
             var type = tileModel.Type;
-            if (isTileLayer)
+            if (isTileLayer && type != TileType.Hole)
             {
-                AddChild(new SpriteDisplayObject(type == TileType.Hole ? "map/hole"
-                    : type == TileType.StairsDown ? "map/stairs_down"
+                AddChild(new SpriteDisplayObject(type == TileType.StairsDown ? "map/stairs_down"
                     : type == TileType.StarsUp ? "map/stairs_up"
                     : "map/tile_" + _random.Next(4)));
             }
