@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Localization;
@@ -11,6 +12,8 @@ namespace VikingTales.Common.Controls
     {
         public VictoryPopup(float topMargin)
         {
+            // The dimming layer lets taps through to the popup, which closes on any tap.
+            Children.First().StopTouchPropagation = false;
             AutoClose = true;
             Priority = 10;
 

@@ -92,16 +92,6 @@ namespace VikingTales.Common.Model
 															 && x.Neighbors.All(n => n.Object == null && n.Type != TileType.Wall && n.Type != TileType.Hole))
 												 .Random();
 
-			var obstacles = Enumerable.Repeat(TileType.Wall, 2 + Level / 2).Concat(Enumerable.Repeat(TileType.Hole, Level / 3));
-			foreach (var type in obstacles.ToArray())
-			{
-				var tile = freeTile();
-				if (tile != null)
-				{
-					tile.Type = type;
-				}
-			}
-
 			var objects = new[] { ObjectType.Chest, new[] { ObjectType.BarrelOpen, ObjectType.BarrelClosed }.Random() }
 				.Concat(Enumerable.Repeat(ObjectType.BarrelClosed, Level % 2));
 			foreach (var type in objects.ToArray())
@@ -110,6 +100,16 @@ namespace VikingTales.Common.Model
 				if (tile != null)
 				{
 					Objects.Add(new ObjectModel(this) { ObjectType = type, StandOnTile = tile });
+				}
+			}
+
+			var obstacles = Enumerable.Repeat(TileType.Wall, 2 + Level / 3).Concat(Enumerable.Repeat(TileType.Hole, Level / 4));
+			foreach (var type in obstacles.ToArray())
+			{
+				var tile = freeTile();
+				if (tile != null)
+				{
+					tile.Type = type;
 				}
 			}
 

@@ -1,0 +1,401 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input.Touch;
+using VikingTales.Common;
+using VikingTales.Common.Controls;
+using VikingTales.Common.Display;
+using VikingTales.Common.Model;
+using VikingTales.Common.Model.Characters;
+using Xunit;
+using Timer = VikingTales.Common.Common.Timer;
+
+namespace VikingTalesCommon.Tests
+{
+    /// <summary>
+    /// Playing a level: the boards of each level, the turn of the heroes and of each monster
+    /// kind, and the way to the next level, on the map screen of the running game.
+    /// </summary>
+    [Collection("Game")]
+    public class MapPlayTests
+    {
+        private readonly GameFixture _game;
+
+        public MapPlayTests(GameFixture game)
+        {
+            _game = game;
+        }
+
+        private Game1 Game
+        {
+            get { return _game.Game; }
+        }
+
+        // A fresh roster and a hex board of radius 3, all Normal tiles, with Ragnar on (hx, hy).
+        private MapModel Board(int hx = 0, int hy = 2)
+        {
+            return _game.Run(() =>
+            {
+                Game.GameState.Reset();
+                var map = new MapModel();
+                for (int x = -3; x <= 3; x++)
+                    for (int y = -3; y <= 3; y++)
+                        if (Math.Abs(x + y) <= 3)
+                            map.TilesAdd(new TileModel(map) { X = x, Y = y });
+                map.ActiveCharacter = Hero(map, PlayerCharacterType.Ragnar, hx, hy);
+                return map;
+            });
+        }
+
+        private static PlayerCharacterModel Hero(MapModel map, PlayerCharacterType type, int x, int y)
+        {
+            var hero = new PlayerCharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
+            map.PlayerCharacters.Add(hero);
+            return hero;
+        }
+
+        private AICharacterModel AddMonster(MapModel map, MonsterType type, int x, int y)
+        {
+            return _game.Run(() =>
+            {
+                var monster = new AICharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
+                map.AICharacterAdd(monster);
+                return monster;
+            });
+        }
+
+        // The map on the map screen, as the game shows it.
+        private void Show(MapModel map)
+        {
+            _game.Run(() =>
+            {
+                Game.GameState.MapModel = map;
+                Game.ScreenManager.ActivateMapScreen(true);
+            });
+            _game.Frames(60);
+        }
+
+        private MapUpdateResult Step(MapModel map)
+        {
+            return _game.Run(() => map.UpdateState());
+        }
+
+        private void Tap(Vector2 position)
+        {
+            _game.Run(() => Game.ScreenManager.OnGesture(new TouchGestureArgs(
+                new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero))));
+        }
+
+        // Taps the middle of a tile, where the tile's hit test finds it.
+        private void Tap(TileModel tile)
+        {
+            Tap(_game.Run(() =>
+            {
+                var view = Game.ScreenManager.MapScreen.MapView.Tiles.Single(x => x.TileModel == tile);
+                return new Vector2(view.GlobalX + 11 * view.GlobalScale, view.GlobalY + 10 * view.GlobalScale);
+            }));
+        }
+
+        private void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !_game.Run(condition); i++)
+                _game.Frames(5);
+            Assert.True(_game.Run(condition));
+        }
+
+        // Tiles that can be walked once the objects are out of the way, all reachable from the
+        // way down.
+        private static bool AllWalkableTilesReachable(MapModel map)
+        {
+            var walkable = map.Tiles.Where(x => x.Object == null && (x.Type == TileType.Normal || x.Type == TileType.StairsDown || x.Type == TileType.StarsUp)).ToList();
+            var reached = new List<TileModel> { map.Tiles.Single(x => x.Type == TileType.StairsDown) };
+            for (int i = 0; i < reached.Count; i++)
+                reached.AddRange(map.GetNeighbors(reached[i]).Where(x => walkable.Contains(x) && !reached.Contains(x)));
+            return reached.Count == walkable.Count;
+        }
+
+        [Theory]
+        [InlineData(1, 4, new[] { PlayerCharacterType.Ragnar })]
+        [InlineData(7, 5, new[] { PlayerCharacterType.Ragnar, PlayerCharacterType.Rolan })]
+        [InlineData(12, 6, new[] { PlayerCharacterType.Ragnar, PlayerCharacterType.Rolan })]
+        public void Generate_NormalLevel_HexBoardHeroesAtTheWayDownWayUpFarAndMonstersOfTheLevel(int level, int radius, object heroes)
+        {
+            var map = _game.Run(() =>
+            {
+                Game.GameState.Reset();
+                return new MapModel(level);
+            });
+            var center = map.GetTile(0, 0);
+            var entrance = map.Tiles.Single(x => x.Type == TileType.StairsDown);
+            var up = map.Tiles.Single(x => x.Type == TileType.StarsUp);
+
+            Assert.Equal(3 * radius * (radius + 1) + 1, map.Tiles.Count());
+            Assert.All(map.Tiles.Where(x => x.DistanceTo(center) == radius), x => Assert.Equal(TileType.Hole, x.Type));
+            Assert.Equal(radius - 1, entrance.DistanceTo(center));
+            Assert.Equal(map.Tiles.Where(x => x.DistanceTo(center) < radius).Max(x => x.DistanceTo(entrance)), up.DistanceTo(entrance));
+            Assert.True(AllWalkableTilesReachable(map));
+            Assert.Contains(map.Objects, x => x.ObjectType == ObjectType.Chest);
+            Assert.Contains(map.Tiles, x => x.Type == TileType.Wall);
+
+            Assert.Equal((PlayerCharacterType[])heroes, map.PlayerCharacters.Select(x => x.Type));
+            Assert.All(map.PlayerCharacters, x => Assert.True(x.StandOnTile.DistanceTo(entrance) <= 2));
+            Assert.Same(map.PlayerCharacters[0], map.ActiveCharacter);
+            Assert.Equal(new object[] { MapState.StateTurn, 1, false }, new object[] { map.State, map.Round, map.IsBossLevel });
+
+            var kinds = new[] { MonsterType.Melee, MonsterType.Archer, MonsterType.Bomber, MonsterType.Ghost, MonsterType.Mage, MonsterType.Golem, MonsterType.Lich };
+            Assert.Equal(3 + level / 2, map.AICharacters.Count());
+            Assert.All(map.AICharacters, x => Assert.Contains(x.MonsterType, kinds.Take(1 + level / 2)));
+            Assert.All(map.AICharacters, x => Assert.True(map.PlayerCharacters.All(p => p.StandOnTile.DistanceTo(x.StandOnTile) > 2)));
+        }
+
+        [Theory]
+        [InlineData(9, MonsterType.Boss1, MonsterType.Bomber)]
+        [InlineData(13, MonsterType.Boss2, MonsterType.Lich)]
+        [InlineData(17, MonsterType.BossFinal, MonsterType.Mage)]
+        [InlineData(21, null, null)]
+        public void Generate_BossLevel_ItsOwnBoard(int level, object boss, object escort)
+        {
+            var map = _game.Run(() =>
+            {
+                Game.GameState.Reset();
+                return new MapModel(level);
+            });
+
+            Assert.True(map.IsBossLevel);
+            Assert.Single(map.Tiles, x => x.Type == TileType.StairsDown);
+            Assert.Equal(level >= 14 ? 3 : 2, map.PlayerCharacters.Count);
+            // The way up of a boss board appears once the boss is dead; the later boss slots are
+            // empty arenas with the way up.
+            Assert.Equal(boss == null, map.Tiles.Any(x => x.Type == TileType.StarsUp));
+            Assert.Equal(boss == null ? new MonsterType[0] : new[] { (MonsterType)boss }, map.AICharacters.Where(x => x.IsBoss).Select(x => x.MonsterType));
+            Assert.All(map.AICharacters.Where(x => !x.IsBoss), x => Assert.Equal(escort, (object)x.MonsterType));
+            Assert.Equal(level == 13, map.Objects.Any(x => x.ObjectType == ObjectType.RolanaCage));
+        }
+
+        [Theory]
+        [InlineData(MonsterType.Melee)]
+        [InlineData(MonsterType.Archer)]
+        [InlineData(MonsterType.Mage)]
+        [InlineData(MonsterType.Lich)]
+        [InlineData(MonsterType.Bomber)]
+        [InlineData(MonsterType.Ghost)]
+        [InlineData(MonsterType.Golem)]
+        [InlineData(MonsterType.Boss1)]
+        [InlineData(MonsterType.Boss2)]
+        public void MonsterTurn_HeroOutOfReach_MonsterComesCloser(object kind)
+        {
+            var map = Board(0, 3);
+            var hero = map.PlayerCharacters[0];
+            var monster = AddMonster(map, (MonsterType)kind, 0, -3);
+            Show(map);
+
+            var result = Step(map);
+
+            Assert.Equal(MapState.AITurn, map.State);
+            Assert.Same(monster, map.ActiveCharacter);
+            Assert.True(monster.StandOnTile.DistanceTo(hero.StandOnTile) < 6);
+            Assert.Equal(3, hero.Lives);
+            Assert.False(result.DoNotAdvanceState);
+        }
+
+        [Theory]
+        [InlineData(MonsterType.Melee, 0, 1, 2, 0)]
+        [InlineData(MonsterType.Ghost, 1, 1, 2, 0)]
+        [InlineData(MonsterType.Archer, 0, -1, 2, 0)]
+        [InlineData(MonsterType.Mage, 0, -1, 2, 0)]
+        [InlineData(MonsterType.Boss2, 0, -1, 2, 0)]
+        [InlineData(MonsterType.Lich, 0, -1, 3, 1)]
+        public void MonsterTurn_HeroInReach_MonsterAttacks(object kind, int x, int y, int lives, int skipTurns)
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            var monster = AddMonster(map, (MonsterType)kind, x, y);
+            Show(map);
+
+            Step(map);
+
+            Assert.Equal(map.GetTile(x, y), monster.StandOnTile);
+            Assert.Equal(lives, hero.Lives);
+            Assert.Equal(skipTurns, hero.SkipTurns);
+        }
+
+        // The golem and the final boss mark the tiles they strike; the blow falls on their next
+        // turn.
+        [Theory]
+        [InlineData(MonsterType.Golem)]
+        [InlineData(MonsterType.BossFinal)]
+        public void MonsterTurn_MarkedTiles_StruckOnTheNextTurn(object kind)
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            AddMonster(map, (MonsterType)kind, 0, 0);
+            Show(map);
+
+            Step(map);
+            Assert.Equal(TileState.Warning, hero.StandOnTile.State);
+            Assert.Equal(3, hero.Lives);
+
+            Assert.True(Step(map).DoNotAdvanceState);
+            Assert.Same(hero, map.ActiveCharacter);
+            Step(map);
+
+            Assert.Equal(2, hero.Lives);
+            Assert.Equal(TileState.Normal, hero.StandOnTile.State);
+        }
+
+        [Fact]
+        public void MonsterTurn_BlockedTiles_AreRefused()
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            // A melee skeleton walled in, and an archer in line with the hero behind a wall.
+            var melee = AddMonster(map, MonsterType.Melee, 0, -2);
+            _game.Run(() => map.GetNeighbors(melee.StandOnTile).Concat(new[] { map.GetTile(-1, 2) }).ForEach(x => x.Type = TileType.Wall));
+            var archer = AddMonster(map, MonsterType.Archer, -3, 2);
+            Show(map);
+
+            Step(map);
+            Step(map);
+
+            Assert.Equal(3, hero.Lives);
+            Assert.Equal(map.GetTile(0, -2), melee.StandOnTile);
+            Assert.Equal(TileType.Normal, archer.StandOnTile.Type);
+            Assert.NotEqual(map.GetTile(-3, 2), archer.StandOnTile);
+        }
+
+        [Fact]
+        public void HeroTurns_EachHeroActsBeforeTheMonsters_AStunnedHeroLosesHisTurn()
+        {
+            var map = Board(0, 2);
+            var ragnar = map.PlayerCharacters[0];
+            var rolan = _game.Run(() => Hero(map, PlayerCharacterType.Rolan, 2, 0));
+            var melee = AddMonster(map, MonsterType.Melee, 0, -3);
+            Show(map);
+            _game.Run(() => rolan.SkipTurns = 1);
+
+            Step(map);
+            Assert.Equal(new object[] { MapState.AITurn, 0, 0 }, new object[] { map.State, rolan.SkipTurns, map.Round });
+            Assert.NotEqual(map.GetTile(0, -3), melee.StandOnTile);
+
+            Assert.True(Step(map).DoNotAdvanceState);
+            Assert.Equal(new object[] { MapState.StateTurn, ragnar, 1 }, new object[] { map.State, map.ActiveCharacter, map.Round });
+
+            Assert.True(Step(map).DoNotAdvanceState);
+            Assert.Same(rolan, map.ActiveCharacter);
+        }
+
+        [Fact]
+        public void Bomb_ExplodesAfterTheHeroesNextTurn()
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            AddMonster(map, MonsterType.Bomber, 0, -1);
+            Show(map);
+
+            Step(map);
+            var bomb = map.Objects.Single(x => x.ObjectType == ObjectType.Bomb);
+            Assert.Equal(1, bomb.StandOnTile.DistanceTo(hero.StandOnTile));
+
+            Step(map);
+            Assert.Contains(bomb, map.Objects);
+
+            var result = Step(map);
+            Assert.DoesNotContain(bomb, map.Objects);
+            Assert.Contains(result.AllEvents, x => x.Type == MapEventType.ObjectExplode);
+            Assert.Equal(2, hero.Lives);
+        }
+
+        [Fact]
+        public void TapNextToAMonster_HeroMovesAndKillsItInMelee()
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            AddMonster(map, MonsterType.Melee, 1, 1);
+            _game.Run(() => hero.Rage = 50);
+            Show(map);
+
+            Tap(map.GetTile(0, 1));
+            WaitFor(() => map.Round == 1 && !Game1.IsLocked);
+
+            Assert.Empty(map.AICharacters);
+            Assert.Equal(new object[] { 1, 60, map.GetTile(0, 1), MapState.StateTurn, hero },
+                new object[] { map.Kills, hero.Rage, hero.StandOnTile, map.State, map.ActiveCharacter });
+        }
+
+        [Fact]
+        public void MonsterTurn_LastHeroDies_Defeat()
+        {
+            var map = Board(0, 2);
+            var hero = map.PlayerCharacters[0];
+            AddMonster(map, MonsterType.Melee, 0, 1);
+            _game.Run(() => hero.Lives = 1);
+            Show(map);
+
+            Step(map);
+
+            Assert.Empty(map.PlayerCharacters);
+            Assert.Equal(MapState.Defeat, map.State);
+            Assert.Equal(MapUpdateResultType.Defeat, Step(map).ResultType);
+        }
+
+        [Fact]
+        public void WayUp_AllHeroesOnIt_VictoryPopupThenTheNextLevel()
+        {
+            var map = _game.Run(() =>
+            {
+                Game.GameState.Reset();
+                var model = new MapModel(3);
+                model.AICharactersClear();
+                model.RewardPending = false;
+                return model;
+            });
+            Show(map);
+
+            Tap(map.Tiles.Single(x => x.Type == TileType.StarsUp));
+            WaitFor(() => Game.ScreenManager.MapScreen.Interface.Children.OfType<VictoryPopup>().Any());
+            Assert.Equal(MapState.Victory, map.State);
+            Assert.Equal(3, _game.Run(() => Game.GameState.GameStatistics.Level));
+
+            Tap(new Vector2(100, 100));
+            WaitFor(() => Game.GameState.MapModel.Level == 4 && Game.ScreenManager.MapScreen.MapView.MapModel.Level == 4);
+            Assert.Empty(_game.Run(() => Game.ScreenManager.MapScreen.Interface.Children.OfType<VictoryPopup>()));
+        }
+
+        [Fact]
+        public void NextLevelButton_ClearedBoardAfterTheReward_FastTravelToVictory()
+        {
+            var map = Board(0, 2);
+            Show(map);
+            var button = _game.Run(() => Game.ScreenManager.MapScreen.Interface.NextLevelButton);
+            Assert.False(_game.Run(() => button.Visible));
+
+            _game.Run(() => map.RewardPending = false);
+            _game.Frames(2);
+            Assert.True(_game.Run(() => button.Visible));
+            var center = _game.Run(() => new Vector2(button.GlobalX + button.ActualWidth / 2, button.GlobalY + button.ActualHeight / 2));
+            foreach (var state in new[] { TouchLocationState.Pressed, TouchLocationState.Released })
+                _game.Run(() => Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, center))));
+
+            WaitFor(() => Game.ScreenManager.MapScreen.Interface.Children.OfType<VictoryPopup>().Any());
+            Assert.Equal(MapState.Victory, map.State);
+        }
+
+        [Fact]
+        public void Timer_FiresOnceAfterItsInterval()
+        {
+            int fired = 0;
+            var timer = _game.Run(() => Timer.Start(300, () => Interlocked.Increment(ref fired)));
+            _game.Frames(5);
+            Assert.Equal(0, fired);
+            Assert.True(timer.IsStarted);
+
+            _game.Frames(30);
+            WaitFor(() => fired == 1);
+            Assert.False(timer.IsStarted);
+            _game.Frames(30);
+            Assert.Equal(1, fired);
+        }
+    }
+}
