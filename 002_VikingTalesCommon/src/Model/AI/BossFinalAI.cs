@@ -293,5 +293,12 @@ namespace VikingTales.Common.Model.AI
                 }
             }
         }
+
+        public override void SaveToNode(XElement xml)
+        {
+            base.SaveToNode(xml);
+            xml.Add(new XAttribute("spawnState", this._spawnState), new XAttribute("meteorCooldown", this._meteorCooldown),
+                new XElement("tiles", _meteorTiles.Select(x => x.ToXml("tile"))));
+        }
     }
 }
