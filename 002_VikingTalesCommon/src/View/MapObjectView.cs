@@ -40,7 +40,8 @@ namespace VikingTales.Common.View
 
             Model = model;
 
-            Shadow = new SpriteDisplayObject("characters/shadow");
+            // Drawn first, under the sprites that stand on it.
+            Shadow = new SpriteDisplayObject("characters/shadow") { Priority = -1 };
             AddChild(Shadow);
 
             Animations=new List<AnimatedDisplayObject>();
