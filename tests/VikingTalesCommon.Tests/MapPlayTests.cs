@@ -364,6 +364,32 @@ namespace VikingTalesCommon.Tests
         }
 
         [Fact]
+        public void SecondBoss_BoardCleared_FreeingRolanaOpensTheWayUp()
+        {
+            var map = _game.Run(() =>
+            {
+                Game.GameState.Reset();
+                var model = new MapModel(13);
+                model.AICharactersClear();
+                return model;
+            });
+            // A round with the two heroes first, so the board opens without the boss popup.
+            Step(map);
+            Step(map);
+            Assert.Equal(2, map.Round);
+            Assert.DoesNotContain(map.Tiles, x => x.Type == TileType.StarsUp);
+            Show(map);
+
+            var cage = map.Objects.Single(x => x.ObjectType == ObjectType.RolanaCage);
+            Assert.NotNull(_game.Run(() => map.PlayerMove(cage.StandOnTile)));
+            Step(map);
+
+            Assert.Equal(new[] { PlayerCharacterType.Ragnar, PlayerCharacterType.Rolan, PlayerCharacterType.Rolana }, map.PlayerCharacters.Select(x => x.Type));
+            Assert.Contains(map.Objects, x => x.ObjectType == ObjectType.BrokenCage);
+            Assert.Single(map.Tiles, x => x.Type == TileType.StarsUp);
+        }
+
+        [Fact]
         public void NextLevelButton_ClearedBoardAfterTheReward_FastTravelToVictory()
         {
             var map = Board(0, 2);
