@@ -216,6 +216,8 @@ namespace VikingTales.Common.Model
 			Round++;
 			PlayerCharacters.ToArray().ForEach(x => result.AddChild(x.UpdateState()));
 			State = MapState.StateTurn;
+			// Each new round is saved, so a game left and started again goes on from here.
+			Game1.Instance.GameState.Save();
 			result.DoNotAdvanceState = _GiveTurnToHero();
 			result.ForceAdvance = !result.DoNotAdvanceState && !result.Children.Any();
 			return result;
