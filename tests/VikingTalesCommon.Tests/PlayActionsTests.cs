@@ -7,6 +7,7 @@ using VikingTales.Common;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Controls;
 using VikingTales.Common.Display;
+using VikingTales.Common.Localization;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Actions.ItemAction;
@@ -76,6 +77,17 @@ namespace VikingTalesCommon.Tests
             var at = new Vector2(button.GlobalX + 2, button.GlobalY + 2);
             button.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, at)));
             button.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, at)));
+        }
+
+        /// <summary>
+        /// A finger's tap on the screen: press, the tap, release.
+        /// </summary>
+        private void TapAt(float x, float y)
+        {
+            var at = new Vector2(x, y);
+            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, at)));
+            Game.ScreenManager.OnGesture(Gesture(GestureType.Tap, x, y));
+            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, at)));
         }
 
         private static TouchGestureArgs Gesture(GestureType type, float x, float y)
@@ -324,6 +336,56 @@ namespace VikingTalesCommon.Tests
                 Game.Persistent.TopScoreInfo.Name, Game.Persistent.TopScoreInfo.Score, Game.Persistent.TopScoreInfo.Level,
                 Game.Persistent.Name, Game.Persistent.TopLevelScoreInfo.Level
             }));
+        }
+    
+        /// <summary>
+        /// A new game on the first run asks for the tutorial; yes starts it. Its tap stages move on
+        /// with a tap; the others wait for the button they teach (abilities at 7, inventory at 20).
+        /// </summary>
+        [Fact]
+        public void Tutorial_StartsFromTheFirstRunPrompt_StagesMoveOnByTapOrByTheTaughtButton()
+        {
+            Func<int> stage = () => _game.Run(() => Game.GameState.MapModel.TutorialStage);
+            var sp = _game.Run(() => Game.ScreenPoint);
+            var width = _game.Run(() => Game.ScaledDisplayWidth);
+            var bottom = _game.Run(() => Game.ScaledDisplayHeight) - 28 * sp;
+            _game.Run(() =>
+            {
+                Game.Persistent.FirstRun = true;
+                Game.IntroOnce = false;
+                Game.ScreenManager.ActivateMainMenuScreen();
+                Click(Descendants(Game.ScreenManager.ActiveScreen).OfType<Button>().Last(x => x.TextBlock != null && x.TextBlock.Text == LocalResources.MainMenu_NewGame));
+            });
+            _game.Frames(2);
+            _game.Run(() =>
+            {
+                var ask = Game.ScreenManager.ActiveScreen.Children.OfType<PopupYesNo>().Single();
+                Assert.Contains(LocalResources.MainMenu_FirstRunPrompt, Texts(ask));
+                Click(Descendants(ask).OfType<Button>().Single(x => x.TextBlock != null && x.TextBlock.Text == "YES"));
+            });
+            Assert.Equal(1, stage());
+            _game.Frames(90);
+            Assert.Contains("Tutorial 1", _game.Run(() => Texts(Game.ScreenManager.ActiveScreen)));
+            _game.Run(() => TapAt(width / 2, 200));
+            Assert.Equal(2, stage());
+
+            _game.Run(() => Game.GameState.MapModel.Tutorial(7));
+            _game.Frames(30);
+            _game.Run(() => TapAt(width / 2, 200));
+            Assert.Equal(7, stage());
+            _game.Run(() => TapAt(width / 2, bottom));
+            Assert.Equal(8, stage());
+            Assert.Single(_game.Run(() => Descendants(Game.ScreenManager.ActiveScreen).OfType<AbilitiesView>().ToArray()));
+
+            _game.Run(() =>
+            {
+                Game.GameState.MapModel.Tutorial(18);
+                Game.GameState.MapModel.Tutorial(20);
+            });
+            _game.Frames(2);
+            _game.Run(() => TapAt(28 * sp, bottom));
+            Assert.Equal(21, stage());
+            Assert.Contains("Tutorial 21", _game.Run(() => Texts(Game.ScreenManager.ActiveScreen)));
         }
     }
 }
