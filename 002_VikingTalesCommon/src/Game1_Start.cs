@@ -26,6 +26,9 @@ namespace VikingTales.Common
 
         private bool _escapeDown;
         private bool _mouseDown;
+        private Vector2 _mousePress;
+        private long _mousePressTicks;
+        private GestureType _mouseGesture;
 
         /// <summary>
         /// Registrar.Service must be set first: the saved settings and the saved game are loaded
@@ -122,16 +125,28 @@ namespace VikingTales.Common
                 ScreenManager.OnGesture(new TouchGestureArgs(gesture));
             }
 
-            // DesktopGL turns no mouse button into touches, so the left button is handed on as one
-            // touch, and its release as a tap too. The tap goes first, while a pressed button still
-            // holds it, so that a screen opened by the click does not get it.
+            // DesktopGL turns no mouse button into touches or gestures, so the left button is
+            // handed on as one touch, and as the gestures a finger would make: a press held still
+            // for a second is a Hold, one moved more than 10 px drags, and a release that did
+            // neither is a Tap. The gesture goes first, while a pressed button still holds it, so
+            // that a screen opened by the click does not get it.
             var mouse = Mouse.GetState();
             if (IsDesktop && (_mouseDown || mouse.LeftButton == ButtonState.Pressed))
             {
                 var position = mouse.Position.ToVector2();
                 var state = !_mouseDown ? TouchLocationState.Pressed : mouse.LeftButton == ButtonState.Pressed ? TouchLocationState.Moved : TouchLocationState.Released;
-                if (state == TouchLocationState.Released)
-                    ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero)));
+                if (state == TouchLocationState.Pressed)
+                {
+                    _mousePress = position;
+                    _mousePressTicks = Environment.TickCount64;
+                    _mouseGesture = GestureType.None;
+                }
+                else if (_mouseGesture != GestureType.Hold && (_mouseGesture == GestureType.FreeDrag || Vector2.Distance(position, _mousePress) > 10))
+                    _MouseGesture(_mouseGesture = state == TouchLocationState.Released ? GestureType.DragComplete : GestureType.FreeDrag, position);
+                else if (_mouseGesture == GestureType.None && state == TouchLocationState.Released)
+                    _MouseGesture(GestureType.Tap, position);
+                else if (_mouseGesture == GestureType.None && Environment.TickCount64 - _mousePressTicks >= 1000)
+                    _MouseGesture(_mouseGesture = GestureType.Hold, position);
                 ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, position)));
                 _mouseDown = state != TouchLocationState.Released;
             }
@@ -149,6 +164,11 @@ namespace VikingTales.Common
             if (escapeDown && !_escapeDown && AndroidPressBack != null)
                 AndroidPressBack(this, new CancelEventArgs());
             _escapeDown = escapeDown;
+        }
+
+        private void _MouseGesture(GestureType type, Vector2 position)
+        {
+            ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(type, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero)));
         }
 
         /// <summary>

@@ -87,9 +87,10 @@ namespace VikingTales.Common.Model
 
 			Tiles.Where(x => x.Type == TileType.Normal).WhereMaxRank(x => x.DistanceTo(entrance)).Random().Type = TileType.StarsUp;
 
-			// A free tile for an obstacle: away from the heroes, with nothing blocked around it.
+			// A free tile for an obstacle: away from the heroes, with nothing blocked around it but
+			// the holes of the rim.
 			Func<TileModel> freeTile = () => Tiles.Where(x => x.Type == TileType.Normal && x.IsClear && x.DistanceTo(entrance) > 2
-															 && x.Neighbors.All(n => n.Object == null && n.Type != TileType.Wall && n.Type != TileType.Hole))
+															 && x.Neighbors.All(n => n.Object == null && n.Type != TileType.Wall && (n.Type != TileType.Hole || n.DistanceTo(center) == radius)))
 												 .Random();
 
 			var objects = new[] { ObjectType.Chest, new[] { ObjectType.BarrelOpen, ObjectType.BarrelClosed }.Random() }
