@@ -39,11 +39,7 @@ namespace VikingTalesCommon.Tests
             return _game.Run(() =>
             {
                 Game.GameState.Reset();
-                var map = new MapModel();
-                for (int x = -3; x <= 3; x++)
-                    for (int y = -3; y <= 3; y++)
-                        if (Math.Abs(x + y) <= 3)
-                            map.TilesAdd(new TileModel(map) { X = x, Y = y });
+                var map = MendedRulesTests.Map(3);
                 map.ActiveCharacter = Hero(map, PlayerCharacterType.Ragnar, hx, hy);
                 return map;
             });

@@ -18,7 +18,7 @@ namespace VikingTalesCommon.Tests
     public class MendedRulesTests
     {
         // A hexagonal map of Normal tiles in axial coordinates around (0,0).
-        static MapModel Map(int radius = 4)
+        internal static MapModel Map(int radius = 4)
         {
             var map = new MapModel();
             for (int x = -radius; x <= radius; x++)

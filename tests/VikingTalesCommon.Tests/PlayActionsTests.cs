@@ -42,11 +42,7 @@ namespace VikingTalesCommon.Tests
         private PlayerCharacterModel NewBoard()
         {
             Game.GameState.Reset();
-            var map = new MapModel();
-            for (int x = -3; x <= 3; x++)
-                for (int y = -3; y <= 3; y++)
-                    if (Math.Abs(x + y) <= 3)
-                        map.TilesAdd(new TileModel(map) { X = x, Y = y });
+            var map = MendedRulesTests.Map(3);
             Game.GameState.MapModel = map;
             var ragnar = new PlayerCharacterModel(map, PlayerCharacterType.Ragnar) { StandOnTile = map.GetTile(0, 0) };
             map.PlayerCharacters.Add(ragnar);

@@ -273,7 +273,7 @@ namespace VikingTales.Common.Screens
 
                 // recreate map
                 MapModel model = _mapView.MapModel;
-                // NextLevel advances one level and Test always loads level 9. Defeat and Generate
+                // Victory advances one level and Test always loads level 9. Defeat and Generate
                 // rebuild the same level as a fresh model.
                 if (eventType == GameEventType.Victory)
                 {

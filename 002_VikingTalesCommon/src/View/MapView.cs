@@ -2059,7 +2059,7 @@ namespace VikingTales.Common.View
 
         /// <summary>
         /// Entry point for a model step. A null result is ignored, and any result type other than
-        /// Cont ends the map instead of animating.
+        /// Normal ends the map instead of animating.
         /// </summary>
         public void OnMapUpdateResult(MapUpdateResult updateResult)
         {

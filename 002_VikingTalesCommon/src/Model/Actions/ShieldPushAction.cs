@@ -163,7 +163,7 @@ namespace VikingTales.Common.Model.Actions
 
                 }
 
-                // Non-boss characters are stunned for one turn, Barrel and BossEgg detonate, and
+                // Non-boss characters are stunned for one turn, bombs and BossEgg detonate, and
                 // closed or open barrels break and are removed. Anything else gets no event.
                 Func<MapEventArgs, MapEventArgs> bump = arg =>
                 {

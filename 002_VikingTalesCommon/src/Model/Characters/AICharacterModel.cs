@@ -143,7 +143,7 @@ namespace VikingTales.Common.Model.Characters
                 canStep = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this && !(x is PlayerCharacterModel));
             
             bool isObject = tile.MapModel.Objects.Any(x => x.StandOnTile == tile);
-            // Only free Ground or StairsDown tiles with no object on them are walkable.
+            // Only free Normal or StairsDown tiles with no object on them are walkable.
             bool step = !canStep && !isObject && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown);
             return step;
         }

@@ -70,7 +70,7 @@ namespace VikingTales.Common.Model.Characters {
 
 		/// <summary>
 		/// A hero may share a tile only with objects that can be picked up or with the end-of-game
-		/// portal, never with another character, and only Air or stair tiles are walkable.
+		/// portal, never with another character, and only Normal or stair tiles are walkable.
 		/// </summary>
 		public override bool CanStepOnTile(TileModel tile) {
 			var anyCharacter = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this);
