@@ -379,6 +379,12 @@ namespace VikingTales.Common
         {
             _HandleInput();
             _CheckScores(gameTime);
+            // A new language reaches the shown views once, on the game's thread.
+            if (_cultureChanged)
+            {
+                _cultureChanged = false;
+                ScreenManager.UpdateOnCultureChange();
+            }
             base.Update(gameTime);
         }
 

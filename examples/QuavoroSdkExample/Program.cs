@@ -25,6 +25,8 @@ static class Program
 		GAState.SetCustomDimension01 ("mage");
 		GAState.SetCustomDimension01 ("thief");
 		Console.WriteLine ($"game key {GAState.GameKey}, dimension01 {GAState.Dimension01} (thief is not allowed)");
+		GAState.GlobalCustomEventFields = new Dictionary<string, Java.Lang.Object> { ["kills"] = new Java.Lang.Integer (7), ["gold"] = 12.5, ["hero"] = "Ragnar" };
+		Console.WriteLine ($"custom fields: {string.Join (", ", GAState.GlobalCustomEventFields.Select (f => $"{f.Key}={f.Value}"))}");
 
 		Show ("business USD 199", GAValidator.ValidateBusinessEvent ("USD", 199, "shop", "weapon", "axe", "", "", ""));
 		Show ("business usd 199", GAValidator.ValidateBusinessEvent ("usd", 199, "shop", "weapon", "axe", "", "", ""));

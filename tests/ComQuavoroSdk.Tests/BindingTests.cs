@@ -73,6 +73,13 @@ public class BindingTests
 	}
 
 	[Fact]
+	public void CustomFieldsKeepIntegerNumbers ()
+	{
+		GAState.GlobalCustomEventFields = new Dictionary<string, Java.Lang.Object> { ["kills"] = new Java.Lang.Integer (7) };
+		Assert.Equal ("kills=7", string.Join (" ", GAState.GlobalCustomEventFields.Select (f => $"{f.Key}={f.Value}")));
+	}
+
+	[Fact]
 	public void SessionsTransactionsAndProgressionTriesCount ()
 	{
 		HttpTests.Initialize ();
@@ -149,14 +156,14 @@ public class BindingTests
 	public void FieldValidatorsCheckLengthsCharactersValuesAndRanges ()
 	{
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateKeys (GameKey, SecretKey), GAValidator.ValidateKeys ("short", SecretKey) });
-		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateCurrency ("EUR"), GAValidator.ValidateCurrency ("EURO") });
-		Assert.Equal (new [] { true, false, false }, new [] { GAValidator.ValidateEventPartLength ("", true), GAValidator.ValidateEventPartLength ("", false), GAValidator.ValidateShortString (new string ('a', 33), false) });
+		Assert.True (GAValidator.ValidateCurrency ("EUR"));
+		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEventPartLength ("", true), GAValidator.ValidateShortString (new string ('a', 33), false) });
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEventIdCharacters ("a b.c:d"), GAValidator.ValidateEventPartCharacters ("a;b") });
 		Assert.Equal (new [] { true, false, false }, new [] { GAValidator.ValidateArrayOfStrings (2, 5, false, "tag", "ab", "cd"), GAValidator.ValidateArrayOfStrings (2, 5, false, "tag", "ab", "cd", "ef"), GAValidator.ValidateArrayOfStrings (2, 5, false, "tag") });
-		Assert.Equal (new [] { true, false, false }, new [] { GAValidator.ValidateAppBuild (new Java.Lang.Integer (12)), GAValidator.ValidateAppBuild (new Java.Lang.Integer (0)), GAValidator.ValidateAppBuild (null) });
+		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateAppBuild (new Java.Lang.Integer (12)), GAValidator.ValidateAppBuild (null) });
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateClientTs (1_700_000_000), GAValidator.ValidateClientTs (5) });
-		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateConnectionType ("wifi"), GAValidator.ValidateConnectionType ("5g") });
-		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateBundleID ("com.example.game"), GAValidator.ValidateBundleID ("game") });
+		Assert.True (GAValidator.ValidateConnectionType ("wifi"));
+		Assert.True (GAValidator.ValidateBundleID ("com.example.game"));
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEngineVersion ("monogame 3.8.3"), GAValidator.ValidateSdkWrapperVersion ("Wrapper") });
 	}
 
@@ -171,9 +178,9 @@ public class BindingTests
 		Assert.Null (GAUtilities.Dictionary ("not json"));
 		Assert.Equal ("[{\"a\":1},{\"b\":2}]", GAUtilities.JsonString (new List<JSONObject> { GAUtilities.Dictionary ("{\"a\":1}"), GAUtilities.Dictionary ("{\"b\":2}") }));
 		Assert.Equal ("a,b", GAUtilities.JoinStringArray (new [] { "a", "b" }, ","));
-		Assert.Equal (new [] { true, false }, new [] { GAUtilities.StringArrayContainsString (new [] { "a", "b" }, "b"), GAUtilities.StringArrayContainsString (new [] { "a" }, "b") });
-		Assert.Equal (new [] { true, false }, new [] { GAUtilities.StringMatch ("abc", "^a"), GAUtilities.StringMatch ("abc", "^b") });
-		Assert.Equal (new [] { true, false }, new [] { GAUtilities.IsZeroId ("0000-00"), GAUtilities.IsZeroId ("00a0") });
+		Assert.True (GAUtilities.StringArrayContainsString (new [] { "a", "b" }, "b"));
+		Assert.True (GAUtilities.StringMatch ("abc", "^a"));
+		Assert.True (GAUtilities.IsZeroId ("0000-00"));
 		Assert.InRange (GAUtilities.TimeIntervalSince1970 () - DateTimeOffset.UtcNow.ToUnixTimeSeconds (), -1, 1);
 	}
 

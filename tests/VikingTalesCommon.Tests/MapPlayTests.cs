@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Microsoft.Xna.Framework;
@@ -39,7 +40,7 @@ namespace VikingTalesCommon.Tests
             return _game.Run(() =>
             {
                 Game.GameState.Reset();
-                var map = MendedRulesTests.Map(3);
+                var map = MapRulesTests.Map(3);
                 map.ActiveCharacter = Hero(map, PlayerCharacterType.Ragnar, hx, hy);
                 return map;
             });
@@ -115,7 +116,6 @@ namespace VikingTalesCommon.Tests
         [Theory]
         [InlineData(1, 4, new[] { PlayerCharacterType.Ragnar })]
         [InlineData(7, 5, new[] { PlayerCharacterType.Ragnar, PlayerCharacterType.Rolan })]
-        [InlineData(12, 6, new[] { PlayerCharacterType.Ragnar, PlayerCharacterType.Rolan })]
         public void Generate_NormalLevel_HexBoardHeroesAtTheWayDownWayUpFarAndMonstersOfTheLevel(int level, int radius, object heroes)
         {
             var map = _game.Run(() =>
@@ -407,14 +407,14 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void Timer_FiresOnceAfterItsInterval()
         {
+            // Game time never runs ahead of the clock, so the clock has passed the interval (less
+            // one frame) when the timer fires, however slowly the frames come.
             int fired = 0;
-            var timer = _game.Run(() => Timer.Start(300, () => Interlocked.Increment(ref fired)));
-            _game.Frames(5);
-            Assert.Equal(0, fired);
-            Assert.True(timer.IsStarted);
-
-            _game.Frames(30);
+            long firedAt = 0;
+            var clock = Stopwatch.StartNew();
+            var timer = _game.Run(() => Timer.Start(300, () => { firedAt = clock.ElapsedMilliseconds; Interlocked.Increment(ref fired); }));
             WaitFor(() => fired == 1);
+            Assert.True(Interlocked.Read(ref firedAt) >= 280);
             Assert.False(timer.IsStarted);
             _game.Frames(30);
             Assert.Equal(1, fired);

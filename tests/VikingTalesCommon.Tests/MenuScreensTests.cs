@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common;
@@ -54,31 +56,85 @@ namespace VikingTalesCommon.Tests
             Game.ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(type, TimeSpan.Zero, new Vector2(100, 700), Vector2.Zero, Vector2.Zero, Vector2.Zero)));
         }
 
-        void ToMainMenu(bool bought = false)
+        // Bought: the store is set so by the test's own call, and the game learns it from the store
+        // through its purchase call. Unpaid: the game's own removal of the purchase.
+        void SetBought(bool bought)
         {
+            if (bought)
+                _game.Store.SetBoughtForTest();
             _game.Run(() =>
             {
-                Game.Persistent.IsBought = bought;
-                Game.ScreenManager.ActivateMainMenuScreen();
+                if (bought)
+                    Game.BuyFullVersion(_ => { });
+                else
+                    Game.RemoveBuyFullVersion();
             });
+        }
+
+        void ToMainMenu(bool bought = false)
+        {
+            SetBought(bought);
+            _game.Run(() => Game.ScreenManager.ActivateMainMenuScreen());
             _game.Frames(2);
         }
 
+        // The notifications that act shows, taken in the same frame.
+        DisplayObject[] NoticesOf(Action act) => _game.Run(() =>
+        {
+            var before = Notification.Shown.ToArray();
+            act();
+            return Notification.Shown.Except(before).ToArray();
+        });
+
+        static string TextOf(DisplayObject notice) => All(notice).OfType<TextBlock>().Single().Text;
+
+        // The back key, raised as the game raises it; true when a handler cancelled it.
+        bool Back()
+        {
+            var args = new CancelEventArgs();
+            ((EventHandler<CancelEventArgs>)typeof(Game1).GetField("AndroidPressBack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game))?.Invoke(Game, args);
+            return args.Cancel;
+        }
+
         [Fact]
-        public void MainMenu_ShowsItsButtons_RemovePurchaseOnlyWhileBought()
+        public void MainMenu_ShowsItsButtons_HighScoresAndRemovePurchaseOnlyWhileBought()
         {
             ToMainMenu();
-            var labels = new[] { LocalResources.MainMenu_Continue, LocalResources.MainMenu_NewGame, LocalResources.MainMenu_HighScores, LocalResources.MainMenu_Order };
+            var labels = new[] { LocalResources.MainMenu_Continue, LocalResources.MainMenu_NewGame, LocalResources.MainMenu_Order };
             Assert.All(labels, x => Assert.True(_game.Run(() => ButtonOf(x).Visible)));
-            Assert.False(_game.Run(() => ButtonOf(LocalResources.MainMenu_RemovePurchase).Visible));
+            Assert.False(_game.Run(() => ButtonOf(LocalResources.MainMenu_RemovePurchase).Visible || ButtonOf(LocalResources.MainMenu_HighScores).Visible));
 
             ToMainMenu(bought: true);
             Assert.False(_game.Run(() => ButtonOf(LocalResources.MainMenu_Order).Visible));
+            Assert.True(_game.Run(() => ButtonOf(LocalResources.MainMenu_HighScores).Visible));
             _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_RemovePurchase)));
             _game.Frames(2);
 
             Assert.False(_game.Run(() => Game.Persistent.IsBought));
             Assert.True(_game.Run(() => ButtonOf(LocalResources.MainMenu_Order).Visible && !ButtonOf(LocalResources.MainMenu_RemovePurchase).Visible));
+        }
+
+        [Fact]
+        public void MainMenu_BackShowsPressAgainToExit_ASecondBackWhileShownExits()
+        {
+            ToMainMenu();
+            var exits = 0;
+            EventHandler<ExitingEventArgs> keepRunning = (s, e) => { exits++; e.Cancel = true; };
+            ((Microsoft.Xna.Framework.Game)Game).Exiting += keepRunning;
+            try
+            {
+                var cancelled = false;
+                Assert.Equal(LocalResources.Message_PressAgainToExit, TextOf(Assert.Single(NoticesOf(() => cancelled = Back()))));
+                Assert.True(cancelled);
+                Assert.Equal(0, exits);
+                _game.Run(() => Back());
+                _game.Frames(2);
+                Assert.Equal(1, exits);
+            }
+            finally
+            {
+                ((Microsoft.Xna.Framework.Game)Game).Exiting -= keepRunning;
+            }
         }
 
         [Fact]
@@ -138,7 +194,7 @@ namespace VikingTalesCommon.Tests
                 Game.Persistent.LowscoresByScores = new[] { new ScoreInfo { Score = 10, Level = 1, Number = 9, Name = "Last", Key = "l" } };
                 Game.Persistent.HighscoresByLevel = new[] { new ScoreInfo { Score = 300, Level = 8, Number = 1, Name = "Sigrid" } };
             });
-            ToMainMenu();
+            ToMainMenu(bought: true);
             _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_HighScores)));
             _game.Frames(2);
             Func<string, TextBlock> row = name => All(Game.ScreenManager.ActiveScreen).OfType<TextBlock>().Single(x => x.Text == name);
@@ -157,6 +213,7 @@ namespace VikingTalesCommon.Tests
 
             _game.Run(() => Click(buttons[0]));
             Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
+            SetBought(false);
         }
 
         SettingsView OpenSettings()
@@ -185,11 +242,15 @@ namespace VikingTalesCommon.Tests
             _game.Run(() => Click(ButtonOf(SoundText())));
             Assert.Equal(sound, _game.Run(() => Game.Persistent.IsMusicEnabled));
 
+            // The rows are shown in Russian, then in English again.
+            var english = _game.Run(() => SoundText());
             _game.Run(() => Click(ButtonOf(LanguageText())));
             Assert.Equal("ru-RU", _game.Run(() => Game.CultureInfo.Name));
-            Assert.Contains(string.Format(LocalResources.Settings_Language, LocalResources.Settings_Lang_Rus), _game.Run(() => Texts().ToArray()));
+            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts().ToArray()));
+            Assert.DoesNotContain(english, _game.Run(() => Texts().ToArray()));
             _game.Run(() => Click(ButtonOf(LanguageText())));
             Assert.Equal("en-US", _game.Run(() => Game.CultureInfo.Name));
+            Assert.Contains(english, _game.Run(() => Texts().ToArray()));
 
             var tutorial = _game.Run(() => Game.Persistent.TutorialEnabled);
             _game.Run(() => Click(ButtonOf(string.Format(LocalResources.Settings_Tutorial, tutorial ? LocalResources.Settings_On : LocalResources.Settings_Off))));
@@ -205,28 +266,30 @@ namespace VikingTalesCommon.Tests
         public void Settings_LeaderboardIsRefusedWhileUnpaid_OpensOnceBought()
         {
             ToMainMenu();
-            var notices = _game.Run(() => Texts().Count(x => x == LocalResources.Settings_OnlyInFullVersion));
-            _game.Run(() => { OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
+            var notices = NoticesOf(() => { OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
 
             Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
-            Assert.Equal(notices + 1, _game.Run(() => Texts().Count(x => x == LocalResources.Settings_OnlyInFullVersion)));
+            Assert.Equal(LocalResources.Settings_OnlyInFullVersion, TextOf(Assert.Single(notices)));
             Assert.Empty(_game.Run(() => All(Game.ScreenManager).OfType<SettingsView>().ToArray()));
 
-            _game.Run(() => { Game.Persistent.IsBought = true; OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
+            SetBought(true);
+            _game.Run(() => { OpenSettings(); Click(ButtonOf(LocalResources.Settings_LEADERBOARD)); });
             Assert.IsType<HighScoresScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
             ToMainMenu();
         }
 
         [Fact]
-        public void Order_PurchaseFailsInThePopup_TheGameStaysUnpaid_BackReturns()
+        public void Order_PurchaseFailsInThePopup_ItsTwoMessagesStandApart_TheGameStaysUnpaid_BackReturns()
         {
             ToMainMenu();
-            var failed = _game.Run(() => Texts().Count(x => x == "FAILED"));
             _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_Order)));
             Assert.Single(_game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<ConfirmPurchasePopup>().ToArray()));
 
-            _game.Run(() => Click(ButtonOf(LocalResources.ConfirmPurchasePopup_PURCHASE)));
-            Assert.Equal(failed + 1, _game.Run(() => Texts().Count(x => x == "FAILED")));
+            // The store's reason, then "FAILED" below it.
+            var notices = NoticesOf(() => Click(ButtonOf(LocalResources.ConfirmPurchasePopup_PURCHASE)));
+            Assert.Equal(2, notices.Length);
+            Assert.Equal("FAILED", TextOf(notices[1]));
+            Assert.True(_game.Run(() => notices[1].Y >= notices[0].Y + notices[0].Height));
             Assert.False(_game.Run(() => Game.Persistent.IsBought));
             Assert.Single(_game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<ConfirmPurchasePopup>().ToArray()));
 
@@ -241,12 +304,10 @@ namespace VikingTalesCommon.Tests
         {
             ToMainMenu();
             var muted = _game.Run(() => Game.SoundManager.IsMuted);
-            var failed = _game.Run(() => Texts().Count(x => x == "FAILED"));
             _game.Run(() => FullVersionPopup.Show(() => { }));
             Assert.True(FullVersionPopup.IsShown && _game.Run(() => Game.SoundManager.IsMuted));
 
-            _game.Run(() => Click(ButtonOf(LocalResources.FullVersionPopup_PURCHASENOW)));
-            Assert.Equal(failed + 1, _game.Run(() => Texts().Count(x => x == "FAILED")));
+            Assert.Equal("FAILED", TextOf(NoticesOf(() => Click(ButtonOf(LocalResources.FullVersionPopup_PURCHASENOW))).Last()));
             Assert.True(FullVersionPopup.IsShown);
             Assert.False(_game.Run(() => Game.Persistent.IsBought));
 

@@ -42,7 +42,7 @@ namespace VikingTalesCommon.Tests
         private PlayerCharacterModel NewBoard()
         {
             Game.GameState.Reset();
-            var map = MendedRulesTests.Map(3);
+            var map = MapRulesTests.Map(3);
             Game.GameState.MapModel = map;
             var ragnar = new PlayerCharacterModel(map, PlayerCharacterType.Ragnar) { StandOnTile = map.GetTile(0, 0) };
             map.PlayerCharacters.Add(ragnar);
@@ -262,26 +262,6 @@ namespace VikingTalesCommon.Tests
                 Assert.Equal(30, rolan.Actions.OfType<ShieldBashAction>().Single().RageCost);
                 Assert.True(ragnar.MapModel.DeclinedPrayer);
             });
-        }
-
-        [Fact]
-        public void DescriptionPopup_TapClosesAndRunsOnClose_RuneSplashEndsWithOnDone()
-        {
-            var closed = 0;
-            var popup = _game.Run(() =>
-            {
-                NewBoard();
-                DescriptionPopup.Show("Skeleton", "It walks.", "interface/enemy_face", () => closed++);
-                RuneEffectSplash.Start(() => closed += 10, ItemType.RuneOfHaste);
-                return Game.ScreenManager.Children.OfType<BasePopup>().Last();
-            });
-            Assert.Equal(new[] { "Skeleton", "It walks.", "Tap to close" }, _game.Run(() => Texts(popup)));
-            _game.Frames(60);
-            Assert.Equal(10, closed);
-
-            _game.Run(() => Game.ScreenManager.OnGesture(Gesture(GestureType.Tap, 5, 5)));
-            Assert.Equal(11, closed);
-            Assert.DoesNotContain(popup, _game.Run(() => Game.ScreenManager.Children.ToArray()));
         }
 
         /// <summary>

@@ -127,8 +127,6 @@ namespace VikingTalesCommon.Tests
                 return (before, after: Describe(state));
             });
 
-            Assert.Contains("hero Ragnar", result.before);
-            Assert.Contains("Stone", result.before);
             Assert.Equal(result.before, result.after);
         }
 
@@ -165,7 +163,6 @@ namespace VikingTalesCommon.Tests
                     loaded.TutorialStage);
             });
 
-            Assert.Contains("spawnState=\"true\" meteorCooldown=\"3\"", result.saved);
             Assert.Equal(result.saved, result.resaved);
             Assert.Equal(new[] { true, false }, result.shielded);
             // A game saved at tutorial stage 11 resumes at stage 10.

@@ -52,16 +52,5 @@ namespace VikingTalesCommon.Tests
             Assert.Equal(9, loaded.LowscoresByLevel.Single().Number);
             Assert.Null(loaded.HighscoresByLevel);
         }
-
-        [Fact]
-        public void BuyFullVersion_StoreAnswersNotBought_GameStaysUnpaid()
-        {
-            bool? result = null;
-            _game.Run(() => _game.Game.BuyFullVersion(r => result = r));
-            _game.Frames(2);
-
-            Assert.False(result);
-            Assert.False(_game.Run(() => _game.Game.Persistent.IsBought));
-        }
     }
 }

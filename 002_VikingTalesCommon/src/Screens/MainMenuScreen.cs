@@ -54,14 +54,36 @@ namespace VikingTales.Common.Screens
 
             _textVersion = new VersionTextBlock { Text = Registrar.Service.GetCurrentVersion(), TextColor = Color.Gray, FontSize = 12 * Game1.ScreenPoint };
             AddChild(_textVersion, 10 * Game1.ScreenPoint, Game1.ScaledDisplayHeight - 20 * Game1.ScreenPoint);
+            Game1.AndroidPressBack += Game1_AndroidPressBack;
+        }
+
+        private DisplayObject _exitMessage;
+
+        // The first back shows the message; a second back while it is still shown leaves the game.
+        private void Game1_AndroidPressBack(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (Notification.Shown.Contains(_exitMessage))
+            {
+                Game1.Instance.Exit();
+                return;
+            }
+            e.Cancel = true;
+            _exitMessage = Notification.Show(LocalResources.Message_PressAgainToExit);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            Game1.AndroidPressBack -= Game1_AndroidPressBack;
         }
 
         public override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
             // The store's answer may come after the menu is built, so the purchase state is read
-            // on each frame: the offer while unpaid, its removal only while bought.
+            // on each frame: the offer while unpaid, its removal and the high scores only while bought.
             _purchaseButton.Visible = !Game1.Persistent.IsBought;
+            _highScoresButton.Visible = Game1.Persistent.IsBought;
             _removeBuyBtn.Visible = Game1.Persistent.IsBought;
         }
 

@@ -23,7 +23,7 @@ namespace VikingTales.Common.View
             var rage = LocalResources.AbilityText_Rage + " " + playerChar.Rage + "/" + playerChar.PlayerCharInfo.MaxRage;
             for (var i = 0; i < 2; i++)
             {
-                _infoPanel.AddChild(new TextBlock(200)
+                _infoPanel.AddChild(new TextBlock()
                 {
                     Text = i == 0 ? name : rage,
                     TextColor = Color.White,
@@ -33,6 +33,16 @@ namespace VikingTales.Common.View
                 }, 7 * ScreenPoint, (3 + i * 37) * ScreenPoint);
             }
             _infoPanel.AddChild(_CreateLifePanel(playerChar), 7 * ScreenPoint, 24 * ScreenPoint);
+        }
+
+        /// <summary>
+        /// The info panel is built again in the next Update, in the new language.
+        /// </summary>
+        public override void UpdateOnCultureChange()
+        {
+            base.UpdateOnCultureChange();
+            _aiChar = null;
+            _playerChar = null;
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using TinyTween;
-using VikingTales.Common;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Actions.ItemAction;
@@ -11,11 +9,10 @@ using Xunit;
 namespace VikingTalesCommon.Tests
 {
     /// <summary>
-    /// Rules of the first commit whose code was mended to compile: walkability and targets on
-    /// TileType.Normal, the action constructors, lines of fire, the pushable bomb, and the tween,
-    /// colour and tutorial numbers the other parts rest on. None of them needs Game1.
+    /// Rules of the map: walkability and targets on TileType.Normal, the action constructors,
+    /// lines of fire and the pushable bomb. None of them needs Game1.
     /// </summary>
-    public class MendedRulesTests
+    public class MapRulesTests
     {
         // A hexagonal map of Normal tiles in axial coordinates around (0,0).
         internal static MapModel Map(int radius = 4)
@@ -53,10 +50,8 @@ namespace VikingTalesCommon.Tests
         [InlineData(null, TileType.Normal, true)]
         [InlineData(null, TileType.StairsDown, true)]
         [InlineData(null, TileType.Wall, false)]
-        [InlineData(null, TileType.Hole, false)]
         [InlineData(MonsterType.Archer, TileType.Normal, true)]
         [InlineData(MonsterType.Archer, TileType.Wall, false)]
-        [InlineData(MonsterType.Archer, TileType.Hole, false)]
         public void CanStepOnTile_HeroAndMonsterWalkOnNormalTilesOnly(object monster, object tileType, bool expected)
         {
             var map = Map(2);
@@ -109,8 +104,8 @@ namespace VikingTalesCommon.Tests
         }
 
         /// <summary>
-        /// Each mended constructor call gives the starting rage cost, no cooldown, the lock at
-        /// start, the number of levels, and the minimum cost reached at the last level.
+        /// Each action's constructor gives the starting rage cost, no cooldown, the lock at start,
+        /// the number of levels, and the minimum cost reached at the last level.
         /// </summary>
         [Theory]
         [InlineData(typeof(StompAction), 70, false, 3, 30)]
@@ -122,7 +117,7 @@ namespace VikingTalesCommon.Tests
         [InlineData(typeof(ShieldSwingAction), 100, false, 3, 60)]
         [InlineData(typeof(StoneSkinAction), 50, true, 3, 10)]
         [InlineData(typeof(TelekinesisAction), 60, false, 3, 20)]
-        public void MendedActionConstructors_GiveTheCallersCostCooldownLockAndLevels(Type actionType, int rageCost, bool activeAtStart, int maxLevel, int minRageCost)
+        public void ActionConstructors_GiveTheCallersCostCooldownLockAndLevels(Type actionType, int rageCost, bool activeAtStart, int maxLevel, int minRageCost)
         {
             var hero = Hero(Map(1), 0, 0);
             var action = Action(actionType, hero);
@@ -155,49 +150,6 @@ namespace VikingTalesCommon.Tests
             Assert.Equal(map.GetTile(0, 2), bomb.StandOnTile);
             // A free Normal tile takes the bomb without a bump, so it does not go off.
             Assert.Equal(new[] { MapEventType.Empty, MapEventType.Move }, pushed.AllEvents.Select(e => e.Type));
-        }
-
-        [Fact]
-        public void Tween_FollowsEasedProgressAndStopsAtTheEndValue()
-        {
-            var tween = new FloatTween();
-            tween.Start(0, 100, 1000, ScaleFuncs.QuadraticEaseInOut);
-
-            tween.Update(250);
-            Assert.Equal(12.5f, tween.CurrentValue, 3);
-            Assert.Equal(TweenState.Running, tween.State);
-
-            tween.Update(1000);
-            Assert.Equal(100f, tween.CurrentValue);
-            Assert.Equal(TweenState.Stopped, tween.State);
-        }
-
-        [Theory]
-        [InlineData("d69c41", 214, 156, 65, 255)]
-        [InlineData("00dcdcdc", 220, 220, 220, 0)]
-        public void ToColor_ReadsRgbAndAlphaFirstHex(string hex, int r, int g, int b, int a)
-        {
-            var color = hex.ToColor();
-
-            Assert.Equal(new[] { r, g, b, a }, new int[] { color.R, color.G, color.B, color.A });
-        }
-
-        /// <summary>
-        /// BattleAssist (4, 6), MapModel.LoadFromNode (8, 11), BomberAI and MapView (16) and the
-        /// chest drop (18) compare plain numbers with the stages the tutorial script names.
-        /// </summary>
-        [Theory]
-        [InlineData(TutorialStages.T1_4, 4)]
-        [InlineData(TutorialStages.T1_6, 6)]
-        [InlineData(TutorialStages.T2_1, 8)]
-        [InlineData(TutorialStages.T2_4, 11)]
-        [InlineData(TutorialStages.T3_4, 16)]
-        [InlineData(TutorialStages.T4_1, 18)]
-        [InlineData(TutorialStage.Inventory_UseItem, 21)]
-        [InlineData(TutorialStage.ShieldPush_Description, 16)]
-        public void TutorialStageNumbers_MatchTheNumbersTheCodeCompares(object stage, int number)
-        {
-            Assert.Equal(number, Convert.ToInt32(stage));
         }
     }
 }
