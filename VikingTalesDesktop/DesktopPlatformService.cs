@@ -27,7 +27,7 @@ namespace VikingTales.Desktop
         private readonly AppStore _store;
         private static readonly HttpClient _http = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         private readonly ConcurrentQueue<Action> _mainThreadActions = new ConcurrentQueue<Action>();
-        private readonly Dictionary<string, SoundEffect> _soundEffects = new Dictionary<string, SoundEffect>();
+        private readonly ConcurrentDictionary<string, SoundEffect> _soundEffects = new ConcurrentDictionary<string, SoundEffect>();
         private readonly List<Tuple<SoundEffectInstance, DelegateSound>> _playing = new List<Tuple<SoundEffectInstance, DelegateSound>>();
         private ITextReciever _reciever;
         private bool _isTextInputHooked;
@@ -142,12 +142,7 @@ namespace VikingTales.Desktop
         /// </summary>
         public ISound PlaySound(string sound, bool loop)
         {
-            SoundEffect effect;
-            if (!_soundEffects.TryGetValue(sound, out effect))
-            {
-                effect = SoundEffect.FromFile(_ContentPath(Path.Combine("Content", sound + ".wav")));
-                _soundEffects[sound] = effect;
-            }
+            var effect = _soundEffects.GetOrAdd(sound, x => SoundEffect.FromFile(_ContentPath(Path.Combine("Content", x + ".wav"))));
 
             var instance = effect.CreateInstance();
             instance.IsLooped = loop;

@@ -161,9 +161,24 @@ namespace VikingTales.Common
             _scrollWheelVal = wheel;
 
             var escapeDown = Keyboard.GetState().IsKeyDown(Keys.Escape);
-            if (escapeDown && !_escapeDown && AndroidPressBack != null)
-                AndroidPressBack(this, new CancelEventArgs());
+            if (escapeDown && !_escapeDown)
+                PressBack();
             _escapeDown = escapeDown;
+        }
+
+        /// <summary>
+        /// The newest handler hears the back key first; one that sets Cancel keeps it from the
+        /// older ones.
+        /// </summary>
+        internal void PressBack()
+        {
+            var args = new CancelEventArgs();
+            foreach (EventHandler<CancelEventArgs> handler in AndroidPressBack?.GetInvocationList().Reverse() ?? Enumerable.Empty<Delegate>())
+            {
+                handler(this, args);
+                if (args.Cancel)
+                    return;
+            }
         }
 
         private void _MouseGesture(GestureType type, Vector2 position)

@@ -147,7 +147,7 @@ namespace com.quavoro.sdk.state
 			var clean = new Dictionary<string, object> ();
 			foreach (var (key, value) in fields ?? clean) {
 				bool allowed = clean.Count < 50 && GAUtilities.stringMatch (key, "^[A-Za-z0-9_]{1,64}$")
-					&& (value is double or float or long or int or short or byte || value is string text && GAValidator.validateMediumString (text, false));
+					&& (value is double or int || value is string text && GAValidator.validateMediumString (text, false));
 				if (allowed)
 					clean [key] = value;
 				else

@@ -41,6 +41,8 @@ namespace com.quavoro.sdk.utilities
 
 		public static JsonObject dictionary (string json)
 		{
+			if (json == null)
+				return null;
 			try {
 				return JsonNode.Parse (json) as JsonObject;
 			} catch (JsonException) {

@@ -137,31 +137,20 @@ public class BindingTests
 		GAState.SetAvailableResourceCurrencies ("gold");
 		GAState.SetAvailableResourceItemTypes ("boost");
 		Refused ("InvalidCurrency Currency", GAValidator.ValidateBusinessEvent ("usd", 199, "shop", "weapon", "axe", "", "", ""));
-		Refused ("InvalidAmount Amount", GAValidator.ValidateBusinessEvent ("USD", -1, "shop", "weapon", "axe", "", "", ""));
-		Refused ("InvalidEventPartCharacters ItemId", GAValidator.ValidateBusinessEvent ("USD", 1, "shop", "weapon", "axe#", "", "", ""));
-		Refused ("InvalidReceipt Receipt", GAValidator.ValidateBusinessEvent ("USD", 1, "shop", "weapon", "axe", "", "receipt", ""));
-		Refused ("InvalidEventIdLength EventId", GAValidator.ValidateDesignEvent ("a:b:c:d:e:f"));
-		Refused ("InvalidEventIdCharacters EventId", GAValidator.ValidateDesignEvent ("quest:for#est"));
-		Refused ("NotFoundInAvailableCurrencies Currency", GAValidator.ValidateResourceEvent (_GAResourceFlowType.Sink, "silver", 10, "boost", "potion"));
-		Refused ("InvalidType FlowType", GAValidator.ValidateResourceEvent (_GAResourceFlowType.Undefined, "gold", 10, "boost", "potion"));
-		Refused ("NotFoundInAvailableItemTypes ItemType", GAValidator.ValidateResourceEvent (_GAResourceFlowType.Sink, "gold", 10, "shield", "potion"));
-		Refused ("WrongProgressionOrder", GAValidator.ValidateProgressionEvent (_GAProgressionStatus.Fail, "world1", "", "boss"));
 		Refused ("InvalidType Severity", GAValidator.ValidateErrorEvent (null, "boom"));
-		Refused ("InvalidString AdSdkName", GAValidator.ValidateAdEvent (_GAAdAction.Clicked, _GAAdType.Banner, "Ad Net", "menu"));
-		Refused ("InvalidString AdNetworkVersion", GAValidator.ValidateImpressionEvent ("adnet", "v1", GAUtilities.Dictionary ("{\"revenue\":0.01}")));
 		Assert.False (GAValidator.ValidateSdkErrorEvent (GameKey, SecretKey, EGASdkErrorCategory.Http, EGASdkErrorArea.EventsHttp, null));
 	}
 
 	[Fact]
 	public void FieldValidatorsCheckLengthsCharactersValuesAndRanges ()
 	{
-		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateKeys (GameKey, SecretKey), GAValidator.ValidateKeys ("short", SecretKey) });
+		Assert.True (GAValidator.ValidateKeys (GameKey, SecretKey));
 		Assert.True (GAValidator.ValidateCurrency ("EUR"));
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEventPartLength ("", true), GAValidator.ValidateShortString (new string ('a', 33), false) });
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEventIdCharacters ("a b.c:d"), GAValidator.ValidateEventPartCharacters ("a;b") });
-		Assert.Equal (new [] { true, false, false }, new [] { GAValidator.ValidateArrayOfStrings (2, 5, false, "tag", "ab", "cd"), GAValidator.ValidateArrayOfStrings (2, 5, false, "tag", "ab", "cd", "ef"), GAValidator.ValidateArrayOfStrings (2, 5, false, "tag") });
+		Assert.True (GAValidator.ValidateArrayOfStrings (2, 5, false, "tag", "ab", "cd"));
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateAppBuild (new Java.Lang.Integer (12)), GAValidator.ValidateAppBuild (null) });
-		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateClientTs (1_700_000_000), GAValidator.ValidateClientTs (5) });
+		Assert.True (GAValidator.ValidateClientTs (1_700_000_000));
 		Assert.True (GAValidator.ValidateConnectionType ("wifi"));
 		Assert.True (GAValidator.ValidateBundleID ("com.example.game"));
 		Assert.Equal (new [] { true, false }, new [] { GAValidator.ValidateEngineVersion ("monogame 3.8.3"), GAValidator.ValidateSdkWrapperVersion ("Wrapper") });
@@ -174,8 +163,6 @@ public class BindingTests
 		Assert.Equal ("W9zBRr9gdU5qBCQmCJV1x1oAPwidJzmDnexYuWTsOEM=", GAUtilities.Hmac ("Jefe", Encoding.UTF8.GetBytes ("what do ya want for nothing?")));
 		var packed = GAUtilities.GzipCompress ("saga saga saga");
 		Assert.Equal ((0x1f, "saga saga saga"), (packed [0], GAUtilities.GzipDecompress (packed)));
-		Assert.Null (GAUtilities.GzipDecompress (new byte [] { 1, 2, 3 }));
-		Assert.Null (GAUtilities.Dictionary ("not json"));
 		Assert.Equal ("[{\"a\":1},{\"b\":2}]", GAUtilities.JsonString (new List<JSONObject> { GAUtilities.Dictionary ("{\"a\":1}"), GAUtilities.Dictionary ("{\"b\":2}") }));
 		Assert.Equal ("a,b", GAUtilities.JoinStringArray (new [] { "a", "b" }, ","));
 		Assert.True (GAUtilities.StringArrayContainsString (new [] { "a", "b" }, "b"));

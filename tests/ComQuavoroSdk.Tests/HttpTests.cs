@@ -70,7 +70,9 @@ public sealed class HttpTests : IDisposable
 		api.RequestInitReturningDict ("");
 
 		Assert.Equal (EGAHTTPApiResponse.Ok, init.Response);
-		Assert.InRange ((long) JsonNode.Parse (init.Json.ToString ()) ["server_ts"], GAState.ClientTsAdjusted - 5, GAState.ClientTsAdjusted + 5);
+		// The collector answers its own clock.
+		var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds ();
+		Assert.InRange ((long) JsonNode.Parse (init.Json.ToString ()) ["server_ts"], now - 5, now + 5);
 		Assert.Equal (1, told);
 		Assert.True (GAState.IsRemoteConfigsReady && GAState.IsEnabled);
 		Assert.Equal (("hard", "3", "easy"), (GAState.GetRemoteConfigsStringValue ("difficulty", "easy"), GAState.GetRemoteConfigsStringValue ("lives", "1"), GAState.GetRemoteConfigsStringValue ("speed", "easy")));

@@ -34,16 +34,24 @@ namespace VikingTalesCommon.Tests
         public void SpriteSheetLoader_ReadsRectanglesSizesPivotsAndRotationOfEachDataRow()
         {
             var content = Path.Combine(AppContext.BaseDirectory, "Content");
-            File.Copy(Path.Combine(content, "flags.png"), Path.Combine(content, "sheet_test.png"), true);
-            File.WriteAllLines(Path.Combine(content, "sheet_test.txt"), new[]
+            SpriteSheet sheet;
+            try
             {
-                "# a comment, then a blank row",
-                "",
-                "plain;0;2;4;40;20;44;24;0.5;0.25",
-                "turned;1;50;0;20;40;40;20;0.25;0.5"
-            });
-
-            var sheet = _game.Run(() => new SpriteSheetLoader(_game.Game.Content).Load("sheet_test"));
+                File.Copy(Path.Combine(content, "flags.png"), Path.Combine(content, "sheet_test.png"), true);
+                File.WriteAllLines(Path.Combine(content, "sheet_test.txt"), new[]
+                {
+                    "# a comment, then a blank row",
+                    "",
+                    "plain;0;2;4;40;20;44;24;0.5;0.25",
+                    "turned;1;50;0;20;40;40;20;0.25;0.5"
+                });
+                sheet = _game.Run(() => new SpriteSheetLoader(_game.Game.Content).Load("sheet_test"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(content, "sheet_test.png"));
+                File.Delete(Path.Combine(content, "sheet_test.txt"));
+            }
 
             var plain = sheet.Sprite("plain");
             Assert.Equal(new Rectangle(2, 4, 40, 20), plain.SourceRectangle);

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Microsoft.Xna.Framework;
 using VikingTales.Common;
 using VikingTales.Common.Dependency;
+using VikingTales.Common.Screens;
 using VikingTales.Desktop;
 using VikingTales.Stubs.Store;
 using Xunit;
@@ -25,6 +26,12 @@ namespace VikingTalesCommon.Tests
         public AppStore Store { get; private set; }
         public DesktopPlatformService Service { get; private set; }
         public Game1 Game { get; private set; }
+
+        // The screen the game showed first, when it had started.
+        internal BaseScreen StartScreen { get; private set; }
+
+        // The game updates so far; each is 16.67 ms of game time (fixed step).
+        public int FrameCount => Volatile.Read(ref _frames);
 
         public GameFixture()
         {
@@ -49,7 +56,11 @@ namespace VikingTalesCommon.Tests
                 }
             }) { IsBackground = true };
             _thread.Start();
-            Service.BeginInvokeOnMainThread(() => started.TrySetResult(true));
+            Service.BeginInvokeOnMainThread(() =>
+            {
+                StartScreen = Game.ScreenManager.ActiveScreen;
+                started.TrySetResult(true);
+            });
             started.Task.Wait(TimeSpan.FromSeconds(60));
         }
 
@@ -79,8 +90,8 @@ namespace VikingTalesCommon.Tests
         /// </summary>
         public void Frames(int count)
         {
-            var until = Volatile.Read(ref _frames) + count;
-            while (Volatile.Read(ref _frames) < until)
+            var until = FrameCount + count;
+            while (FrameCount < until)
                 Thread.Sleep(5);
         }
 

@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common;
 using VikingTales.Common.Controls;
-using VikingTales.Common.Display;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Characters;
 using Xunit;
+using static VikingTalesCommon.Tests.MapRulesTests;
+using static VikingTalesCommon.Tests.Ui;
 using Timer = VikingTales.Common.Common.Timer;
 
 namespace VikingTalesCommon.Tests
@@ -34,35 +33,6 @@ namespace VikingTalesCommon.Tests
             get { return _game.Game; }
         }
 
-        // A fresh roster and a hex board of radius 3, all Normal tiles, with Ragnar on (hx, hy).
-        private MapModel Board(int hx = 0, int hy = 2)
-        {
-            return _game.Run(() =>
-            {
-                Game.GameState.Reset();
-                var map = MapRulesTests.Map(3);
-                map.ActiveCharacter = Hero(map, PlayerCharacterType.Ragnar, hx, hy);
-                return map;
-            });
-        }
-
-        private static PlayerCharacterModel Hero(MapModel map, PlayerCharacterType type, int x, int y)
-        {
-            var hero = new PlayerCharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
-            map.PlayerCharacters.Add(hero);
-            return hero;
-        }
-
-        private AICharacterModel AddMonster(MapModel map, MonsterType type, int x, int y)
-        {
-            return _game.Run(() =>
-            {
-                var monster = new AICharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
-                map.AICharacterAdd(monster);
-                return monster;
-            });
-        }
-
         // The map on the map screen, as the game shows it.
         private void Show(MapModel map)
         {
@@ -79,20 +49,14 @@ namespace VikingTalesCommon.Tests
             return _game.Run(() => map.UpdateState());
         }
 
-        private void Tap(Vector2 position)
-        {
-            _game.Run(() => Game.ScreenManager.OnGesture(new TouchGestureArgs(
-                new GestureSample(GestureType.Tap, TimeSpan.Zero, position, Vector2.Zero, Vector2.Zero, Vector2.Zero))));
-        }
-
         // Taps the middle of a tile, where the tile's hit test finds it.
         private void Tap(TileModel tile)
         {
-            Tap(_game.Run(() =>
+            _game.Run(() =>
             {
                 var view = Game.ScreenManager.MapScreen.MapView.Tiles.Single(x => x.TileModel == tile);
-                return new Vector2(view.GlobalX + 11 * view.GlobalScale, view.GlobalY + 10 * view.GlobalScale);
-            }));
+                Gesture(GestureType.Tap, view.GlobalX + 11 * view.GlobalScale, view.GlobalY + 10 * view.GlobalScale);
+            });
         }
 
         private void WaitFor(Func<bool> condition)
@@ -182,9 +146,9 @@ namespace VikingTalesCommon.Tests
         [InlineData(MonsterType.Boss2)]
         public void MonsterTurn_HeroOutOfReach_MonsterComesCloser(object kind)
         {
-            var map = Board(0, 3);
-            var hero = map.PlayerCharacters[0];
-            var monster = AddMonster(map, (MonsterType)kind, 0, -3);
+            var hero = _game.Run(() => Board(0, 3));
+            var map = hero.MapModel;
+            var monster = _game.Run(() => Monster(map.GetTile(0, -3), (MonsterType)kind));
             Show(map);
 
             var result = Step(map);
@@ -205,9 +169,9 @@ namespace VikingTalesCommon.Tests
         [InlineData(MonsterType.Lich, 0, -1, 3, 1)]
         public void MonsterTurn_HeroInReach_MonsterAttacks(object kind, int x, int y, int lives, int skipTurns)
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
-            var monster = AddMonster(map, (MonsterType)kind, x, y);
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            var monster = _game.Run(() => Monster(map.GetTile(x, y), (MonsterType)kind));
             Show(map);
 
             Step(map);
@@ -224,9 +188,9 @@ namespace VikingTalesCommon.Tests
         [InlineData(MonsterType.BossFinal)]
         public void MonsterTurn_MarkedTiles_StruckOnTheNextTurn(object kind)
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
-            AddMonster(map, (MonsterType)kind, 0, 0);
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(0, 0), (MonsterType)kind));
             Show(map);
 
             Step(map);
@@ -244,12 +208,12 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void MonsterTurn_BlockedTiles_AreRefused()
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
             // A melee skeleton walled in, and an archer in line with the hero behind a wall.
-            var melee = AddMonster(map, MonsterType.Melee, 0, -2);
+            var melee = _game.Run(() => Monster(map.GetTile(0, -2), MonsterType.Melee));
             _game.Run(() => map.GetNeighbors(melee.StandOnTile).Concat(new[] { map.GetTile(-1, 2) }).ForEach(x => x.Type = TileType.Wall));
-            var archer = AddMonster(map, MonsterType.Archer, -3, 2);
+            var archer = _game.Run(() => Monster(map.GetTile(-3, 2), MonsterType.Archer));
             Show(map);
 
             Step(map);
@@ -264,10 +228,10 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void HeroTurns_EachHeroActsBeforeTheMonsters_AStunnedHeroLosesHisTurn()
         {
-            var map = Board(0, 2);
-            var ragnar = map.PlayerCharacters[0];
-            var rolan = _game.Run(() => Hero(map, PlayerCharacterType.Rolan, 2, 0));
-            var melee = AddMonster(map, MonsterType.Melee, 0, -3);
+            var ragnar = _game.Run(() => Board(0, 2));
+            var map = ragnar.MapModel;
+            var rolan = _game.Run(() => Hero(map, 2, 0, PlayerCharacterType.Rolan));
+            var melee = _game.Run(() => Monster(map.GetTile(0, -3), MonsterType.Melee));
             Show(map);
             _game.Run(() => rolan.SkipTurns = 1);
 
@@ -285,9 +249,9 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void Bomb_ExplodesAfterTheHeroesNextTurn()
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
-            AddMonster(map, MonsterType.Bomber, 0, -1);
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(0, -1), MonsterType.Bomber));
             Show(map);
 
             Step(map);
@@ -306,9 +270,9 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void TapNextToAMonster_HeroMovesAndKillsItInMelee()
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
-            AddMonster(map, MonsterType.Melee, 1, 1);
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(1, 1), MonsterType.Melee));
             _game.Run(() => hero.Rage = 50);
             Show(map);
 
@@ -323,9 +287,9 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void MonsterTurn_LastHeroDies_Defeat()
         {
-            var map = Board(0, 2);
-            var hero = map.PlayerCharacters[0];
-            AddMonster(map, MonsterType.Melee, 0, 1);
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(0, 1), MonsterType.Melee));
             _game.Run(() => hero.Lives = 1);
             Show(map);
 
@@ -354,7 +318,7 @@ namespace VikingTalesCommon.Tests
             Assert.Equal(MapState.Victory, map.State);
             Assert.Equal(3, _game.Run(() => Game.GameState.GameStatistics.Level));
 
-            Tap(new Vector2(100, 100));
+            _game.Run(() => Gesture(GestureType.Tap, 100, 100));
             WaitFor(() => Game.GameState.MapModel.Level == 4 && Game.ScreenManager.MapScreen.MapView.MapModel.Level == 4);
             Assert.Empty(_game.Run(() => Game.ScreenManager.MapScreen.Interface.Children.OfType<VictoryPopup>()));
         }
@@ -388,7 +352,7 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void NextLevelButton_ClearedBoardAfterTheReward_FastTravelToVictory()
         {
-            var map = Board(0, 2);
+            var map = _game.Run(() => Board(0, 2)).MapModel;
             Show(map);
             var button = _game.Run(() => Game.ScreenManager.MapScreen.Interface.NextLevelButton);
             Assert.False(_game.Run(() => button.Visible));
@@ -396,9 +360,7 @@ namespace VikingTalesCommon.Tests
             _game.Run(() => map.RewardPending = false);
             _game.Frames(2);
             Assert.True(_game.Run(() => button.Visible));
-            var center = _game.Run(() => new Vector2(button.GlobalX + button.ActualWidth / 2, button.GlobalY + button.ActualHeight / 2));
-            foreach (var state in new[] { TouchLocationState.Pressed, TouchLocationState.Released })
-                _game.Run(() => Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, state, center))));
+            _game.Run(() => Click(button));
 
             WaitFor(() => Game.ScreenManager.MapScreen.Interface.Children.OfType<VictoryPopup>().Any());
             Assert.Equal(MapState.Victory, map.State);
@@ -407,14 +369,12 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void Timer_FiresOnceAfterItsInterval()
         {
-            // Game time never runs ahead of the clock, so the clock has passed the interval (less
-            // one frame) when the timer fires, however slowly the frames come.
-            int fired = 0;
-            long firedAt = 0;
-            var clock = Stopwatch.StartNew();
-            var timer = _game.Run(() => Timer.Start(300, () => { firedAt = clock.ElapsedMilliseconds; Interlocked.Increment(ref fired); }));
+            // Each update is 16.67 ms of game time: 300 ms takes 18 of them, less one for the
+            // order of the components.
+            int fired = 0, firedAt = 0;
+            var (timer, startedAt) = _game.Run(() => (Timer.Start(300, () => { firedAt = _game.FrameCount; Interlocked.Increment(ref fired); }), _game.FrameCount));
             WaitFor(() => fired == 1);
-            Assert.True(Interlocked.Read(ref firedAt) >= 280);
+            Assert.True(Volatile.Read(ref firedAt) - startedAt >= 17);
             Assert.False(timer.IsStarted);
             _game.Frames(30);
             Assert.Equal(1, fired);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using VikingTales.Common;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Actions.ItemAction;
@@ -9,8 +10,8 @@ using Xunit;
 namespace VikingTalesCommon.Tests
 {
     /// <summary>
-    /// Rules of the map: walkability and targets on TileType.Normal, the action constructors,
-    /// lines of fire and the pushable bomb. None of them needs Game1.
+    /// Rules of the map: walkability and targets on TileType.Normal, lines of fire and the
+    /// pushable bomb. None of them needs Game1; the board helpers here serve the other tests too.
     /// </summary>
     public class MapRulesTests
     {
@@ -25,18 +26,32 @@ namespace VikingTalesCommon.Tests
             return map;
         }
 
-        static PlayerCharacterModel Hero(MapModel map, int x, int y)
+        // A hero on (x, y); one of a type comes with his roster's lives, rage and actions.
+        internal static PlayerCharacterModel Hero(MapModel map, int x, int y, PlayerCharacterType? type = null)
         {
-            var hero = new PlayerCharacterModel(map) { StandOnTile = map.GetTile(x, y) };
+            var hero = type == null ? new PlayerCharacterModel(map) : new PlayerCharacterModel(map, type.Value);
+            hero.StandOnTile = map.GetTile(x, y);
             map.PlayerCharacters.Add(hero);
             return hero;
         }
 
-        static AICharacterModel Monster(MapModel map, MonsterType type, int x, int y)
+        internal static AICharacterModel Monster(TileModel tile, MonsterType type)
         {
-            var monster = new AICharacterModel(map, type) { StandOnTile = map.GetTile(x, y) };
-            map.AICharacterAdd(monster);
+            var monster = new AICharacterModel(tile.MapModel, type) { StandOnTile = tile };
+            tile.MapModel.AICharacterAdd(monster);
             return monster;
+        }
+
+        // A new game's roster and a board of radius 3 in play, Ragnar on (x, y) on his turn; on
+        // the game's thread.
+        internal static PlayerCharacterModel Board(int x = 0, int y = 0)
+        {
+            var state = Game1.Instance.GameState;
+            state.Reset();
+            var map = state.MapModel = Map(3);
+            var ragnar = Hero(map, x, y, PlayerCharacterType.Ragnar);
+            map.ActiveCharacter = ragnar;
+            return ragnar;
         }
 
         static BaseAction Action(Type type, PlayerCharacterModel self, int level = 0)
@@ -55,7 +70,7 @@ namespace VikingTalesCommon.Tests
         public void CanStepOnTile_HeroAndMonsterWalkOnNormalTilesOnly(object monster, object tileType, bool expected)
         {
             var map = Map(2);
-            CharacterModel walker = monster == null ? Hero(map, 0, 0) : Monster(map, (MonsterType)monster, 0, 0);
+            CharacterModel walker = monster == null ? Hero(map, 0, 0) : Monster(map.GetTile(0, 0), (MonsterType)monster);
             var tile = map.GetTile(1, 0);
             tile.Type = (TileType)tileType;
 
@@ -90,7 +105,7 @@ namespace VikingTalesCommon.Tests
         public void MonsterRangedAttack_HitsHeroOnNormalTile_NotWallOrPastAHero(object monsterType)
         {
             var map = Map();
-            var monster = Monster(map, (MonsterType)monsterType, 0, 0);
+            var monster = Monster(map.GetTile(0, 0), (MonsterType)monsterType);
             var target = Hero(map, 0, 3);
             Hero(map, -1, 1);
             Hero(map, -3, 3);
@@ -101,33 +116,6 @@ namespace VikingTalesCommon.Tests
             Assert.Contains(target.StandOnTile, targets);
             Assert.DoesNotContain(map.GetTile(3, 0), targets);
             Assert.DoesNotContain(map.GetTile(-3, 3), targets);
-        }
-
-        /// <summary>
-        /// Each action's constructor gives the starting rage cost, no cooldown, the lock at start,
-        /// the number of levels, and the minimum cost reached at the last level.
-        /// </summary>
-        [Theory]
-        [InlineData(typeof(StompAction), 70, false, 3, 30)]
-        [InlineData(typeof(ThrowShieldAction), 20, false, 0, 20)]
-        [InlineData(typeof(ThrowAxeAction), 0, true, 3, 0)]
-        [InlineData(typeof(MassHealAction), 100, false, 4, 40)]
-        [InlineData(typeof(RestoreRageAction), 100, false, 3, 50)]
-        [InlineData(typeof(ShieldBashAction), 40, true, 3, 20)]
-        [InlineData(typeof(ShieldSwingAction), 100, false, 3, 60)]
-        [InlineData(typeof(StoneSkinAction), 50, true, 3, 10)]
-        [InlineData(typeof(TelekinesisAction), 60, false, 3, 20)]
-        public void ActionConstructors_GiveTheCallersCostCooldownLockAndLevels(Type actionType, int rageCost, bool activeAtStart, int maxLevel, int minRageCost)
-        {
-            var hero = Hero(Map(1), 0, 0);
-            var action = Action(actionType, hero);
-
-            Assert.Equal(rageCost, action.RageCost);
-            Assert.Equal(0, action.CoolDown);
-            Assert.Equal(activeAtStart, action.IsActive);
-            Assert.Equal(maxLevel, action.MaxLevel);
-            Assert.False(action.DoNotAdvanceState);
-            Assert.Equal(minRageCost, Action(actionType, hero, Math.Max(maxLevel - 1, 0)).RageCost);
         }
 
         [Fact]

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common;
@@ -13,6 +10,7 @@ using VikingTales.Common.Localization;
 using VikingTales.Common.Screens;
 using VikingTales.Common.View.Menus;
 using Xunit;
+using static VikingTalesCommon.Tests.Ui;
 
 namespace VikingTalesCommon.Tests
 {
@@ -29,31 +27,6 @@ namespace VikingTalesCommon.Tests
         public MenuScreensTests(GameFixture game)
         {
             _game = game;
-        }
-
-        static IEnumerable<DisplayObject> All(DisplayObject root)
-        {
-            yield return root;
-            if (root is DisplayObjectContainer container)
-                foreach (var child in container.Children.SelectMany(All))
-                    yield return child;
-        }
-
-        IEnumerable<string> Texts() => All(Game.ScreenManager).OfType<TextBlock>().Select(x => x.Text);
-
-        Button ButtonOf(string label) => All(Game.ScreenManager.ActiveScreen).OfType<Button>().Last(x => x.TextBlock?.Text == label);
-
-        // A press and a release on the button's centre: the touches that click a button.
-        void Click(DisplayObject button)
-        {
-            var centre = new Vector2(button.GlobalX + button.Width * button.GlobalScale / 2, button.GlobalY + button.Height * button.GlobalScale / 2);
-            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, centre)));
-            Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, centre)));
-        }
-
-        void Gesture(GestureType type)
-        {
-            Game.ScreenManager.OnGesture(new TouchGestureArgs(new GestureSample(type, TimeSpan.Zero, new Vector2(100, 700), Vector2.Zero, Vector2.Zero, Vector2.Zero)));
         }
 
         // Bought: the store is set so by the test's own call, and the game learns it from the store
@@ -88,14 +61,6 @@ namespace VikingTalesCommon.Tests
 
         static string TextOf(DisplayObject notice) => All(notice).OfType<TextBlock>().Single().Text;
 
-        // The back key, raised as the game raises it; true when a handler cancelled it.
-        bool Back()
-        {
-            var args = new CancelEventArgs();
-            ((EventHandler<CancelEventArgs>)typeof(Game1).GetField("AndroidPressBack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game))?.Invoke(Game, args);
-            return args.Cancel;
-        }
-
         [Fact]
         public void MainMenu_ShowsItsButtons_HighScoresAndRemovePurchaseOnlyWhileBought()
         {
@@ -123,11 +88,15 @@ namespace VikingTalesCommon.Tests
             ((Microsoft.Xna.Framework.Game)Game).Exiting += keepRunning;
             try
             {
-                var cancelled = false;
-                Assert.Equal(LocalResources.Message_PressAgainToExit, TextOf(Assert.Single(NoticesOf(() => cancelled = Back()))));
-                Assert.True(cancelled);
+                // The purchase popup hears the back key first and keeps it from the menu.
+                _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_Order)));
+                Assert.Empty(NoticesOf(() => Game.PressBack()));
+                Assert.Empty(_game.Run(() => Game.ScreenManager.ActiveScreen.Children.OfType<ConfirmPurchasePopup>().ToArray()));
                 Assert.Equal(0, exits);
-                _game.Run(() => Back());
+
+                Assert.Equal(LocalResources.Message_PressAgainToExit, TextOf(Assert.Single(NoticesOf(() => Game.PressBack()))));
+                Assert.Equal(0, exits);
+                _game.Run(() => Game.PressBack());
                 _game.Frames(2);
                 Assert.Equal(1, exits);
             }
@@ -162,9 +131,9 @@ namespace VikingTalesCommon.Tests
             for (var n = 1; n <= 10; n++)
             {
                 var frame = Game.SpriteSheetAtlas1.Sprite(string.Format("intro/frame_{0:00}", n));
-                Assert.Contains(LocalResources.ResourceManager.GetString(string.Format("Intro_{0:00}", n)), _game.Run(() => Texts().ToArray()));
+                Assert.Contains(LocalResources.ResourceManager.GetString(string.Format("Intro_{0:00}", n)), _game.Run(() => Texts(Game.ScreenManager)));
                 Assert.Contains(_game.Run(() => All(Game.ScreenManager.ActiveScreen).OfType<SpriteDisplayObject>().ToArray()), x => x.SpriteFrame == frame);
-                _game.Run(() => Gesture(GestureType.Tap));
+                _game.Run(() => Gesture(GestureType.Tap, 100, 700));
                 Assert.Equal(n == 10 ? 1 : 0, done);
             }
         }
@@ -174,14 +143,14 @@ namespace VikingTalesCommon.Tests
         {
             var done = 0;
             _game.Run(() => Game.ScreenManager.ActivateIntroScreen(() => done++));
-            _game.Run(() => Gesture(GestureType.Hold));
+            _game.Run(() => Gesture(GestureType.Hold, 100, 700));
             Assert.Equal(1, done);
 
             _game.Run(() => Game.ScreenManager.ActivateIntroScreen(() => done++, true));
-            Assert.Contains(LocalResources.Intro_end_01, _game.Run(() => Texts().ToArray()));
+            Assert.Contains(LocalResources.Intro_end_01, _game.Run(() => Texts(Game.ScreenManager)));
             Assert.Contains(_game.Run(() => All(Game.ScreenManager.ActiveScreen).OfType<SpriteDisplayObject>().ToArray()),
                 x => x.SpriteFrame == Game.SpriteSheetAtlas1.Sprite("intro/end_01"));
-            _game.Run(() => Gesture(GestureType.Tap));
+            _game.Run(() => Gesture(GestureType.Tap, 100, 700));
             Assert.Equal(2, done);
         }
 
@@ -238,7 +207,7 @@ namespace VikingTalesCommon.Tests
             saved.Load();
             Assert.Equal(!sound, saved.IsMusicEnabled);
             Assert.Equal(sound, _game.Run(() => Game.SoundManager.IsMuted));
-            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts().ToArray()));
+            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts(Game.ScreenManager)));
             _game.Run(() => Click(ButtonOf(SoundText())));
             Assert.Equal(sound, _game.Run(() => Game.Persistent.IsMusicEnabled));
 
@@ -246,11 +215,11 @@ namespace VikingTalesCommon.Tests
             var english = _game.Run(() => SoundText());
             _game.Run(() => Click(ButtonOf(LanguageText())));
             Assert.Equal("ru-RU", _game.Run(() => Game.CultureInfo.Name));
-            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts().ToArray()));
-            Assert.DoesNotContain(english, _game.Run(() => Texts().ToArray()));
+            Assert.Contains(_game.Run(() => SoundText()), _game.Run(() => Texts(Game.ScreenManager)));
+            Assert.DoesNotContain(english, _game.Run(() => Texts(Game.ScreenManager)));
             _game.Run(() => Click(ButtonOf(LanguageText())));
             Assert.Equal("en-US", _game.Run(() => Game.CultureInfo.Name));
-            Assert.Contains(english, _game.Run(() => Texts().ToArray()));
+            Assert.Contains(english, _game.Run(() => Texts(Game.ScreenManager)));
 
             var tutorial = _game.Run(() => Game.Persistent.TutorialEnabled);
             _game.Run(() => Click(ButtonOf(string.Format(LocalResources.Settings_Tutorial, tutorial ? LocalResources.Settings_On : LocalResources.Settings_Off))));

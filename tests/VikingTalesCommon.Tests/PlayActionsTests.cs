@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
@@ -15,6 +14,8 @@ using VikingTales.Common.Model.Characters;
 using VikingTales.Common.Model.Items;
 using VikingTales.Common.View.Menus;
 using Xunit;
+using static VikingTalesCommon.Tests.MapRulesTests;
+using static VikingTalesCommon.Tests.Ui;
 
 namespace VikingTalesCommon.Tests
 {
@@ -36,43 +37,9 @@ namespace VikingTalesCommon.Tests
             get { return _game.Game; }
         }
 
-        /// <summary>
-        /// A new game's heroes on a board of Normal tiles (radius 3), Ragnar at (0,0) on his turn.
-        /// </summary>
-        private PlayerCharacterModel NewBoard()
-        {
-            Game.GameState.Reset();
-            var map = MapRulesTests.Map(3);
-            Game.GameState.MapModel = map;
-            var ragnar = new PlayerCharacterModel(map, PlayerCharacterType.Ragnar) { StandOnTile = map.GetTile(0, 0) };
-            map.PlayerCharacters.Add(ragnar);
-            map.ActiveCharacter = ragnar;
-            return ragnar;
-        }
-
-        private static IEnumerable<DisplayObject> Descendants(DisplayObjectContainer container)
-        {
-            return container.Children.SelectMany(x => new[] { x }.Concat(x is DisplayObjectContainer ? Descendants((DisplayObjectContainer)x) : new DisplayObject[0]));
-        }
-
-        private static string[] Texts(DisplayObjectContainer container)
-        {
-            return Descendants(container).OfType<TextBlock>().Select(x => x.Text).ToArray();
-        }
-
         private static ScrollableMenuItem Row(DisplayObjectContainer menu, string text)
         {
-            return Descendants(menu).OfType<ScrollableMenuItem>().Single(x => x.TextBlock.Text.StartsWith(text));
-        }
-
-        /// <summary>
-        /// A press and a release on the button, as a finger gives them.
-        /// </summary>
-        private static void Click(Button button)
-        {
-            var at = new Vector2(button.GlobalX + 2, button.GlobalY + 2);
-            button.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, at)));
-            button.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, at)));
+            return All(menu).OfType<ScrollableMenuItem>().Single(x => x.TextBlock.Text.StartsWith(text));
         }
 
         /// <summary>
@@ -82,13 +49,8 @@ namespace VikingTalesCommon.Tests
         {
             var at = new Vector2(x, y);
             Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed, at)));
-            Game.ScreenManager.OnGesture(Gesture(GestureType.Tap, x, y));
+            Gesture(GestureType.Tap, x, y);
             Game.ScreenManager.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Released, at)));
-        }
-
-        private static TouchGestureArgs Gesture(GestureType type, float x, float y)
-        {
-            return new TouchGestureArgs(new GestureSample(type, TimeSpan.Zero, new Vector2(x, y), Vector2.Zero, Vector2.Zero, Vector2.Zero));
         }
 
         [Fact]
@@ -96,7 +58,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 ragnar.Rage = 10;
                 ragnar.Lives = 1;
                 IAction chosen = null;
@@ -104,8 +66,8 @@ namespace VikingTalesCommon.Tests
                 view.Ability += (s, e) => chosen = e.Action;
 
                 Assert.Equal(new[] { "Throw Axe\nRage 0, Cooldown 0", "Leap\nRage 20, Cooldown 1", "Shield Push\nRage 20, Cooldown 0", "Frenzy (Only 1 life)\nRage 0, Cooldown 0" },
-                    Descendants(view).OfType<ScrollableMenuItem>().Select(x => x.TextBlock.Text));
-                Assert.Equal(new[] { true, false, false, false }, Descendants(view).OfType<ScrollableMenuItem>().Select(x => x.IsEnabled));
+                    All(view).OfType<ScrollableMenuItem>().Select(x => x.TextBlock.Text));
+                Assert.Equal(new[] { true, false, false, false }, All(view).OfType<ScrollableMenuItem>().Select(x => x.IsEnabled));
 
                 Click(Row(view, "Leap").Button);
                 Assert.Null(chosen);
@@ -119,7 +81,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 var leap = ragnar.Actions.OfType<LeapAction>().Single();
 
                 Assert.NotNull(leap.Perform(ragnar.MapModel.GetTile(0, 2)));
@@ -139,7 +101,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 var map = ragnar.MapModel;
                 var frenzy = ragnar.Actions.OfType<FrenzyAction>().Single();
 
@@ -183,7 +145,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 ragnar.Lives = 2;
                 ragnar.Rage = 50;
                 var inventory = Game.GameState.Inventory;
@@ -204,7 +166,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                NewBoard();
+                Board();
                 var inventory = Game.GameState.Inventory;
                 inventory.Add(ItemType.HealingPotion);
                 Item used = null;
@@ -219,7 +181,7 @@ namespace VikingTalesCommon.Tests
                 Assert.Single(inventory.Items);
                 var ask = Game.ScreenManager.ActiveScreen.Children.OfType<PopupYesNo>().Single();
                 Assert.Contains("Throw away Healing Potion?", Texts(ask));
-                Click(Descendants(ask).OfType<Button>().Single(x => x.TextBlock != null && x.TextBlock.Text == "YES"));
+                Click(ButtonOf("YES", ask));
                 Assert.Empty(inventory.Items);
                 Assert.DoesNotContain("Healing Potion", Texts(view));
             });
@@ -233,7 +195,7 @@ namespace VikingTalesCommon.Tests
         {
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 var rolan = new PlayerCharacterModel(ragnar.MapModel, PlayerCharacterType.Rolan);
                 var panel = new CharacterLevelUp(ragnar.PlayerCharInfo);
                 var rolanPanel = new CharacterLevelUp(rolan.PlayerCharInfo);
@@ -274,7 +236,7 @@ namespace VikingTalesCommon.Tests
             var done = false;
             _game.Run(() =>
             {
-                var ragnar = NewBoard();
+                var ragnar = Board();
                 ragnar.Lives = 0;
                 var stats = Game.GameState.GameStatistics;
                 stats.Level = 5;
@@ -297,13 +259,13 @@ namespace VikingTalesCommon.Tests
 
             _game.Run(() =>
             {
-                var name = Descendants(popup).OfType<TextEdit>().Single();
-                popup.OnGesture(Gesture(GestureType.Tap, name.GlobalX + 5, name.GlobalY + 5));
+                var name = All(popup).OfType<TextEdit>().Single();
+                Gesture(GestureType.Tap, name.GlobalX + 5, name.GlobalY + 5, popup);
                 Assert.True(name.IsInEdit);
                 name.Text = "Olaf";
-                popup.OnGesture(Gesture(GestureType.Tap, 2, 2));
+                Gesture(GestureType.Tap, 2, 2, popup);
                 Assert.False(name.IsInEdit);
-                popup.OnGesture(Gesture(GestureType.Tap, 2, 2));
+                Gesture(GestureType.Tap, 2, 2, popup);
             });
 
             Assert.True(done);
@@ -330,14 +292,14 @@ namespace VikingTalesCommon.Tests
                 Game.Persistent.FirstRun = true;
                 Game.IntroOnce = false;
                 Game.ScreenManager.ActivateMainMenuScreen();
-                Click(Descendants(Game.ScreenManager.ActiveScreen).OfType<Button>().Last(x => x.TextBlock != null && x.TextBlock.Text == LocalResources.MainMenu_NewGame));
+                Click(ButtonOf(LocalResources.MainMenu_NewGame));
             });
             _game.Frames(2);
             _game.Run(() =>
             {
                 var ask = Game.ScreenManager.ActiveScreen.Children.OfType<PopupYesNo>().Single();
                 Assert.Contains(LocalResources.MainMenu_FirstRunPrompt, Texts(ask));
-                Click(Descendants(ask).OfType<Button>().Single(x => x.TextBlock != null && x.TextBlock.Text == "YES"));
+                Click(ButtonOf("YES", ask));
             });
             Assert.Equal(1, stage());
             _game.Frames(90);
@@ -351,7 +313,7 @@ namespace VikingTalesCommon.Tests
             Assert.Equal(7, stage());
             _game.Run(() => TapAt(width / 2, bottom));
             Assert.Equal(8, stage());
-            Assert.Single(_game.Run(() => Descendants(Game.ScreenManager.ActiveScreen).OfType<AbilitiesView>().ToArray()));
+            Assert.Single(_game.Run(() => All(Game.ScreenManager.ActiveScreen).OfType<AbilitiesView>().ToArray()));
 
             _game.Run(() =>
             {

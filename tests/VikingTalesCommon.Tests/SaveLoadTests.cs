@@ -6,6 +6,7 @@ using VikingTales.Common.Model.Actions;
 using VikingTales.Common.Model.Characters;
 using VikingTales.Common.Model.Items;
 using Xunit;
+using static VikingTalesCommon.Tests.MapRulesTests;
 
 namespace VikingTalesCommon.Tests
 {
@@ -29,13 +30,6 @@ namespace VikingTalesCommon.Tests
             var tile = new TileModel(map) { X = 20 + map.Tiles.Count(x => x.Y == 20), Y = 20 };
             map.TilesAdd(tile);
             return tile;
-        }
-
-        static AICharacterModel Monster(MapModel map, MonsterType type)
-        {
-            var monster = new AICharacterModel(map, type) { StandOnTile = FreeTile(map) };
-            map.AICharacterAdd(monster);
-            return monster;
         }
 
         static void Set(object target, string property, object value)
@@ -80,7 +74,7 @@ namespace VikingTalesCommon.Tests
                 foreach (var info in state.PlayerInfo.Players.Where(p => map.PlayerCharacters.All(c => c.Type != p.Type)))
                     map.PlayerCharacters.Add(new PlayerCharacterModel(map, info.Type) { StandOnTile = FreeTile(map) });
                 foreach (MonsterType type in Enum.GetValues(typeof(MonsterType)))
-                    Monster(map, type).SkipTurns = 2;
+                    Monster(FreeTile(map), type).SkipTurns = 2;
                 map.AICharacters.First().Lives = 2;
                 foreach (ObjectType type in Enum.GetValues(typeof(ObjectType)))
                     map.Objects.Add(new ObjectModel(map) { ObjectType = type, CanBePickedUp = type == ObjectType.Axe, StandOnTile = FreeTile(map) });
@@ -140,7 +134,7 @@ namespace VikingTalesCommon.Tests
                 var map = new MapModel(1);
                 var types = new[] { MonsterType.Boss1, MonsterType.Boss2, MonsterType.Boss2, MonsterType.BossFinal, MonsterType.BossFinal,
                     MonsterType.Lich, MonsterType.Bomber, MonsterType.Golem };
-                var monsters = types.Select(x => Monster(map, x)).ToArray();
+                var monsters = types.Select(x => Monster(FreeTile(map), x)).ToArray();
                 var meteors = new[] { FreeTile(map), FreeTile(map) };
                 foreach (var tile in meteors)
                     tile.State = TileState.Warning;

@@ -21,8 +21,7 @@ namespace VikingTalesCommon.Tests
         [Fact]
         public void Start_ShowsTheMainMenuWithTheSavedGameLoaded()
         {
-            _game.Frames(2);
-            Assert.IsType<MainMenuScreen>(_game.Run(() => _game.Game.ScreenManager.ActiveScreen));
+            Assert.IsType<MainMenuScreen>(_game.StartScreen);
             Assert.NotNull(_game.Run(() => _game.Game.GameState.MapModel));
             Assert.True(_game.Run(() => _game.Game.Persistent.IsMusicEnabled && _game.Game.DisplayWidth > 0 && _game.Game.ScreenPoint > 0));
         }

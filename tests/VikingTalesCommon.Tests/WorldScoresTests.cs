@@ -29,10 +29,13 @@ namespace VikingTalesCommon.Tests
             _port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             _game.Service.ScoreServerUrl = "http://127.0.0.1:" + _port + "/";
+            // No background send of the game's own scores while a test's server is up.
+            _game.Run(() => _game.Game.UpdateScoresPending = false);
         }
 
         public void Dispose()
         {
+            _game.Run(() => _game.Game.UpdateScoresPending = false);
             _game.Service.ScoreServerUrl = null;
             File.Delete(_reports);
         }

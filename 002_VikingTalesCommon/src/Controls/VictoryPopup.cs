@@ -1,4 +1,3 @@
-using System.Linq;
 using Microsoft.Xna.Framework;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Localization;
@@ -8,12 +7,10 @@ namespace VikingTales.Common.Controls
     /// <summary>
     /// "VICTORY" over the dimmed map; a tap closes it.
     /// </summary>
-    class VictoryPopup : BasePopup
+    class VictoryPopup : DescriptionPopup.TapPopup
     {
         public VictoryPopup(float topMargin)
         {
-            // The dimming layer lets taps through to the popup, which closes on any tap.
-            Children.First().StopTouchPropagation = false;
             AutoClose = true;
             Priority = 10;
 

@@ -31,7 +31,6 @@ namespace VikingTales.Common.Display
         /// </summary>
         public ParticleFactoryDisplayObject()
         {
-            _random = new Random();
             _texture = new Texture2D(Game1.Instance.GraphicsDevice, 1, 1);
             _texture.SetData(new[] { Color.White });
         }

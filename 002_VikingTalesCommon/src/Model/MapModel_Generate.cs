@@ -57,19 +57,9 @@ namespace VikingTales.Common.Model
 		{
 			var radius = 4 + Level / 5;
 
-			for (int x = -radius; x <= radius; x++)
-			{
-				for (int y = -radius; y <= radius; y++)
-				{
-					var distance = (Math.Abs(x) + Math.Abs(y) + Math.Abs(x + y)) / 2;
-					if (distance <= radius)
-					{
-						TilesAdd(new TileModel(this) { X = x, Y = y, Type = distance == radius ? TileType.Hole : TileType.Normal });
-					}
-				}
-			}
-
+			_GenerateEmpty(radius);
 			var center = GetTile(0, 0);
+			Tiles.Where(x => x.DistanceTo(center) == radius).ForEach(x => x.Type = TileType.Hole);
 			var entrance = Tiles.Where(x => x.DistanceTo(center) == radius - 1).Random();
 			entrance.Type = TileType.StairsDown;
 

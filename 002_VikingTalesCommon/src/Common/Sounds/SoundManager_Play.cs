@@ -9,7 +9,6 @@ namespace VikingTales.Common.Common.Sounds
         public SoundManager()
         {
             _sounds = new List<ISound>();
-            _random = new Random();
             _masterVolume = 1f;
         }
 

@@ -23,8 +23,8 @@ namespace VikingTales.Common.View.Characters
             AddChild(Frame, 7, -12);
             AddChild(RedFrame, 7, -12);
 
-            // The wolf and the spirit have no idle art of their own: the first frame of their
-            // appearing clip stands in for it.
+            // The wolf and the spirit have no idle art of their own: their appearing clip, looped
+            // at the idle pace, stands in for it.
             var player = model as PlayerCharacterModel;
             if (player != null)
             {
