@@ -93,16 +93,15 @@ namespace VikingTales.Common
             bool entered = false;
             try
             {
-                // Waits at most 100 ms; on timeout action is silently skipped. tag is unused.
-                if (!l.TryEnterUpgradeableReadLock(100))
-                    return;
+                // Waits until a writer is done, so action always runs. tag is unused.
+                l.EnterUpgradeableReadLock();
                 entered = true;
                 action();
             }
             finally
             {
-                // Only exits when this call entered, so a timeout never releases a lock it does
-                // not own.
+                // Only exits when this call entered, so a failed enter never releases a lock it
+                // does not own.
                 if (entered)
                 {
                     l.ExitUpgradeableReadLock();
@@ -131,7 +130,7 @@ namespace VikingTales.Common
         }
 
         /// <summary>
-        /// Returns default(T) when the read lock times out and func never runs.
+        /// Returns what func returns, under the read lock.
         /// </summary>
         public static T ReaderFunc<T>(this ReaderWriterLockSlim l, Func<T> func, string tag)
         {

@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using TexturePackerLoader;
 using VikingTales.Common;
+using VikingTales.Common.Common;
 using VikingTales.Common.Display;
 using VikingTales.Common.Localization;
 using VikingTales.Common.Model;
@@ -28,6 +29,22 @@ namespace VikingTalesCommon.Tests
         public ContentTests(GameFixture game)
         {
             _game = game;
+        }
+
+        [Fact]
+        public void BitmapFont_AtScaleTwo_Draws()
+        {
+            _game.Run(() =>
+            {
+                var game = _game.Game;
+                var font = new BitmapFont(game.Content, "font", game.GraphicsDevice, 2);
+                using (var batch = new SpriteBatch(game.GraphicsDevice))
+                {
+                    batch.Begin();
+                    font.Draw(batch, "Viking", Vector2.Zero, Color.White);
+                    batch.End();
+                }
+            });
         }
 
         [Fact]

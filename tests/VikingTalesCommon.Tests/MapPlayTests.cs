@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using VikingTales.Common;
 using VikingTales.Common.Controls;
+using VikingTales.Common.Display;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Characters;
 using Xunit;
@@ -372,12 +374,125 @@ namespace VikingTalesCommon.Tests
             // Each update is 16.67 ms of game time: 300 ms takes 18 of them, less one for the
             // order of the components.
             int fired = 0, firedAt = 0;
-            var (timer, startedAt) = _game.Run(() => (Timer.Start(300, () => { firedAt = _game.FrameCount; Interlocked.Increment(ref fired); }), _game.FrameCount));
+            var (timer, startedAt, started) = _game.Run(() =>
+            {
+                var t = Timer.Start(300, () => { firedAt = _game.FrameCount; Interlocked.Increment(ref fired); });
+                return (t, _game.FrameCount, t.IsStarted);
+            });
+            Assert.True(started);
             WaitFor(() => fired == 1);
             Assert.True(Volatile.Read(ref firedAt) - startedAt >= 17);
             Assert.False(timer.IsStarted);
             _game.Frames(30);
             Assert.Equal(1, fired);
+        }
+
+        [Fact]
+        public void TweenManager_Add_ReportsEachFrameUntilItsEnd()
+        {
+            var values = new List<float>();
+            _game.Run(() => Game.TweenManager.Add(0f, 1f, 0, 100, values.Add));
+            WaitFor(() => values.Contains(1f));
+            _game.Frames(10);
+
+            var seen = _game.Run(() => values.ToArray());
+            Assert.True(seen.Length > 1);
+            Assert.Equal(1f, seen.Last());
+            Assert.Equal(seen.Length, _game.Run(() => values.Count));
+        }
+
+        [Fact]
+        public void Particles_DoneOnceWhenAllHaveLivedOut()
+        {
+            _game.Run(() =>
+            {
+                var particles = new ParticleFactoryDisplayObject();
+                var done = 0;
+                particles.Start(ParticleSettings.Bomb, () => done++);
+                Func<int, int> at = ms =>
+                {
+                    particles.Update(new GameTime(TimeSpan.FromMilliseconds(ms), TimeSpan.FromMilliseconds(16)));
+                    return done;
+                };
+
+                // At the first update every particle still waits to appear.
+                Assert.Equal(new[] { 0, 1, 1 }, new[] { at(1), at(60000), at(60016) });
+            });
+        }
+
+        [Fact]
+        public void FinalBoss_SpawnsEveryOtherTurn_AlsoWithNoThrowSpot()
+        {
+            // No hero on the board, so the boss never finds a spot to throw from.
+            var map = _game.Run(() => Map(3));
+            var boss = _game.Run(() => Monster(map.GetTile(0, 0), MonsterType.BossFinal));
+
+            var turns = _game.Run(() => Enumerable.Range(0, 3).Select(i =>
+            {
+                map.ActiveCharacter = boss;
+                return (boss.AI.MakeMove(map), map.AICharacters.Count());
+            }).ToArray());
+
+            Assert.Equal(new[] { 1, 2, 2 }, turns.Select(x => x.Item2));
+            Assert.Contains(turns[1].Item1.AllEvents, x => x.Type == MapEventType.CreateCharacter);
+        }
+
+        [Fact]
+        public void Ghost_NoClearTileToJumpTo_StaysPut()
+        {
+            var hero = _game.Run(() => Board(0, 3));
+            var map = hero.MapModel;
+            var ghost = _game.Run(() => Monster(map.GetTile(0, -3), MonsterType.Ghost));
+            _game.Run(() => map.Tiles.Where(x => x != hero.StandOnTile && x != ghost.StandOnTile).ForEach(x => x.Type = TileType.Wall));
+            Show(map);
+
+            Step(map);
+
+            Assert.Equal(map.GetTile(0, -3), ghost.StandOnTile);
+        }
+
+        [Fact]
+        public void EndOfGamePortal_OnlyAStepAwayWhileMonstersRemain()
+        {
+            var hero = _game.Run(() => Board(0, 0));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(-3, 0), MonsterType.Melee));
+            var portal = _game.Run(() =>
+            {
+                var p = new ObjectModel(map) { ObjectType = ObjectType.PortalEndOfGame, StandOnTile = map.GetTile(0, 2) };
+                map.Objects.Add(p);
+                return p;
+            });
+            Show(map);
+
+            Assert.Null(_game.Run(() => map.PlayerMove(portal.StandOnTile)));
+            Assert.Equal(map.GetTile(0, 0), hero.StandOnTile);
+
+            _game.Run(() => portal.StandOnTile = map.GetTile(0, 1));
+            Assert.NotNull(_game.Run(() => map.PlayerMove(portal.StandOnTile)));
+            Assert.Equal(map.GetTile(0, 1), hero.StandOnTile);
+        }
+
+        [Fact]
+        public void MapView_PressWithNoActiveHeroIsIgnored_RemovingACharacterWithNoViewStillEnds()
+        {
+            var map = _game.Run(() => Board(0, 2)).MapModel;
+            Show(map);
+            var done = false;
+            _game.Run(() =>
+            {
+                var mapView = Game.ScreenManager.MapScreen.MapView;
+                var tile = mapView.Tiles.Single(x => x.TileModel == map.GetTile(0, 1));
+                map.ActiveCharacter = null;
+                mapView.OnTouch(new TouchGestureArgs(new TouchLocation(1, TouchLocationState.Pressed,
+                    new Vector2(tile.GlobalX + 11 * tile.GlobalScale, tile.GlobalY + 10 * tile.GlobalScale))));
+
+                var result = new MapUpdateResult { DoNotAdvanceState = true, OnDone = () => done = true };
+                result.AddChild(map.EventArgsRemoveCharacter(new PlayerCharacterModel(map)));
+                mapView.OnMapUpdateResult(result);
+            });
+
+            Assert.True(done);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using VikingTales.Common;
 using VikingTales.Common.Model;
 using VikingTales.Common.Model.Actions;
@@ -138,6 +140,27 @@ namespace VikingTalesCommon.Tests
             Assert.Equal(map.GetTile(0, 2), bomb.StandOnTile);
             // A free Normal tile takes the bomb without a bump, so it does not go off.
             Assert.Equal(new[] { MapEventType.Empty, MapEventType.Move }, pushed.AllEvents.Select(e => e.Type));
+        }
+
+        [Fact]
+        public void AICharacters_AListToChangeWhileWalked_ReadAfterAWriterIsDone()
+        {
+            var map = Map(2);
+            Monster(map.GetTile(0, 0), MonsterType.Melee);
+            Monster(map.GetTile(1, 0), MonsterType.Melee);
+            foreach (var monster in map.AICharacters)
+                map.AICharacterRemove(monster);
+            Assert.Empty(map.AICharacters);
+
+            // A reader waits for a writer that takes longer than a frame.
+            var rwLock = new ReaderWriterLockSlim();
+            rwLock.EnterWriteLock();
+            var read = Task.Run(() => rwLock.ReaderFunc(() => "read", "test"));
+            while (rwLock.WaitingUpgradeCount == 0)
+                Thread.Yield();
+            Thread.Sleep(150);
+            rwLock.ExitWriteLock();
+            Assert.Equal("read", read.Result);
         }
     }
 }

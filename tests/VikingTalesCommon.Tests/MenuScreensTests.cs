@@ -161,7 +161,9 @@ namespace VikingTalesCommon.Tests
             {
                 Game.Persistent.HighscoresByScores = new[] { new ScoreInfo { Score = 900, Level = 3, Number = 1, Name = "Olaf", Key = "o" }, new ScoreInfo { Score = 50, Level = 1, Number = 2, Name = "Me", Key = Game.Persistent.UniqueKey } };
                 Game.Persistent.LowscoresByScores = new[] { new ScoreInfo { Score = 10, Level = 1, Number = 9, Name = "Last", Key = "l" } };
-                Game.Persistent.HighscoresByLevel = new[] { new ScoreInfo { Score = 300, Level = 8, Number = 1, Name = "Sigrid" } };
+                // By level only the low list has a row.
+                Game.Persistent.HighscoresByLevel = new ScoreInfo[0];
+                Game.Persistent.LowscoresByLevel = new[] { new ScoreInfo { Score = 300, Level = 8, Number = 1, Name = "Sigrid" } };
             });
             ToMainMenu(bought: true);
             _game.Run(() => Click(ButtonOf(LocalResources.MainMenu_HighScores)));
@@ -183,6 +185,24 @@ namespace VikingTalesCommon.Tests
             _game.Run(() => Click(buttons[0]));
             Assert.IsType<MainMenuScreen>(_game.Run(() => Game.ScreenManager.ActiveScreen));
             SetBought(false);
+        }
+
+        [Fact]
+        public void Buttons_AnImagesLabel_ANewHeight_ToggleGroupsApart()
+        {
+            _game.Run(() =>
+            {
+                Assert.Contains("BACK", Texts(new Button("interface/back_arrow", null, "BACK")));
+                Assert.Equal(20, new Button("OK", 100, 40) { Height = 20 }.TextBlock.Height);
+
+                var panel = new DisplayObjectContainer();
+                var toggles = new[] { 0, 0, 1 }.Select(group => new ToggleButton("", 10, 10) { GroupIndex = group }).ToArray();
+                for (int i = 0; i < toggles.Length; i++)
+                    panel.AddChild(toggles[i], 20 * i, 0);
+                Click(toggles[2]);
+                Click(toggles[0]);
+                Assert.Equal(new[] { true, false, true }, toggles.Select(x => x.IsToggled));
+            });
         }
 
         SettingsView OpenSettings()

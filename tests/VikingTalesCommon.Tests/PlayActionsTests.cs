@@ -162,6 +162,27 @@ namespace VikingTalesCommon.Tests
         }
 
         [Fact]
+        public void RuneOfFire_AlongALine_BurnsEachTileOnce()
+        {
+            _game.Run(() =>
+            {
+                var ragnar = Board();
+                var map = ragnar.MapModel;
+                // (1,-1) is the first tile of the line, where two of the four steps land.
+                var rolan = Hero(map, 1, -1, PlayerCharacterType.Rolan);
+                var lives = rolan.Lives;
+                var inventory = Game.GameState.Inventory;
+                inventory.Add(ItemType.RuneOfFire);
+                bool advance;
+
+                var fire = inventory.UseItem(inventory.Items[0], out advance);
+
+                Assert.NotNull(fire.Perform(map.GetTile(3, -3)));
+                Assert.Equal(lives - 1, rolan.Lives);
+            });
+        }
+
+        [Fact]
         public void InventoryMenu_RowsThenEmptyAndLockedSlots_DropAsksFirst()
         {
             _game.Run(() =>
@@ -299,6 +320,8 @@ namespace VikingTalesCommon.Tests
             {
                 var ask = Game.ScreenManager.ActiveScreen.Children.OfType<PopupYesNo>().Single();
                 Assert.Contains(LocalResources.MainMenu_FirstRunPrompt, Texts(ask));
+                var no = ButtonOf("NO", ask);
+                Assert.Equal(width * 0.85f, no.X + no.Width * no.Scale, 2);
                 Click(ButtonOf("YES", ask));
             });
             Assert.Equal(1, stage());

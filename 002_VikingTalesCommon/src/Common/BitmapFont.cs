@@ -39,10 +39,9 @@ namespace VikingTales.Common.Common
 
                 using (var pngStream = _GetMemoryStream(zipFile, "font.png"))
                 {
-                    // The page texture is created only when scale is 1; with any other scale
-                    // _texture stays null and Draw has no texture to use.
-                    if (scale == 1)
-                        _texture = Texture2D.FromStream(graphicDevice, pngStream);
+                    // The page texture keeps its own size; Draw divides the scaled glyph
+                    // rectangles by _preScale to find them on it.
+                    _texture = Texture2D.FromStream(graphicDevice, pngStream);
                 }
                 _preScale = scale;
 
@@ -99,9 +98,8 @@ namespace VikingTales.Common.Common
                           let glyph = _glyphs.SingleOrDefault(c => c.Char == x)
                           where glyph != null
                           select glyph).ToArray();
-            // Width adds XAdvance + XOffset per glyph, while Draw advances the pen by XAdvance
-            // alone. The two agree only when every offset is zero.
-            return new Vector2(glyphs.Sum(x => (x.XAdvance + x.XOffset) * scale), LineSpacing * scale);
+            // Width adds XAdvance per glyph, as Draw advances the pen.
+            return new Vector2(glyphs.Sum(x => x.XAdvance * scale), LineSpacing * scale);
         }
 
         public void Draw(SpriteBatch spriteBatch, string text, Vector2 position, Color color, float? fontSize = null)
@@ -116,7 +114,8 @@ namespace VikingTales.Common.Common
                 // Offsets and advance are scaled by fontSize / SizeBase; with SizeBase 32 and
                 // fontSize 16 a glyph with XOffset 4 is drawn 2 px right of the pen.
                 var xy = new Vector2(xOff + g.XOffset * scale, yOff + g.YOffset * scale);
-                spriteBatch.Draw(_texture, xy, g.SourceRectangle, color, 0f, Vector2.Zero, new Vector2(scale, scale), SpriteEffects.None, 0f);
+                var source = new Rectangle(g.X / _preScale, g.Y / _preScale, g.Width / _preScale, g.Height / _preScale);
+                spriteBatch.Draw(_texture, xy, source, color, 0f, Vector2.Zero, new Vector2(scale * _preScale, scale * _preScale), SpriteEffects.None, 0f);
                 xOff += g.XAdvance * scale;
             }
         }

@@ -8,8 +8,7 @@ namespace VikingTales.Common.Common
     partial class TweenManager : GameComponent
     {
         /// <summary>
-        /// Tweens stay here from Add until Update finds them running; Update drops each one the
-        /// same frame it first reports running.
+        /// Tweens stay here from Add until Update has advanced them to their end.
         /// </summary>
         private readonly List<TweenEx> _tweens;
         private bool _isUpdating;

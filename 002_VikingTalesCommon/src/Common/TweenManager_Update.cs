@@ -11,13 +11,15 @@ namespace VikingTales.Common.Common
             base.Update(gameTime);
             _host.Update(gameTime);
             _isUpdating = true;
-            // Lazy query: it is evaluated again by ForEach and by ToArray, so a state change
-            // inside onUpdate can change which tweens get removed.
-            var doneTweens = _tweens.Where(x => x.tween.State == TinyTween.TweenState.Running);
-            doneTweens.ForEach(x => x.onUpdate?.Invoke());
-            // Copied to an array before Remove so the list is not modified while the query
-            // enumerates it.
-            var removeTweens = doneTweens.ToArray();
+            // Each running tween advances by the frame's milliseconds and reports its value; the
+            // ones that reached their end are removed.
+            var runningTweens = _tweens.Where(x => x.tween.State == TinyTween.TweenState.Running).ToArray();
+            runningTweens.ForEach(x =>
+            {
+                x.tween.Update((float)gameTime.ElapsedGameTime.TotalMilliseconds);
+                x.onUpdate?.Invoke();
+            });
+            var removeTweens = runningTweens.Where(x => x.tween.State == TinyTween.TweenState.Stopped).ToArray();
             foreach (var t in removeTweens)
                 _tweens.Remove(t);
             // onDone runs after removal, so a callback that adds a new tween does not see the

@@ -27,6 +27,8 @@ namespace VikingTales.Common.Display
 
     readonly ReaderWriterLockSlim _lock = new ReaderWriterLockSlim();
 
+    static readonly RasterizerState _scissorTest = new RasterizerState {ScissorTestEnable = true};
+
 
     public DisplayObjectContainer()
     {
@@ -200,7 +202,7 @@ namespace VikingTales.Common.Display
 
 
         // We need a special DepthStencilState here
-        GraphicsDevice.DepthStencilState = new DepthStencilState {DepthBufferEnable = true};
+        GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
 
         BlendState blendState = null;
@@ -263,6 +265,7 @@ namespace VikingTales.Common.Display
             Children.ForEach(t => t.Scale = 1);
           }, "tag1");
           spriteBatch1.End();
+          blendState?.Dispose();
           StopParentChain = false;
           Parent.StopParentChain = false;
           // Restores the caller's scale so the cached texture is drawn at the requested size.
@@ -351,10 +354,10 @@ namespace VikingTales.Common.Display
             // pixels stay sharp.
             if (IsPixelArt)
               spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, SamplerState.PointWrap,
-                rasterizerState: new RasterizerState {ScissorTestEnable = true});
+                rasterizerState: _scissorTest);
             else
               spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied,
-                rasterizerState: new RasterizerState {ScissorTestEnable = true});
+                rasterizerState: _scissorTest);
           }
           else
             child.DrawSpriteBatch(spriteBatch, (child.OverlayColor ?? color)*child.GlobalAlpha, scal, xx, yy);

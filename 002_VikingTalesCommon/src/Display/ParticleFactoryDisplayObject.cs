@@ -6,7 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace VikingTales.Common.Display
 {
     /// <summary>
-    /// Container of spark particles. Once every child is invisible, the callback from Start runs.
+    /// Container of spark particles. Once every particle has lived out its time, the callback from
+    /// Start runs, once.
     /// </summary>
     class ParticleFactoryDisplayObject : DisplayObjectContainer
     {
@@ -53,10 +54,14 @@ namespace VikingTales.Common.Display
             base.Update(gameTime);
             if (_onDone != null)
             {
-                // The callback is not cleared, so it runs on every Update while all particles are
-                // hidden. With no children, All is true and it runs at once.
-                if (Children.All(x=>!x.Visible))
-                    _onDone();
+                // The callback runs once, when every particle has lived out its time. With no
+                // children, All is true and it runs at once.
+                if (Children.OfType<Particle>().All(x => x.IsDone))
+                {
+                    var onDone = _onDone;
+                    _onDone = null;
+                    onDone();
+                }
             }
         }
 
@@ -69,6 +74,7 @@ namespace VikingTales.Common.Display
             private Vector2 _endPos;
             public Color Color { get; set; }
             public Vector2 Velocity { get; set; }
+            public bool IsDone { get; private set; }
 
             private static readonly Random _random = new Random();
             private TimeSpan _elapsed;
@@ -137,6 +143,7 @@ namespace VikingTales.Common.Display
                 if (totalTime > _particleSettings.LifeTime + _waitMS)
                 {
                     Visible = false;
+                    IsDone = true;
                     return;
                 }
 
@@ -148,12 +155,13 @@ namespace VikingTales.Common.Display
                 Y = pos.Y;
 
                 // ci advances every 100 ms and wraps over Colors, and cs is the milliseconds into
-                // that step. At 250 ms, ci is 2 and cs is 50.
+                // that step, so the colour blends towards the next one. At 250 ms, ci is 2 and cs
+                // is 50.
                 var ci = (int) (totalTime/100);
                 var cs = (float) (totalTime%100);
                 var c0 = Colors[(ci)%Colors.Length];
                 var c1 = Colors[(ci+1)%Colors.Length];
-                Color = Color.Lerp(c0, c0, cs);
+                Color = Color.Lerp(c0, c1, cs / 100);
             }
 
             

@@ -38,6 +38,7 @@ namespace VikingTales.Common.Model {
     /// so hints never stack.
     /// </summary>
     public void Set(bool immediate = false) {
+      var wasPending = _timer != null;
       _ClearTimer();
       if (Game1.Instance.ScreenManager == null) return;
 
@@ -110,7 +111,7 @@ namespace VikingTales.Common.Model {
 
       if (AssistTiles == null && res.Count == 0) return;
       // Hints are compared by Key; when they are unchanged, no redraw and no new timer are
-      // started.
+      // started, unless the pending timer was just dropped.
       if (AssistTiles != null && AssistTiles.Count() == res.Count) {
         var changed = false;
         foreach (var f in AssistTiles) {
@@ -120,7 +121,7 @@ namespace VikingTales.Common.Model {
             break;
           }
         }
-        if (!changed) return; // no changes
+        if (!changed && !wasPending) return; // no changes
       }
       AssistTiles = res.Count > 0 ? res : null;
 

@@ -482,12 +482,13 @@ namespace VikingTales.Common.Model
 			return result;
 		}
 
-		public MapEventArgs EventArgsHeal(CharacterModel model)
+		public MapEventArgs EventArgsHeal(CharacterModel model, MapEventArgs nextArgs = null)
 		{
 			return new MapEventArgs
 			{
 				Type = MapEventType.Heal,
-				TargetCharacter = model
+				TargetCharacter = model,
+				NextArgs = nextArgs
 			};
 		}
 
@@ -677,6 +678,13 @@ namespace VikingTales.Common.Model
 
 		private MapUpdateResult _OnPortal(ObjectModel obj)
 		{
+			// As for any step: next to the hero while monsters remain, and only along a route.
+			if ((Distance(ActiveCharacter.StandOnTile, obj.StandOnTile) != 1 && AICharacters.Count() > 0)
+					|| GetRoute(ActiveCharacter.StandOnTile, obj.StandOnTile, t => ActiveCharacter.CanStepOnTile(t)) == null)
+			{
+				return null;
+			}
+
 			return EventArgsMove(ActiveCharacter, obj.StandOnTile).ToMapUpdateResult(false);
 		}
 
@@ -733,7 +741,7 @@ namespace VikingTales.Common.Model
 					{
 						player.PlayerCharInfo.Lives = Math.Min(player.PlayerCharInfo.MaxLives, player.PlayerCharInfo.Lives + 1);
 						InterfaceUpdatePending = true;
-						args = EventArgsHeal(player);
+						args = EventArgsHeal(player, args);
 						Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
 					}
 					else if (!Game1.Instance.Inventory.Add(item.ItemType, false))
@@ -1038,7 +1046,7 @@ namespace VikingTales.Common.Model
 
 		public IEnumerable<AICharacterModel> AICharacters 
 		{
-			get { return _lock.ReaderFunc(() => _aiCharacters, "aiCharacters"); }
+			get { return _lock.ReaderFunc(() => _aiCharacters.ToArray(), "aiCharacters"); }
 		}
 
 		public CharacterModel ActiveCharacter { get; set; }

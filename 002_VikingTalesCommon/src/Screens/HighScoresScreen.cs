@@ -144,7 +144,7 @@ namespace VikingTales.Common.Screens
                 // list.
                 var firstNowLowScore = lowScores.OrderBy(x => x.Number).First();
                 //ищем мекс. значения из обычных результатов и мин. из слабых
-                var maxHighScore = scores.Max(x => x.Number);
+                var maxHighScore = scores.Select(x => x.Number).DefaultIfEmpty(0).Max();
                 var minLowScore = lowScores.Min(x => x.Number);
 
                 //если среди обычных рекордов нет такого пользователя и между значениями есть разрыв - то добавим эллипсис
@@ -159,7 +159,7 @@ namespace VikingTales.Common.Screens
 
                 //добавляем на экран только те, которые больше, чем ... см.выше эллипсис
                 foreach (var score in lowScores
-                    .Where(x => x.Number > scores.Max(y => y.Number))
+                    .Where(x => x.Number > maxHighScore)
                     .OrderBy(x => x.Number).ToArray())
                     table.AddChild(_CreateTableRow(score), 0, 17*Game1.ScreenPoint*row++);
             }

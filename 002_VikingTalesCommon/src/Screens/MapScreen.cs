@@ -264,13 +264,10 @@ namespace VikingTales.Common.Screens
 
         private Task _UpdateMapAsync(GameEventType eventType)
         {
-            // The rebuild runs on a thread-pool task, so the caller's await returns only after the
-            // map is replaced and saved.
+            // The new level is built on a thread-pool task and swapped in on the main thread, so
+            // the caller's await returns only after the map is replaced and saved.
             return Task.Factory.StartNew(() =>
             {
-                // delete map
-                RemoveChild(_mapView, true);
-
                 // recreate map
                 MapModel model = _mapView.MapModel;
                 // Victory advances one level and Test always loads level 9. Defeat and Generate
@@ -287,38 +284,47 @@ namespace VikingTales.Common.Screens
                 {
                     model = new MapModel(model.Level);
                 }
-                _mapView = new MapView(model)
+                var mapView = new MapView(model)
                 {
                     Priority = 1
                 };
-                _mapView.OnCenter = _CenterMapView;
+                var replaced = new TaskCompletionSource<bool>();
+                Dependency.Registrar.Service.BeginInvokeOnMainThread(() =>
+                {
+                    // delete map
+                    RemoveChild(_mapView, true);
+                    _mapView = mapView;
+                    _mapView.OnCenter = _CenterMapView;
 
-                _normalBg.Visible = !model.IsBossLevel;
-                _bossBg.Visible = model.IsBossLevel;
+                    _normalBg.Visible = !model.IsBossLevel;
+                    _bossBg.Visible = model.IsBossLevel;
 
-                Game1.Instance.GameState.MapModel = model;
-                // The new model is stored before saving, so the saved progress holds the rebuilt
-                // level.
-                Game1.Instance.GameState.Save();
+                    Game1.Instance.GameState.MapModel = model;
+                    // The new model is stored before saving, so the saved progress holds the rebuilt
+                    // level.
+                    Game1.Instance.GameState.Save();
 
-                _mapInterface.Visible = true;
+                    _mapInterface.Visible = true;
 
-                _mapInterface.ClearArrows();
+                    _mapInterface.ClearArrows();
 
-                _mapInterface.MapModel = model;
-                _mapInterface.MapView = _mapView;
+                    _mapInterface.MapModel = model;
+                    _mapInterface.MapView = _mapView;
 
-                // The new map goes in at child index 1, and UpdateZoomScale runs after the map is
-                // inserted.
-                InsertChild(1, _mapView);
-                UpdateZoomScale();
+                    // The new map goes in at child index 1, and UpdateZoomScale runs after the map is
+                    // inserted.
+                    InsertChild(1, _mapView);
+                    UpdateZoomScale();
 
-                Game1.ScreenManager.ShowScreenFlash();
+                    Game1.ScreenManager.ShowScreenFlash();
 
-                // center map
-                _mapView.CenterX = Game1.ScaledDisplayWidth / 2f;
-                _mapView.CenterY = Game1.ScaledDisplayHeight / 2f;
-            });
+                    // center map
+                    _mapView.CenterX = Game1.ScaledDisplayWidth / 2f;
+                    _mapView.CenterY = Game1.ScaledDisplayHeight / 2f;
+                    replaced.SetResult(true);
+                });
+                return replaced.Task;
+            }).Unwrap();
         }
 
         public override void OnGesture(TouchGestureArgs args)

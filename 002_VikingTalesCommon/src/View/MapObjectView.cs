@@ -75,7 +75,7 @@ namespace VikingTales.Common.View
             // While updates are suspended, a map object hides its shadow but a character keeps it.
             Shadow.Visible = !SuspendUpdate || Model is CharacterModel;
 
-            var mapView = Parent.Parent as MapView;
+            var mapView = Parent?.Parent as MapView;
 
             var obj = Model;
 

@@ -192,10 +192,9 @@ namespace VikingTales.Common.View
 
             if (args.Touch.State == TouchLocationState.Pressed)
             {
-                // ActiveCharacter is null when the model has none, so this dereference assumes an
-                // active character exists.
+                // ActiveCharacter is null when the model has none.
                 var er = ActiveCharacter;
-                if (er.CharacterModel == null)
+                if (er == null || er.CharacterModel == null)
                 {
                     return;
                 }
@@ -782,8 +781,7 @@ namespace VikingTales.Common.View
 
             particle.Start(ParticleSettings.Meteor, () =>
             {
-                // The particle completion can fire more than once; this guard makes sure the event
-                // finishes only once.
+                // This guard makes sure the event finishes only once.
                 lock (this)
                 {
                     if (isDone)
@@ -1320,7 +1318,7 @@ namespace VikingTales.Common.View
 
             particle.Start(ParticleSettings.Bomb, () =>
             {
-                // The particle callback can fire more than once; the isDone flag makes the
+                // Only a final explosion completes the event, and the isDone flag makes the
                 // completion run only once.
                 lock (this)
                 {
@@ -1753,10 +1751,10 @@ namespace VikingTales.Common.View
         private void _RemoveCharacter(MapEventArgs e)
         {
             var view = _GetView(e.SourceCharacter);
-            // An unknown character returns without calling _OnMapEventDone, so no children or
-            // OnDone run for this event.
+            // An unknown character has nothing to remove; the event is still done.
             if (view == null)
             {
+                _OnMapEventDone(e);
                 return;
             }
 

@@ -34,6 +34,7 @@ namespace VikingTales.Common.View
 
         SpriteDisplayObject _highlightCore;
         SpriteDisplayObject _highlight;
+        string _highlightType;
 
         private readonly bool _isTileLayer;
 
@@ -155,11 +156,16 @@ namespace VikingTales.Common.View
                     yOffset = -5;
                 }
 
-                // The sprite is created once; a later change of type does not replace an existing
-                // highlight.
+                // A highlight of another type is replaced.
+                if (_highlight != null && _highlightType != type)
+                {
+                    RemoveChild(_highlight);
+                    _highlight = null;
+                }
                 if (needHighlight && _highlight == null)
                 {
                     _highlight = new SpriteDisplayObject(type) { Priority = 10 };
+                    _highlightType = type;
 
                     AddChild(_highlight, 0, yOffset);
                 }

@@ -115,6 +115,13 @@ namespace VikingTales.Common.Common.Controls
             _sprite = new SpriteDisplayObject(imgName);
             AddChild(_sprite);
 
+            // A text is a label centred over the image.
+            if (text != null)
+            {
+                _textBlock = new TextBlock(_sprite.Width, _sprite.Height) { Text = text, TextHAlignment = TextHAlignment.Center, TextColor = Color.White, EnableCaching = false };
+                AddChild(_textBlock);
+            }
+
             IsButtonEnabled = true;
             AlphaWhenDisabled = 0.7f;
         }

@@ -122,7 +122,7 @@ namespace VikingTales.Common.Common.Controls
                 }
                 // Right-aligned so its right edge is at 85% of the width, mirroring the yes button
                 // at 15%.
-                AddChild(noButton, x: Game1.ScaledDisplayWidth * 0.85f - noButton.Width, y: 305 * scaleFactor);
+                AddChild(noButton, x: Game1.ScaledDisplayWidth * 0.85f - noButton.Width * noButton.Scale, y: 305 * scaleFactor);
             }
         }
     }

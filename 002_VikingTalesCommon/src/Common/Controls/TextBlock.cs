@@ -30,9 +30,7 @@ namespace VikingTales.Common.Common.Controls
             set
             {
                 base.Height = value;
-                // The fixed height is taken from the parent, not from value, so Parent must be set
-                // before this setter runs.
-                _setHeight = Parent.Height;
+                _setHeight = value;
             }
         }
 
@@ -259,7 +257,7 @@ namespace VikingTales.Common.Common.Controls
                 GraphicsDevice.SetRenderTarget(t);
                 // A new render target starts with its contents undefined, so the clear to
                 // transparent below is needed before text is drawn.
-                GraphicsDevice.DepthStencilState = new DepthStencilState { DepthBufferEnable = true };
+                GraphicsDevice.DepthStencilState = DepthStencilState.Default;
 
                 // draw everything
                 GraphicsDevice.Clear(Color.Transparent);

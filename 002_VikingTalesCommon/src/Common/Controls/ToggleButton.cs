@@ -58,9 +58,8 @@ namespace VikingTales.Common.Common.Controls
             if (GroupIndex == -1)
                 return;
 
-            // The group is every ToggleButton under the same parent; only the -1 check uses
-            // GroupIndex.
-            var buttons = Parent.Children.OfType<ToggleButton>().ToArray();
+            // The group is every ToggleButton under the same parent with the same GroupIndex.
+            var buttons = Parent.Children.OfType<ToggleButton>().Where(x => x.GroupIndex == GroupIndex).ToArray();
             //untoggle all buttons in the group when a button toggles itself on, false otherwise
             if (IsToggled)
             {
@@ -87,6 +86,8 @@ namespace VikingTales.Common.Common.Controls
                 // While disabled, the overlay is hidden every frame whatever IsToggled is.
                 _toggleRect.Visible = false;
             }
+            else
+                _toggleRect.Visible = IsToggled;
         }
     }
 }

@@ -57,12 +57,12 @@ namespace VikingTales.Common.Model.AI
             {
                 // Each chosen player's own tile is struck, plus up to two distinct random
                 // neighbours of type Normal or StairsDown; the loop stops early when fewer than
-                // two such neighbours exist.
+                // two such neighbours exist, and takes none when there is none.
                 var validTiles = player.StandOnTile.Neighbors.Where(x => x.Type == TileType.Normal || x.Type == TileType.StairsDown).ToList();
 
                 _meteorTiles.Add(player.StandOnTile);
 
-                for (var j = 0; j < 2; j++)
+                for (var j = 0; j < 2 && validTiles.Count > 0; j++)
                 {
                     var tile = validTiles.Random();
                     if (!_meteorTiles.Contains(tile))
@@ -114,9 +114,9 @@ namespace VikingTales.Common.Model.AI
                 Game1.Instance.SoundManager.PlaySound("Sounds/boss2_spawn");
                 
             }
-            // Set after the spawn branch, so on a spawn turn the flag stays true for the next turn
-            // as well; only turns that enter the branch above clear it.
-            _spawnState = true;
+            // A turn without a spawn makes the next one a spawn turn.
+            else
+                _spawnState = true;
 
             // Pending meteors take the whole action: every marked tile gets a fall, and the damage
             // is chained after the last fall, so players lose lives and monsters die once all
@@ -176,7 +176,7 @@ namespace VikingTales.Common.Model.AI
             System.Func<TileModel, int> noAllyNear =
                 tile => mapModel.AICharacters.Any(x => MapModel.Distance(x.StandOnTile, tile) == 1) ? 1 : 0;
             if (target == null)
-                return null;
+                return result;
             var route = target.Route;
             var targetedPlayer = target.Target;
             targets.Single(x => x.Target == targetedPlayer);

@@ -43,7 +43,10 @@ namespace VikingTales.Common.Model.AI
                 // Among those, the tile closest to its nearest hero wins, so the ghost reappears
                 // near its prey.
                 var destination = neighbours.OrderBy(
-                    x => mapModel.PlayerCharacters.Min(p => p.StandOnTile.DistanceTo(x))).First();
+                    x => mapModel.PlayerCharacters.Min(p => p.StandOnTile.DistanceTo(x))).FirstOrDefault();
+                // With no such tile the ghost stays where it is this turn.
+                if (destination == null)
+                    return null;
 
                 // The chain plays in order: disappear, teleport, appear.
                 var eventArgs = mapModel.EventArgsCharacterAnimation(Self, MapEventType.GhostDisappear,

@@ -34,10 +34,11 @@ namespace VikingTales.Common.Model.Actions.ItemAction
                 hitTiles.Add(tileHit);
             }
 
-            // Drops off-map lookups, tiles beyond distance 4 and holes.
+            // Drops off-map lookups, tiles beyond distance 4 and holes, and a tile that two steps
+            // round to.
             hitTiles = hitTiles
                 .Where(x => x != null && x.DistanceTo(SelfTile) <= 4 && x.Type != TileType.Hole)
-                .ToList();
+                .Distinct().ToList();
             // The farthest remaining tile becomes the event's target.
             tileTarget = hitTiles.Last();
 
