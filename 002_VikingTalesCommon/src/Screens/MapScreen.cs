@@ -264,8 +264,11 @@ namespace VikingTales.Common.Screens
 
         private Task _UpdateMapAsync(GameEventType eventType)
         {
-            // The new level is built on a thread-pool task and swapped in on the main thread, so
-            // the caller's await returns only after the map is replaced and saved.
+            // delete map
+            RemoveChild(_mapView, true);
+
+            // The new level is built on a thread-pool task and put in on the main thread, so the
+            // caller's await returns only after the map is replaced and saved.
             return Task.Factory.StartNew(() =>
             {
                 // recreate map
@@ -291,8 +294,6 @@ namespace VikingTales.Common.Screens
                 var replaced = new TaskCompletionSource<bool>();
                 Dependency.Registrar.Service.BeginInvokeOnMainThread(() =>
                 {
-                    // delete map
-                    RemoveChild(_mapView, true);
                     _mapView = mapView;
                     _mapView.OnCenter = _CenterMapView;
 
