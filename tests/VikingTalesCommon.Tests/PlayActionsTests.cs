@@ -162,15 +162,16 @@ namespace VikingTalesCommon.Tests
         }
 
         [Fact]
-        public void RuneOfFire_AlongALine_BurnsEachTileOnce()
+        public void RuneOfFire_BurnsEachOfTheFourTilesOfItsLineOnce()
         {
             _game.Run(() =>
             {
-                var ragnar = Board();
+                var ragnar = Board(-1, 1);
                 var map = ragnar.MapModel;
-                // (1,-1) is the first tile of the line, where two of the four steps land.
-                var rolan = Hero(map, 1, -1, PlayerCharacterType.Rolan);
+                // Along this line the four tiles are (0,0) to (3,-3).
+                var rolan = Hero(map, 0, 0, PlayerCharacterType.Rolan);
                 var lives = rolan.Lives;
+                var skeleton = Monster(map.GetTile(3, -3), MonsterType.Melee);
                 var inventory = Game.GameState.Inventory;
                 inventory.Add(ItemType.RuneOfFire);
                 bool advance;
@@ -178,7 +179,7 @@ namespace VikingTalesCommon.Tests
                 var fire = inventory.UseItem(inventory.Items[0], out advance);
 
                 Assert.NotNull(fire.Perform(map.GetTile(3, -3)));
-                Assert.Equal(lives - 1, rolan.Lives);
+                Assert.Equal(new[] { lives - 1, 0 }, new[] { rolan.Lives, skeleton.Lives });
             });
         }
 

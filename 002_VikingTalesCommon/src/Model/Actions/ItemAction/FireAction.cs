@@ -21,11 +21,11 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             // The target is never SelfTile (GetAttackableTiles excludes it), so z is non-zero
             // before Normalize.
             var z = tileTarget.ToVector2() - SelfTile.ToVector2();
-            z.Normalize();
+            z /= MapModel.Distance(SelfTile, tileTarget);
 
             var hitTiles = new List<TileModel>();
-            // For a target straight ahead, z is one tile long, so i = 1..4 visits the next four
-            // tiles in line; rounding snaps other directions onto the grid.
+            // z is one step along the target's line, so i = 1..4 visits the next four tiles in
+            // line.
             for (int i = 1; i <= 4; i++)
             {
                 var p = SelfTile.ToVector2() + z * i;
@@ -34,11 +34,10 @@ namespace VikingTales.Common.Model.Actions.ItemAction
                 hitTiles.Add(tileHit);
             }
 
-            // Drops off-map lookups, tiles beyond distance 4 and holes, and a tile that two steps
-            // round to.
+            // Drops off-map lookups, tiles beyond distance 4 and holes.
             hitTiles = hitTiles
                 .Where(x => x != null && x.DistanceTo(SelfTile) <= 4 && x.Type != TileType.Hole)
-                .Distinct().ToList();
+                .ToList();
             // The farthest remaining tile becomes the event's target.
             tileTarget = hitTiles.Last();
 
