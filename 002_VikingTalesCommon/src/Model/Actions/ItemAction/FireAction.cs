@@ -18,8 +18,8 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         }
         protected override MapEventArgs PerformInternall(TileModel tileTarget)
         {
-            // The target is never SelfTile (GetAttackableTiles excludes it), so z is non-zero
-            // before Normalize.
+            // The target is never SelfTile (GetAttackableTiles excludes it), so the distance that
+            // divides z is never zero.
             var z = tileTarget.ToVector2() - SelfTile.ToVector2();
             z /= MapModel.Distance(SelfTile, tileTarget);
 
