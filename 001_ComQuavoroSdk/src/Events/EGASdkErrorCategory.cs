@@ -52,9 +52,7 @@ namespace Com.Quavoro.Sdk.Events
 		[Register ("Undefined")]
 		public static EGASdkErrorCategory Undefined {
 			get {
-				// The fully qualified _members reads the same static table as the unqualified
-				// form.
-				return global::Java.Lang.Object.GetObject<Com.Quavoro.Sdk.Events.EGASdkErrorCategory>(global::Com.Quavoro.Sdk.Events.EGASdkErrorCategory._members.StaticFields.GetObjectValue ("Undefined.Lcom/quavoro/sdk/events/EGASdkErrorCategory;").Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<Com.Quavoro.Sdk.Events.EGASdkErrorCategory>(_members.StaticFields.GetObjectValue ("Undefined.Lcom/quavoro/sdk/events/EGASdkErrorCategory;").Handle, JniHandleOwnership.TransferLocalRef);
 			}
 		}
 		

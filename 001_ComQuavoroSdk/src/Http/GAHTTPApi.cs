@@ -401,7 +401,7 @@ namespace Com.Quavoro.Sdk.Http {
 				string __id = "(L" + global::Android.Runtime.JNIEnv.GetJniName (GetType ().DeclaringType) + ";)V";
 				// When Java created this object and the runtime is building the managed wrapper
 				// for it, a handle already exists. A second Java instance must not be created.
-				if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+				if (Handle != IntPtr.Zero)
 					return;
 
 				try {

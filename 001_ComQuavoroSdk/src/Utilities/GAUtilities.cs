@@ -10,10 +10,10 @@ namespace Com.Quavoro.Sdk.Utilities {
 	public partial class GAUtilities : global::Java.Lang.Object {
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.quavoro.sdk.utilities']/class[@name='GAUtilities']/field[@name='GAID_PACKAGE_NAME']"
 		[Android.Runtime.Register ("GAID_PACKAGE_NAME")]
-		public const string GaidPackageName = (string) (string) "com.google.android.gms.ads.identifier";
+		public const string GaidPackageName = "com.google.android.gms.ads.identifier";
 		// Metadata.xml XPath field reference: path="/api/package[@name='com.quavoro.sdk.utilities']/class[@name='GAUtilities']/field[@name='OAID_PACKAGE_NAME']"
 		[Android.Runtime.Register ("OAID_PACKAGE_NAME")]
-		public const string OaidPackageName = (string) (string) "com.huawei.hms.ads.identifier";
+		public const string OaidPackageName = "com.huawei.hms.ads.identifier";
 
 		/// <summary>
 		/// Raw JNI class handle owned by the peer members; callers must not delete it.

@@ -55,7 +55,7 @@ namespace Com.Quavoro.Sdk.Validators {
 
       // StartCreateInstance gets the runtime type of this, so a managed subclass gets its own Java
       // peer and not a plain GAValidator.
-      global::Java.Interop.JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", ((object) this).GetType (), null);
+      global::Java.Interop.JniObjectReference __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
       // Takes over the local reference returned by the constructor call and turns it into this
       // object's handle.
       SetHandle (__r.Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef);

@@ -23,7 +23,7 @@ namespace QuavoRoSDK.Internal {
 				global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/com/quavoro/sdk/IRemoteConfigsListenerImplementor", "()V"),
 				JniHandleOwnership.TransferLocalRef)
 		{
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "()V");
 			this.sender = sender;
 		}
 
