@@ -51,7 +51,7 @@ namespace VikingTales.Common.Controls
 
 			// Tapping the hero lists the abilities he already has.
 			Button = new Button( playerInfo.Type.ToIconName( ) );
-			Button.ClickEventHandler += ( s, e ) => forHero( getAbilities )( );
+			Button.Click += ( s, e ) => forHero( getAbilities )( );
 			AddChild( Button, 17f, 34f );
 			AddChild( new TextBlock( 140 ) { Text = playerInfo.Type.ToName( ) + " " + LocalResources.Prayer_Prays, TextColor = Colors.Yellow1, FontSize = 14, EnableCaching = false }, 50f, 44f );
 

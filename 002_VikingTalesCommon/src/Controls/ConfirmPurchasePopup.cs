@@ -106,7 +106,7 @@ namespace VikingTales.Common.Controls
 				    buyButton.Scale = Game1.ScreenPoint;
 				    // The purchase result arrives through a callback; the popup stays open when
 				    // the purchase fails so the player can retry or go back.
-				    buyButton.ClickEventHandler += (s, e) => Game1.BuyFullVersion(result =>
+				    buyButton.Click += (s, e) => Game1.BuyFullVersion(result =>
 				    {
 				        if (result)
 				        {
@@ -132,7 +132,7 @@ namespace VikingTales.Common.Controls
 					cancelButton.TextBlock.TextHAlignment = TextHAlignment.Left;
 				    cancelButton.Scale = Game1.ScreenPoint;
 					// Back leaves for the main menu rather than just closing the popup.
-					cancelButton.ClickEventHandler += (s, e) => Game1.ScreenManager.ActivateMainMenuScreen();
+					cancelButton.Click += (s, e) => Game1.ScreenManager.ActivateMainMenuScreen();
 					cancelButton.AddChild(triangle);
 				    cancelButton.TextBlock.X = triangle.Width*triangle.Scale + 3;
 					triangle.Y = 7;

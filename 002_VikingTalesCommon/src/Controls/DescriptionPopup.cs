@@ -28,7 +28,7 @@ namespace VikingTales.Common.Controls
                 Tuple.Create(isMessage ? LocalResources.Popup_TapToContinue : LocalResources.Popup_TapToClose, Color.Gray, 12f));
             popup.AddChild(panel, (Game1.Instance.ScaledDisplayWidth - panel.ActualWidth) / 2, (Game1.Instance.ScaledDisplayHeight - panel.ActualHeight) / 2);
             if (onClose != null)
-                popup.CloseDoneHandler += (s, e) => onClose();
+                popup.OnClosed += (s, e) => onClose();
             Game1.Instance.ScreenManager.AddChild(popup);
         }
 

@@ -78,7 +78,7 @@ namespace VikingTales.Common.Controls
                 // The purchase result arrives through a callback. On success the popup closes
                 // first and then the optional success action runs. On failure it stays open and
                 // shows a notification.
-                button.ClickEventHandler += delegate
+                button.Click += delegate
                 {
                     Game1.BuyFullVersion(result =>
                                          {
@@ -113,7 +113,7 @@ namespace VikingTales.Common.Controls
                     },
                     Scale = Game1.ScreenPoint
                 };
-                button.ClickEventHandler += (s, e) =>
+                button.Click += (s, e) =>
                 {
                     parent.Close();
                     Game1.ScreenManager.ActivateMainMenuScreen();

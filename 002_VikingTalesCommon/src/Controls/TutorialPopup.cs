@@ -52,7 +52,7 @@ namespace VikingTales.Common.Controls
             {
                 _popup = popup = new DescriptionPopup.TapPopup { Priority = 3 };
                 popup.Children.First().Alpha = 0.3f;
-                popup.CloseDoneHandler += (s, e) =>
+                popup.OnClosed += (s, e) =>
                 {
                     if (_popup == popup)
                         _popup = null;

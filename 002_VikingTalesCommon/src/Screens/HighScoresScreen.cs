@@ -56,7 +56,7 @@ namespace VikingTales.Common.Screens
             }, -0.03f*btnBack.Width, btnBack.Height + 2);
             AddChild(btnBack, 17*Game1.ScreenPoint, 346*Game1.ScreenPoint);
             //событие при клике
-            btnBack.ClickEventHandler += (s, e) => Game1.ScreenManager.ActivateMainMenuScreen();
+            btnBack.Click += (s, e) => Game1.ScreenManager.ActivateMainMenuScreen();
 
             //хило скорс лист по количеству оценок
             _btnByScore = new Button("interface/radiobutton_off", "interface/radiobutton_on", null) {Scale = Game1.ScreenPoint};
@@ -86,8 +86,8 @@ namespace VikingTales.Common.Screens
             _btnByLevel.X = Game1.ScaledDisplayWidth - _btnByLevel.ActualWidth - 17*Game1.ScreenPoint;
             // The click handlers only flip the flag; visibility and button states follow on the
             // next Update.
-            _btnByScore.ClickEventHandler += (s, e) => _isByScore = true;
-            _btnByLevel.ClickEventHandler += (s, e) => _isByScore = false;
+            _btnByScore.Click += (s, e) => _isByScore = true;
+            _btnByLevel.Click += (s, e) => _isByScore = false;
 
 
             //создаем и получаем обработчики и пакуем таблицы на экран

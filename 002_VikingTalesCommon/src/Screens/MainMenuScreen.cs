@@ -39,7 +39,7 @@ namespace VikingTales.Common.Screens
                     TextBlock = { TextColor = Colors.Yellow1, FontSize = 16 },
                     Scale = Game1.ScreenPoint
                 };
-                button.ClickEventHandler += onClick;
+                button.Click += onClick;
                 AddChild(button, (Game1.ScaledDisplayWidth - button.ActualWidth) / 2, y);
                 y += 40 * Game1.ScreenPoint;
                 return button;

@@ -69,16 +69,16 @@ namespace VikingTales.Common.View
             AddChild(_infoPanel);
 
             _buttonInventory = new Button("interface/inventory_button_enabled", "interface/inventory_button_disabled") { Scale = ScreenPoint, Priority = 1 };
-            _buttonInventory.ClickEventHandler += (s, e) => _ClickInventory();
+            _buttonInventory.Click += (s, e) => _ClickInventory();
             AddChild(_buttonInventory, 8 * ScreenPoint, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
 
             _buttonAbilities = new Button("interface/abilities_button_enabled", "interface/abilities_button_disabled") { Scale = ScreenPoint, Priority = 1 };
-            _buttonAbilities.ClickEventHandler += (s, e) => _ClickAbilities();
+            _buttonAbilities.Click += (s, e) => _ClickAbilities();
             AddChild(_buttonAbilities, (Game1.ScaledDisplayWidth - _buttonAbilities.ActualWidth)/2, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
 
             _buttonSettings = new Button("interface/settings_button_enabled", "interface/settings_button_disabled") { Scale = ScreenPoint, IsButtonEnabled = false, Priority = 1 };
             AddChild(_buttonSettings, Game1.ScaledDisplayWidth - _buttonSettings.ActualWidth - 8 * ScreenPoint, Game1.ScaledDisplayHeight - 48 * ScreenPoint);
-            _buttonSettings.ClickEventHandler += (s, e) => _ClickSettings();
+            _buttonSettings.Click += (s, e) => _ClickSettings();
 
             // Each open menu is closed and the back press is marked handled; an active action is
             // cleared too. Several of these can fire on one press.
@@ -108,7 +108,7 @@ namespace VikingTales.Common.View
 
             NextLevelButton = new Button("interface/fast_travel", null, null) {Scale = Game1.ScreenPoint};
             AddChild(NextLevelButton, 7 * Game1.ScreenPoint, 62 * Game1.ScreenPoint);
-            NextLevelButton.ClickEventHandler += (s, e) =>
+            NextLevelButton.Click += (s, e) =>
                 {
                     // Skipping to victory is refused while any enemy remains, while the game is
                     // locked, or once victory is already set. This keeps the state change from
@@ -197,7 +197,7 @@ namespace VikingTales.Common.View
             if (_settings == null)
             {
                 _settings = new SettingsView(_menuTopMargin, _menuBottomMargin);
-                _settings.CloseDoneHandler += (ss, ee) =>
+                _settings.OnClosed += (ss, ee) =>
                     {
                         _settings = null;
                     };
@@ -630,8 +630,8 @@ namespace VikingTales.Common.View
                     popup = new VictoryPopup(_menuTopMargin);
                     // A black cover goes onto the screen manager just before the popup closes. It
                     // stays there while the callback runs and is removed afterwards.
-                    popup.CloseHandler += (s, e) => Game1.ScreenManager.AddChild(rect1);
-                    popup.CloseDoneHandler += (s, e) =>
+                    popup.OnBeforeClosed += (s, e) => Game1.ScreenManager.AddChild(rect1);
+                    popup.OnClosed += (s, e) =>
                         {
                             action();
                             Game1.ScreenManager.RemoveChild(rect1, true);

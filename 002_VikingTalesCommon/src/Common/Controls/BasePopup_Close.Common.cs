@@ -12,10 +12,10 @@ namespace VikingTales.Common.Common.Controls
         /// <summary>
         /// Raised before the popup is hidden and removed.
         /// </summary>
-        public event EventHandler CloseHandler;
+        public event EventHandler OnBeforeClosed;
         /// <summary>
         /// Raised after the popup has left its parent.
         /// </summary>
-        public event EventHandler CloseDoneHandler;
+        public event EventHandler OnClosed;
     }
 }

@@ -7,14 +7,14 @@ namespace VikingTales.Common.Common.Controls
     {
         public virtual void Close()
         {
-            if (CloseHandler != null)
-                CloseHandler(this, EventArgs.Empty);
+            if (OnBeforeClosed != null)
+                OnBeforeClosed(this, EventArgs.Empty);
 
             Visible = false;
             // Parent must be set; closing a popup that was never added throws.
             Parent.RemoveChild(this, true);
-            if (CloseDoneHandler != null)
-                CloseDoneHandler(this, EventArgs.Empty);
+            if (OnClosed != null)
+                OnClosed(this, EventArgs.Empty);
         }
     }
 }

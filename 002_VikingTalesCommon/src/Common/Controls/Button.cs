@@ -16,7 +16,7 @@ namespace VikingTales.Common.Common.Controls
         private float _storedY;
         public object Tag { get; set; }
 
-        public event EventHandler ClickEventHandler;
+        public event EventHandler Click;
         private bool _isButtonEnabled;
         private readonly TextBlock _textBlock;
         private readonly RectangleShape _rect;
@@ -243,9 +243,9 @@ namespace VikingTales.Common.Common.Controls
                 // The click fires on release only while the button is still pressed, that is,
                 // after a press that was not cancelled by dragging.
                 Game1.SoundManager.PlaySound("Sounds/click", false);
-                if (ClickEventHandler != null)
+                if (Click != null)
                 {
-                    ClickEventHandler(this, EventArgs.Empty);
+                    Click(this, EventArgs.Empty);
                 }
                 args.IsHandled = true;
             }

@@ -40,7 +40,7 @@ namespace VikingTales.Common.Common.Controls
             // The button is centred in the 400x300 box, 10 above its bottom edge. For example, it
             // sits at x + (400-160)/2 = x + 120 and y + 300-100-10 = y + 190.
             AddChild(b = new Button("OK", 160, 100) {TextSize = 32}, (rect.Width - b.Width)/2 + x, rect.Height - b.Height - 10 + y);
-            b.ClickEventHandler += (s, e) =>
+            b.Click += (s, e) =>
             {
                 // Removal and unlock run before _onDone, so a callback that calls Show again
                 // leaves input locked for the new popup.

@@ -84,7 +84,7 @@ namespace VikingTales.Common.Common.Controls
                     },
                     Scale = scaleFactor
                 };
-                yesButton.ClickEventHandler += (s, e) =>
+                yesButton.Click += (s, e) =>
                 {
                     if (yesAction != null)
                         yesAction();
@@ -109,7 +109,7 @@ namespace VikingTales.Common.Common.Controls
                     },
                     Scale = scaleFactor
                 };
-                noButton.ClickEventHandler += (s, e) =>
+                noButton.Click += (s, e) =>
                     {
                         if (noAction != null)
                             noAction();

@@ -46,7 +46,7 @@ namespace VikingTales.Common.Common.Controls
             AddChild(_toggleRect);
 
             // Flip first, then fix up the group according to the new state.
-            ClickEventHandler += (s, e) =>
+            Click += (s, e) =>
             {
                 IsToggled = !IsToggled;
                 _UnToggleGroup();

@@ -50,7 +50,7 @@ namespace VikingTales.Common.View.Menus
 
             if (action != null)
             {
-                Button.ClickEventHandler += delegate
+                Button.Click += delegate
                                     {
                                         // The check runs at click time, so toggling IsEnabled
                                         // later takes effect without rewiring the handler.
@@ -72,7 +72,7 @@ namespace VikingTales.Common.View.Menus
             {
                 RemoveButton = new Button("interface/inventory_cell_drop_item_button") { Priority = 1 };
                 Button.AddChild(RemoveButton, Width - RemoveButton.Width, 0);
-                RemoveButton.ClickEventHandler += (s,e) => 
+                RemoveButton.Click += (s,e) => 
                     {
                         onRemove();
                     };

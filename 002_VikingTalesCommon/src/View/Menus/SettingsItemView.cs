@@ -27,7 +27,7 @@ namespace VikingTales.Common.View.Menus
             TextBlock = Button.TextBlock;
             TextBlock.TextColor = Colors.Yellow1;
             TextBlock.FontSize = 14;
-            Button.ClickEventHandler += (s, e) => action();
+            Button.Click += (s, e) => action();
             AddChild(Button);
         }
 
