@@ -35,7 +35,6 @@ namespace VikingTales.Common.Common
             using (var stream = new MemoryStream(fontBytes))
             {
                 var zipFile = new ZipFile(stream);
-                var fontPng = zipFile.GetEntry("font.png");
 
                 using (var pngStream = _GetMemoryStream(zipFile, "font.png"))
                 {

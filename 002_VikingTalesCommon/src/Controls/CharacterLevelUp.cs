@@ -51,7 +51,7 @@ namespace VikingTales.Common.Controls
 
 			// Tapping the hero lists the abilities he already has.
 			Button = new Button( playerInfo.Type.ToIconName( ) );
-			Button.Click += ( s, e ) => forHero( getAbilities )( );
+			Button.Click += ( s, e ) => forHero( showAbilities )( );
 			AddChild( Button, 17f, 34f );
 			AddChild( new TextBlock( 140 ) { Text = playerInfo.Type.ToName( ) + " " + LocalResources.Prayer_Prays, TextColor = Colors.Yellow1, FontSize = 14, EnableCaching = false }, 50f, 44f );
 
@@ -60,24 +60,22 @@ namespace VikingTales.Common.Controls
 			_itemDragContainer = new DisplayObjectContainer( );
 			clip.AddChild( _itemDragContainer );
 
-			foreach ( var ability in hasAbilities( ) )
+			foreach ( var ability in newAbilities( ) )
 			{
-				var a = ability;
-				AddItem( a.Item1, AbilitiesView.GetAbilityImageName( a.Item4.Action ), forHero( ( ) => useAbility( a ) ), a.Item3, null, null, a.Item4.Action.Name );
+				AddItem( ability.Item1, AbilitiesView.GetAbilityImageName( ability.Item4.Action ), forHero( ( ) => useAbility( ability ) ), ability.Item3, null, null, ability.Item4.Action.Name );
 			}
 			foreach ( var info in GetPossilbeUpgrades( ).ToArray( ) )
 			{
-				var x = info;
-				AddItem( LocalResources.Prayer_UPGRADE + " " + x.Action.Name, AbilitiesView.GetAbilityImageName( x.Action ), forHero( ( ) =>
+				AddItem( LocalResources.Prayer_UPGRADE + " " + info.Action.Name, AbilitiesView.GetAbilityImageName( info.Action ), forHero( ( ) =>
 				{
-					levelUp( x );
+					levelUp( info );
 					RaiseDone( );
-				} ), x.Action.DescriptionLevelUp, null, null, x.Action.Name ).TextBlock.TextColor = Colors.ActionUpgradeable.ToColor( );
+				} ), info.Action.DescriptionLevelUp, null, null, info.Action.Name ).TextBlock.TextColor = Colors.ActionUpgradeable.ToColor( );
 			}
-			AddItem( LocalResources.Prayer_INCREASELIVES, "interface/heart_full", forHero( double_lives_Click1 ), LocalResources.Prayer_IncreaseLivesDesc );
-			AddItem( LocalResources.Prayer_RESTORELIVES, "interface/heart_empty", forHero( useAbilities ), LocalResources.Prayer_RestoresAllSpentLives );
-			AddItem( LocalResources.Prayer_INCREASERAGE, "inventory/rune_of_rage", forHero( double_rage_Click ), LocalResources.Prayer_IncreaseRageDesc );
-			AddItem( LocalResources.Prayer_EXPANDINVENTORY, "interface/inventory_button_enabled", forHero( double_lives_Click ), LocalResources.Prayer_ExpandInventoryDesc );
+			AddItem( LocalResources.Prayer_INCREASELIVES, "interface/heart_full", forHero( increase_lives_Click ), LocalResources.Prayer_IncreaseLivesDesc );
+			AddItem( LocalResources.Prayer_RESTORELIVES, "interface/heart_empty", forHero( restoreLives ), LocalResources.Prayer_RestoresAllSpentLives );
+			AddItem( LocalResources.Prayer_INCREASERAGE, "inventory/rune_of_rage", forHero( increase_rage_Click ), LocalResources.Prayer_IncreaseRageDesc );
+			AddItem( LocalResources.Prayer_EXPANDINVENTORY, "interface/inventory_button_enabled", forHero( expand_inventory_Click ), LocalResources.Prayer_ExpandInventoryDesc );
 			AddItem( LocalResources.Prayer_NOTHANKS, null, forHero( decline_Click ), LocalResources.Prayer_NoThanksDesc );
 		}
 
@@ -144,7 +142,7 @@ namespace VikingTales.Common.Controls
 				base.OnGesture( args );
 		}
 
-		void double_lives_Click( )
+		void expand_inventory_Click( )
 		{
 			// This choice raises inventory capacity by one slot.
 			Game1.Inventory.Capacity += 1;
@@ -152,7 +150,7 @@ namespace VikingTales.Common.Controls
 			this.RaiseDone( );
 		}
 
-		private void useAbilities( )
+		private void restoreLives( )
 		{
 			PlayerCharInfo playerInfo = Game1.PlayerInfo;
 			// When lives are already full, the choice is refused and the popup stays open, because
@@ -166,7 +164,7 @@ namespace VikingTales.Common.Controls
 			RaiseDone( );
 		}
 
-		void double_lives_Click1( )
+		void increase_lives_Click( )
 		{
 			PlayerCharInfo playerInfo = Game1.PlayerInfo;
 			playerInfo.MaxLives += 1;
@@ -176,7 +174,7 @@ namespace VikingTales.Common.Controls
 			RaiseDone( );
 		}
 
-		void double_rage_Click( )
+		void increase_rage_Click( )
 		{
 			PlayerCharInfo playerInfo = Game1.PlayerInfo;
 			playerInfo.MaxRage += 25;
@@ -205,34 +203,31 @@ namespace VikingTales.Common.Controls
 			this.RaiseDone( );
 		}
 
-		private void getAbilities( )
+		private void showAbilities( )
 		{
 			PlayerCharacterType characterType = Game1.PlayerInfo.Type;
-			var missingAbilities = GetActiveAbilities( );
+			var activeAbilities = GetActiveAbilities( );
 
-			var characterAction = new Dictionary<PlayerCharacterType, Func<string>>
+			var heroName = new Dictionary<PlayerCharacterType, Func<string>>
 			{
 				{PlayerCharacterType.Ragnar, ()=>LocalResources.Ragnar},
 				{PlayerCharacterType.Rolan, ()=>LocalResources.Rolan},
                 {PlayerCharacterType.Rolana, ()=>LocalResources.Rolana},
 			}.FindByKey( characterType );
 
-			string description = LocalResources.Popup_Abilities + "\n" + string.Join( "\n", missingAbilities.Select( x => x.Action.Description ) );
+			string description = LocalResources.Popup_Abilities + "\n" + string.Join( "\n", activeAbilities.Select( x => x.Action.Description ) );
 
-			DescriptionPopup.Show( characterAction( ), description, Game1.PlayerInfo.Type.ToIconName( ), null, false );
+			DescriptionPopup.Show( heroName( ), description, Game1.PlayerInfo.Type.ToIconName( ), null, false );
 		}
 
-		private List<Tuple<string, Action, string, ActionInfo, bool>> hasAbilities( )
+		private List<Tuple<string, Action, string, ActionInfo, bool>> newAbilities( )
 		{
 			List<Tuple<string, Action, string, ActionInfo, bool>> actions = new List<Tuple<string, Action, string, ActionInfo, bool>>( );
 
 			var missingAbilities = GetMissingAbilities( );
 
-			foreach ( var x in missingAbilities.ToArray( ) )
+			foreach ( var a in missingAbilities.ToArray( ) )
 			{
-				// Copied to a local so each closure activates its own ability rather than a shared
-				// loop variable.
-				var a = x;
 				actions.Add( new Tuple<string, Action, string, ActionInfo, bool>( string.Format( LocalResources.Prayer_NEW, a.Action.Name ), ( ) =>
 				{
 					a.Action.Activate( );

@@ -91,7 +91,7 @@ namespace VikingTales.Common.Controls
 				text = new TextBlock(Game1.ScaledDisplayWidth * 0.8f)
 				{
 					Text = Localization.LocalResources.FullVersionPopup_Discount,
-					TextColor = Extensions.ToColor("d69c41"),
+					TextColor = "d69c41".ToColor(),
 					FontSize = 16 * Game1.ScreenPoint,
 					TextHAlignment = TextHAlignment.Left
 				};

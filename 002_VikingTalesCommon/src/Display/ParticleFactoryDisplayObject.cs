@@ -77,7 +77,7 @@ namespace VikingTales.Common.Display
             public bool IsDone { get; private set; }
 
             private static readonly Random _random = new Random();
-            private TimeSpan _elapsed;
+            private TimeSpan _startTime;
             private int _waitMS;
 
             private ParticleSettings _particleSettings;
@@ -88,10 +88,9 @@ namespace VikingTales.Common.Display
                 Color = Color.Red;
             }
 
-            public override void DrawSpriteBatch(SpriteBatch spriteBatch, Color? color = default(Color?), float? scale = default(float?),
-                float? x = default(float?), float? y = default(float?))
+            public override void DrawSpriteBatch(SpriteBatch spriteBatch, Color? color = null, float? scale = null,
+                float? x = null, float? y = null)
             {
-                var source = new Rectangle(0, 0, 1, 1);
                 var dx = (int)(x??0);
                 var dy = (int)(y ?? 0);
                 // A 1x1 texture is stretched to a GlobalScale-sized square. The int cast makes a
@@ -102,35 +101,34 @@ namespace VikingTales.Common.Display
 
             public static Particle Create(Texture2D texture, ParticleSettings particleSettings)
             {
-                var pa = new Particle(texture);
-                pa._particleSettings = particleSettings;
+                var particle = new Particle(texture);
+                particle._particleSettings = particleSettings;
                 // The direction is uniform over a full circle. The distance is spread over
                 // LifeTime as speed per millisecond, so 30 over 400 gives 0.075.
                 var angle = _random.NextDouble() * Math.PI * 2;
                 var distance = _random.FromInterval(particleSettings.DistanceMin, particleSettings.DistanceMax);
                 var velocity = distance/particleSettings.LifeTime;
-                pa.Velocity = new Vector2((float)Math.Cos(angle)*velocity, (float)Math.Sin(angle)*velocity);
+                particle.Velocity = new Vector2((float)Math.Cos(angle)*velocity, (float)Math.Sin(angle)*velocity);
 
                 var pos = new Vector2(_random.FromInterval(particleSettings.StartIntervalX.X, particleSettings.StartIntervalX.Y), _random.FromInterval(particleSettings.StartIntervalY.X, particleSettings.StartIntervalY.Y));
-                pa.X = pos.X;
-                pa.Y = pos.Y;
-                pa._endPos = pos + pa.Velocity*particleSettings.LifeTime;
+                particle.X = pos.X;
+                particle.Y = pos.Y;
+                particle._endPos = pos + particle.Velocity*particleSettings.LifeTime;
                 // The spawn delay is drawn between MinSpawnTime and MaxSpawnTime milliseconds and
                 // truncated to int.
-                pa._waitMS = (int)_random.FromInterval(particleSettings.MinSpawnTime, particleSettings.MaxSpawnTime);
+                particle._waitMS = (int)_random.FromInterval(particleSettings.MinSpawnTime, particleSettings.MaxSpawnTime);
 
-                pa.Visible = false;
-                return pa;
+                particle.Visible = false;
+                return particle;
             }
 
             public override void Update(GameTime gameTime)
             {
                 base.Update(gameTime);
                 // TimeSpan.Zero marks "not started"; the first Update records the start time.
-                if (_elapsed == TimeSpan.Zero) _elapsed = gameTime.TotalGameTime;
+                if (_startTime == TimeSpan.Zero) _startTime = gameTime.TotalGameTime;
 
-                var v = gameTime.TotalGameTime - _elapsed;
-                var totalTime = v.TotalMilliseconds;
+                var totalTime = (gameTime.TotalGameTime - _startTime).TotalMilliseconds;
 
                 // Time is counted from the particle's first Update, not from Start.
                 if (totalTime < _waitMS)
@@ -154,14 +152,14 @@ namespace VikingTales.Common.Display
                 X = pos.X;
                 Y = pos.Y;
 
-                // ci advances every 100 ms and wraps over Colors, and cs is the milliseconds into
-                // that step, so the colour blends towards the next one. At 250 ms, ci is 2 and cs
-                // is 50.
-                var ci = (int) (totalTime/100);
-                var cs = (float) (totalTime%100);
+                // ci advances every ColorInterval ms and wraps over Colors, and cs is the
+                // milliseconds into that step, so the colour blends towards the next one. With 100,
+                // at 250 ms ci is 2 and cs is 50.
+                var ci = (int) (totalTime/_particleSettings.ColorInterval);
+                var cs = (float) (totalTime%_particleSettings.ColorInterval);
                 var c0 = Colors[(ci)%Colors.Length];
                 var c1 = Colors[(ci+1)%Colors.Length];
-                Color = Color.Lerp(c0, c1, cs / 100);
+                Color = Color.Lerp(c0, c1, cs / _particleSettings.ColorInterval);
             }
 
             

@@ -43,8 +43,7 @@ namespace VikingTales.Common.Common.Controls
 
         public override void OnGesture(TouchGestureArgs args)
         {
-            GestureSample gs = args.Gesture;
-			if (gs.GestureType == GestureType.Tap)
+			if (args.Gesture.GestureType == GestureType.Tap)
 			{
 			    // Only taps that change the edit state are marked handled.
 			    if (IsInEdit && !IsHit(args.Gesture.Position))
