@@ -56,7 +56,7 @@ namespace VikingTales.Common.Controls
 			{
 			    IsVisible = true;
 			    Game1.Instance.SoundManager.StopAll();
-			    Game1.Instance.SoundManager.PlaySound("Sounds/lose_loop", true);
+			    Game1.Instance.SoundManager.PlaySound(Game1.SOUND_LOSE, true);
 				var popup = new DeathPopup
 				{
 					_onDone = onDone,

@@ -14,7 +14,7 @@ namespace VikingTales.Common.Controls
         public static void Start(Action onDone, ItemType type)
         {
             var screens = Game1.Instance.ScreenManager;
-            Game1.Instance.SoundManager.PlaySound("Sounds/rune");
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_RUNE);
             screens.ShowRuneFlash();
 
             var image = new SpriteDisplayObject(InventoryView.GetImageName(type)) { Priority = 20, Alpha = 0 };

@@ -719,7 +719,7 @@ namespace VikingTales.Common.Model
 					player.HasAxe = true;
 					args = EventArgsRemoveObject(obj, args);
 					Game1.Instance.ScreenManager.ShowItemPickupFlash();
-					Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
+					Game1.Instance.SoundManager.PlaySound(Game1.SOUND_PICK_UP, false);
 				}
 
 				if (!player.HasShield && obj.ObjectType == ObjectType.Shield && player.Type == PlayerCharacterType.Ragnar)
@@ -727,7 +727,7 @@ namespace VikingTales.Common.Model
 					player.HasShield = true;
 					args = EventArgsRemoveObject(obj, args);
 					Game1.Instance.ScreenManager.ShowItemPickupFlash();
-					Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
+					Game1.Instance.SoundManager.PlaySound(Game1.SOUND_PICK_UP, false);
 				}
 
 				if (obj is ItemObjectModel)
@@ -742,7 +742,7 @@ namespace VikingTales.Common.Model
 						player.PlayerCharInfo.Lives = Math.Min(player.PlayerCharInfo.MaxLives, player.PlayerCharInfo.Lives + 1);
 						InterfaceUpdatePending = true;
 						args = EventArgsHeal(player, args);
-						Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
+						Game1.Instance.SoundManager.PlaySound(Game1.SOUND_PICK_UP, false);
 					}
 					else if (!Game1.Instance.Inventory.Add(item.ItemType, false))
 					{
@@ -753,13 +753,13 @@ namespace VikingTales.Common.Model
 					else
 					{
 						Game1.Instance.ScreenManager.ShowItemPickupFlash();
-						Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
+						Game1.Instance.SoundManager.PlaySound(Game1.SOUND_PICK_UP, false);
 					}
 
 					if (item.ItemType == ItemType.ScrollPortalEndOfGame)
 					{
 						args = EventArgsTextPopup(null, LocalResources.PopupText_RolanaScrollPickup, args);
-						Game1.Instance.SoundManager.PlaySound("Sounds/pick_up", false);
+						Game1.Instance.SoundManager.PlaySound(Game1.SOUND_PICK_UP, false);
 					}
 
 					if (removeItem)
@@ -941,7 +941,7 @@ namespace VikingTales.Common.Model
 				args.DoNotAdvanceState = true;
 				Game1.Instance.ScreenManager.ShowItemFlash();
 				Notification.Show(LocalResources.OrbWorked);
-				Game1.Instance.SoundManager.PlaySound("Sounds/orb", false);
+				Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB, false);
 			}
 
 			// Every checked action uses up one extra turn when one is available. The counter is

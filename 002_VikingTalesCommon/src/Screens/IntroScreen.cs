@@ -59,7 +59,7 @@ namespace VikingTales.Common.Screens
                 };
                 // The win sound is started here, with the loop flag set. Nothing in this screen
                 // stops it.
-                Game1.SoundManager.PlaySound("Sounds/game_win_loop", true);
+                Game1.SoundManager.PlaySound(Game1.SOUND_WIN, true);
             }
             else
             {

@@ -138,14 +138,14 @@ namespace VikingTales.Common.Screens
                             Game1.Instance.GameState.MapModel.Tutorial(1, false);
                             // The in-game music starts on both answers. The prompt holds it back
                             // until the player has chosen.
-                            Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
-                        }, () => { Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true); });
+                            Game1.SoundManager.PlaySound(Game1.SOUND_GAME, true);
+                        }, () => { Game1.SoundManager.PlaySound(Game1.SOUND_GAME, true); });
                 }
                 else
                 {
                     if (Game1.Persistent.TutorialEnabled)
                     {
-                        Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
+                        Game1.SoundManager.PlaySound(Game1.SOUND_GAME, true);
                         // TutorialEnabled is a one-shot switch: the tutorial starts and the flag
                         // is cleared.
                         Game1.Persistent.TutorialEnabled = false;

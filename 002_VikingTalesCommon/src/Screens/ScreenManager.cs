@@ -37,7 +37,7 @@ namespace VikingTales.Common.Screens
             // not overlap the new one.
             Game1.SoundManager.StopAll();
             if (!noSound)
-                Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
+                Game1.SoundManager.PlaySound(Game1.SOUND_GAME, true);
             
             ActiveScreen = new MapScreen();
             ShowScreenFlash();
@@ -46,7 +46,7 @@ namespace VikingTales.Common.Screens
         public void ActivateMainMenuScreen()
         {
             Game1.SoundManager.StopAll();
-            Game1.SoundManager.PlaySound("Sounds/vik_main", true);
+            Game1.SoundManager.PlaySound(Game1.SOUND_MAIN, true);
             ActiveScreen = new MainMenuScreen();
             ShowScreenFlash();
         }
@@ -64,7 +64,7 @@ namespace VikingTales.Common.Screens
         public void ActivateIntroScreen(System.Action onDone, bool endingMode = false)
         {
             Game1.SoundManager.StopAll();
-            Game1.SoundManager.PlaySound("Sounds/intro_music_loop", true);
+            Game1.SoundManager.PlaySound(Game1.SOUND_INTRO, true);
             ActiveScreen = new IntroScreen(onDone, endingMode);
         }
 

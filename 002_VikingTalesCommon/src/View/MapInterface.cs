@@ -624,7 +624,7 @@ namespace VikingTales.Common.View
                 {
                     RemoveChild(rect, true);
                     Game1.SoundManager.StopAll();
-                    Game1.SoundManager.PlaySound("Sounds/victoryshrt",false);
+                    Game1.SoundManager.PlaySound(Game1.SOUND_VICTORY_SHORT,false);
                     VictoryPopup popup = null;
                     var rect1 = new RectangleShape(Game1.ScaledDisplayWidth, Game1.ScaledDisplayHeight, Color.Black) { IsFilled = true, Priority = 10 };
                     popup = new VictoryPopup(_menuTopMargin);

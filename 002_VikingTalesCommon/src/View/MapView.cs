@@ -149,15 +149,15 @@ namespace VikingTales.Common.View
             // The matching music track starts only when it is not already playing, so Reinit does
             // not restart it.
             if (MapModel.IsBossLevel && 
-                !Game1.SoundManager.IsPlaying("Sounds/vik_gamemusic2_loop"))
+                !Game1.SoundManager.IsPlaying(Game1.SOUND_GAME_BOSS))
             {
                 Game1.SoundManager.StopAll();
-                Game1.SoundManager.PlaySound("Sounds/vik_gamemusic2_loop", true);
+                Game1.SoundManager.PlaySound(Game1.SOUND_GAME_BOSS, true);
             }
-            if (!MapModel.IsBossLevel && !Game1.SoundManager.IsPlaying("Sounds/ingame_looped_1"))
+            if (!MapModel.IsBossLevel && !Game1.SoundManager.IsPlaying(Game1.SOUND_GAME))
             {
                 Game1.SoundManager.StopAll();
-                Game1.SoundManager.PlaySound("Sounds/ingame_looped_1", true);
+                Game1.SoundManager.PlaySound(Game1.SOUND_GAME, true);
             }
 
             _shouldShowBossDeadPopup = true;
@@ -556,7 +556,7 @@ namespace VikingTales.Common.View
 
         private void _RolanaCast(MapEventArgs e)
         {
-            Game1.SoundManager.PlaySound("Sounds/rolana_cast", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_ROLANA_CAST, false);
             _PlayAnimation<RolanaCharacterView>(e, c => c.Heal);
         }
 
@@ -642,19 +642,19 @@ namespace VikingTales.Common.View
                 switch (pChar.Type)
                 {
                     case PlayerCharacterType.Ragnar:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/ragnar_hit", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_HIT_RAGNAR, false);
                         break;
 
                     case PlayerCharacterType.Rolan:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/rolan_hit", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_HIT_ROLAN, false);
                         break;
 
                     case PlayerCharacterType.Rolana:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/rolana_hit", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_HIT_ROLANA, false);
                         break;
 
                     case PlayerCharacterType.Wolf:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/wolf_hit", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_HIT_WOLF, false);
                         break;
                 }
             }
@@ -768,7 +768,7 @@ namespace VikingTales.Common.View
 
             AddChild(fireSplash);
 
-            Game1.SoundManager.PlaySound("Sounds/fire", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_FIRE, false);
 
             bool isDone = false;
             fireSplash.Start(() =>
@@ -818,7 +818,7 @@ namespace VikingTales.Common.View
                 bool isFinal = i == route.Count - 1;
                 Timer.Start(i*100, () =>
                                    {
-                                       Game1.SoundManager.PlaySound("Sounds/fire", false);
+                                       Game1.SoundManager.PlaySound(Game1.SOUND_FIRE, false);
 
                                        var fireSplash = new AnimatedDisplayObject(25, "objects/fire3_firing_00") {Priority = 2};
                                        AddChild(fireSplash);
@@ -875,7 +875,7 @@ namespace VikingTales.Common.View
         {
             var view = _GetView(e.TargetCharacter);
             var effect = new AnimatedDisplayObject(40, "objects/fx_healing_fx_00") {Priority = 2};
-            Game1.SoundManager.PlaySound("Sounds/fx_healing", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_HEALING, false);
 
             AddChild(effect);
 
@@ -894,7 +894,7 @@ namespace VikingTales.Common.View
         {
             var view = _GetView(e.TargetCharacter);
             var effect = new AnimatedDisplayObject(40, "objects/fx_rage_restore_fx_00") {Priority = 2};
-            Game1.SoundManager.PlaySound("Sounds/fx_healing", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_HEALING, false);
 
             AddChild(effect);
 
@@ -933,7 +933,7 @@ namespace VikingTales.Common.View
         private void _BarrelBreak(MapEventArgs e)
         {
             var view = (BarrelObjectView)_GetView(e.Object);
-            Game1.SoundManager.PlaySound("Sounds/barrel_breaking", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_BARREL_BREAKING, false);
 
             view.Break(() =>
                            {
@@ -1309,7 +1309,7 @@ namespace VikingTales.Common.View
             bool isDone = false;
             if (e.Object.ObjectType == ObjectType.BossEgg || e.Object.ObjectType == ObjectType.Bomb)
             {
-                Game1.SoundManager.PlaySound("Sounds/bomb_explosion", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_BOMB_EXPLOSION, false);
             }
             var tileView = _GetView(e.Object.StandOnTile);
             var particle = new ParticleFactoryDisplayObject() { Priority = 3 };
@@ -1350,17 +1350,17 @@ namespace VikingTales.Common.View
             {
                 if (itemObj.ItemType == ItemType.Dagger)
                 {
-                    Game1.SoundManager.PlaySound("Sounds/fly_axe", false);
+                    Game1.SoundManager.PlaySound(Game1.SOUND_FLY_AXE, false);
                 }
                 else if (itemObj.ItemType == ItemType.Spear)
                 {
-                    Game1.SoundManager.PlaySound("Sounds/fly_spear", false);
+                    Game1.SoundManager.PlaySound(Game1.SOUND_FLY_SPEAR, false);
                 }
             }
 
             if (e.Object.ObjectType == ObjectType.Axe)
             {
-                Game1.SoundManager.PlaySound("Sounds/fly_axe", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_FLY_AXE, false);
             }
 
             var diff = e.TargetTile.ToVector2() - e.SourceCharacter.StandOnTile.ToVector2();
@@ -1391,7 +1391,7 @@ namespace VikingTales.Common.View
             bool once = true;
             if (e.Object.ObjectType == ObjectType.Bomb || e.Object.ObjectType == ObjectType.BossEgg)
             {
-                Game1.SoundManager.PlaySound("Sounds/bomb_throw", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_BOMB_THROW, false);
             }
 
             // Flight time is 100 ms per tile of distance.
@@ -1413,7 +1413,7 @@ namespace VikingTales.Common.View
                                                       if (once)
                                                       {
                                                           once = false;
-                                                          Game1.SoundManager.PlaySound("Sounds/axe_slash", false);
+                                                          Game1.SoundManager.PlaySound(Game1.SOUND_AXE_SLASH, false);
                                                       }
                                                   }
                                               },
@@ -1421,11 +1421,11 @@ namespace VikingTales.Common.View
                                               {
                                                   if (e.Object.ObjectType == ObjectType.Bomb)
                                                   {
-                                                      Game1.SoundManager.PlaySound("Sounds/bomb_landing", false);
+                                                      Game1.SoundManager.PlaySound(Game1.SOUND_BOMB_LANDING, false);
                                                   }
                                                   if (e.Object.ObjectType == ObjectType.BossEgg)
                                                   {
-                                                      Game1.SoundManager.PlaySound("Sounds/boss1_egg_deploy", false);
+                                                      Game1.SoundManager.PlaySound(Game1.SOUND_BOSS1_EGG_DEPLOY, false);
                                                   }
                                                   sourceCharacterView.SuspendUpdate = false;
                                                   obj.SuspendUpdate = false;
@@ -1549,7 +1549,7 @@ namespace VikingTales.Common.View
                                           },
                                           () =>
                                           {
-                                              Game1.SoundManager.PlaySound("Sounds/bomb_landing", false);
+                                              Game1.SoundManager.PlaySound(Game1.SOUND_BOMB_LANDING, false);
                                               objView.UpdatePosition();
 
                                               _OnMapEventDone(e);
@@ -1591,21 +1591,21 @@ namespace VikingTales.Common.View
             var aiChar = e.SourceCharacter as AICharacterModel;
             if (player != null && player.Type == PlayerCharacterType.Ragnar)
             {
-                var names = new[] {"Sounds/ragnar_attack1", "Sounds/ragnar_attack2", "Sounds/ragnar_attack3"};
+                var names = new[] {Game1.SOUND_RAGNAR_ATTACK1, Game1.SOUND_RAGNAR_ATTACK2, Game1.SOUND_RAGNAR_ATTACK3};
                 Game1.SoundManager.PlaySound(names.Random(), false);
             }
             if (player != null && player.Type == PlayerCharacterType.Rolan)
             {
-                var names = new[] { "Sounds/rolan_attack1", "Sounds/rolan_attack2", "Sounds/rolan_attack3" };
+                var names = new[] { Game1.SOUND_ROLAN_ATTACK1, Game1.SOUND_ROLAN_ATTACK2, Game1.SOUND_ROLAN_ATTACK3 };
                 Game1.SoundManager.PlaySound(names.Random(), false);
             }
             if (player != null && player.Type == PlayerCharacterType.Wolf)
             {
-                Game1.SoundManager.PlaySound("Sounds/wolf_attack", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_ATTACK_WOLF, false);
             }
             else if (player != null && player.Type == PlayerCharacterType.Spirit)
             {
-                Game1.SoundManager.PlaySound("Sounds/ghost_attack", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_ATTACK_GHOST, false);
             }
 
             Game1.Instance.TweenManager.AnimateVector(oldPos, targetPos, 120, null,
@@ -1622,17 +1622,17 @@ namespace VikingTales.Common.View
                                                       {
                                                           if (e.Type != MapEventType.RolanBash)
                                                           {
-                                                              Game1.SoundManager.PlaySound("Sounds/axe_slash", false);
+                                                              Game1.SoundManager.PlaySound(Game1.SOUND_AXE_SLASH, false);
                                                           }
                                                       }
                                                   }
                                                   if (aiChar != null && aiChar.MonsterType == MonsterType.Melee)
                                                   {
-                                                      Game1.SoundManager.PlaySound("Sounds/axe_slash", false);
+                                                      Game1.SoundManager.PlaySound(Game1.SOUND_AXE_SLASH, false);
                                                   }
                                                   if (aiChar != null && aiChar.MonsterType == MonsterType.Ghost)
                                                   {
-                                                      Game1.SoundManager.PlaySound("Sounds/ghost_attack", false);
+                                                      Game1.SoundManager.PlaySound(Game1.SOUND_ATTACK_GHOST, false);
                                                   }
                                                   _OnMapEventDone(e);
 
@@ -1658,23 +1658,23 @@ namespace VikingTales.Common.View
                 switch (pChar.Type)
                 {
                     case PlayerCharacterType.Ragnar:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/ragnar_death", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_RAGNAR, false);
                         break;
 
                     case PlayerCharacterType.Rolan:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/rolan_death", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_ROLAN, false);
                         break;
 
                     case PlayerCharacterType.Rolana:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/rolana_death", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_ROLANA, false);
                         break;
 
                     case PlayerCharacterType.Wolf:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/wolf_death", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_WOLF, false);
                         break;
 
                     case PlayerCharacterType.Spirit:
-                        Game1.Instance.SoundManager.PlaySound("Sounds/ghost_death", false);
+                        Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_GHOST, false);
                         break;
                 }
             }

@@ -242,7 +242,7 @@ namespace VikingTales.Common.Common.Controls
 
                 // The click fires on release only while the button is still pressed, that is,
                 // after a press that was not cancelled by dragging.
-                Game1.SoundManager.PlaySound("Sounds/click", false);
+                Game1.SoundManager.PlaySound(Game1.SOUND_CLICK, false);
                 if (Click != null)
                 {
                     Click(this, EventArgs.Empty);

@@ -45,7 +45,7 @@ internal class ArcherAI : BaseAI {
 		// otherwise it takes one step.
 		if (routeToTarget.Count == 0) {
 			var ev = mapModel.EventArgsDecreasePlayerLives(targetCharacter.Target);
-			Game1.Instance.SoundManager.PlaySound("Sounds/skeleton_archer_attack", false);
+			Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_ARCHER, false);
 			return new MapEventArgs() {
 				SourceCharacter = mapModel.ActiveCharacter,
 				TargetCharacter = targetCharacter.Target,

@@ -28,7 +28,7 @@ namespace VikingTales.Common.Model.AI
 
         protected override MapEventArgs OnHitInternal(ref bool skipDamage)
         {
-            Game1.Instance.SoundManager.PlaySound("Sounds/boss1_death");
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_DEATH_BOSS1);
 
             // The boss teleports only when some hero stands within distance 2. Otherwise no event
             // is produced.
@@ -101,7 +101,7 @@ namespace VikingTales.Common.Model.AI
                         .Where(x => x.DistanceTo(Self.StandOnTile) > 1)
                         .OrderBy(x => noAllyNear(x)).Take(2).ToArray();
 
-                Game1.Instance.SoundManager.PlaySound("Sounds/boss1_attack");
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_BOSS1);
 
                 foreach (var tile in nextPositionsToShoot)
                 {

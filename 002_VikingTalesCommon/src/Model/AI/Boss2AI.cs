@@ -43,7 +43,7 @@ namespace VikingTales.Common.Model.AI
 
         protected override MapEventArgs OnHitInternal(ref bool skipDamage)
         {
-            Game1.Instance.SoundManager.PlaySound("Sounds/boss3_hit");
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_BOSS2_HIT);
             var eventArgs = new MapEventArgs { Type = MapEventType.Empty };
             if (this.IsShielded)
             {
@@ -118,7 +118,7 @@ namespace VikingTales.Common.Model.AI
                 var removeEvent = mapModel.EventArgsRemoveObject(weapon);
                 // The projectile is removed first and then the hero loses a life.
                 removeEvent.NextArgs = weaponAttack;
-                Game1.Instance.SoundManager.PlaySound("Sounds/boss3_attack");
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_BOSS2);
                 return _Shield(new MapEventArgs { SourceCharacter = mapModel.ActiveCharacter, TargetCharacter = target.Target, Type = MapEventType.ThrowObject, Object = weapon, TargetTile = target.Target.StandOnTile, NextArgs = removeEvent });
             }
             else

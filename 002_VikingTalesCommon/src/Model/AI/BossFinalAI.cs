@@ -111,7 +111,7 @@ namespace VikingTales.Common.Model.AI
                     shakeSpawnArgs.AddChild(mapModel.EventArgsCreateCharacter(character));
                 }
 
-                Game1.Instance.SoundManager.PlaySound("Sounds/boss2_spawn");
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_BOSS3_SPAWN);
                 
             }
             // A turn without a spawn makes the next one a spawn turn.
@@ -247,7 +247,7 @@ namespace VikingTales.Common.Model.AI
         /// </summary>
         protected override MapEventArgs OnHitInternal(ref bool skipDamage)
         {
-            Game1.Instance.SoundManager.PlaySound("Sounds/boss2_hit");
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_BOSS3_HIT);
             _meteorCooldown = 0;
         
             var playerTile = MapModel.PlayerCharacters.FirstOrDefault(x => x.StandOnTile.DistanceTo(Self.StandOnTile) <= 2);

@@ -93,7 +93,7 @@ namespace VikingTales.Common.Model.AI
 
                     _skipOne = true;
 
-                    Game1.Instance.SoundManager.PlaySound("Sounds/lich_attack");
+                    Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_LICH);
 
                     // The projectile starts on the lich's tile and is not added to Objects. After
                     // the throw it is removed, and then the tremble plays.

@@ -104,7 +104,7 @@ namespace VikingTales.Common.Model.Actions
                     }
                 }
             }
-            Game1.Instance.SoundManager.PlaySound("Sounds/jump");
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_JUMP);
             MapEventArgs args = MapModel.EventArgsLeap(MapModel.ActiveCharacter, tileTo, pushEvents);
             return args;
 

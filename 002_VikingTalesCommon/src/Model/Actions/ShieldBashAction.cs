@@ -27,7 +27,7 @@ namespace VikingTales.Common.Model.Actions
             // shares the tile. A non-boss check is not applied here.
             var target = MapModel.AICharacters.SingleOrDefault(x => x.StandOnTile == tileTo);
             var barrel = MapModel.Objects.SingleOrDefault(x => x.StandOnTile == tileTo);
-            Game1.Instance.SoundManager.PlayRandom(new string[] {"Sounds/rolan_attack1", "Sounds/rolan_attack2", "Sounds/rolan_attack3" });
+            Game1.Instance.SoundManager.PlayRandom(new string[] {Game1.SOUND_ROLAN_ATTACK1, Game1.SOUND_ROLAN_ATTACK2, Game1.SOUND_ROLAN_ATTACK3 });
 
             if (target != null)
             {

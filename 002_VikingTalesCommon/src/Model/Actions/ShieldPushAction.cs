@@ -61,7 +61,7 @@ namespace VikingTales.Common.Model.Actions
             if (target != null)
             {
 
-                Game1.Instance.SoundManager.PlayRandom(new string[] {"Sounds/ragnar_attack1", "Sounds/ragnar_attack2", "Sounds/ragnar_attack3" });
+                Game1.Instance.SoundManager.PlayRandom(new string[] {Game1.SOUND_RAGNAR_ATTACK1, Game1.SOUND_RAGNAR_ATTACK2, Game1.SOUND_RAGNAR_ATTACK3 });
                 var result = MapModel.EventArgsAdvanceOnTile(Self, tileTo, PushCharOrObj(Self, target, this.MapModel, Force, Distance));
                 return result;
             }

@@ -42,7 +42,7 @@ namespace VikingTales.Common.Model.Actions
             {
                 deathEvent = MapModel.EventArgsDeath(target,  deathEvent);
             }
-            Game1.Instance.SoundManager.PlayRandom(new string[] {"Sounds/rolan_attack1", "Sounds/rolan_attack2", "Sounds/rolan_attack3" });
+            Game1.Instance.SoundManager.PlayRandom(new string[] {Game1.SOUND_ROLAN_ATTACK1, Game1.SOUND_ROLAN_ATTACK2, Game1.SOUND_ROLAN_ATTACK3 });
             return deathEvent;
         }
     }

@@ -66,9 +66,9 @@ internal class ThrowAxeAction : BaseAction {
         };
 
         if (Self.Type == PlayerCharacterType.Rolan) {
-            Game1.Instance.SoundManager.PlayRandom(new[] { "Sounds/rolan_attack1", "Sounds/rolan_attack2", "Sounds/rolan_attack3" });
+            Game1.Instance.SoundManager.PlayRandom(new[] { Game1.SOUND_ROLAN_ATTACK1, Game1.SOUND_ROLAN_ATTACK2, Game1.SOUND_ROLAN_ATTACK3 });
         } else if (Self.Type == PlayerCharacterType.Ragnar) {
-            Game1.Instance.SoundManager.PlayRandom(new[] { "Sounds/ragnar_attack1", "Sounds/ragnar_attack2", "Sounds/ragnar_attack3" });
+            Game1.Instance.SoundManager.PlayRandom(new[] { Game1.SOUND_RAGNAR_ATTACK1, Game1.SOUND_RAGNAR_ATTACK2, Game1.SOUND_RAGNAR_ATTACK3 });
         }
 
         var thEvent = this.MapModel.EventArgsThrowObject(this.Self, tileTo, axeObj);
@@ -81,7 +81,7 @@ internal class ThrowAxeAction : BaseAction {
         // Clearing HasAxe makes IsEnabled false until the axe is picked up again.
         Self.HasAxe = false;
         if (Game1.Instance.Inventory.HasItem(ItemType.OrbOfThunder)) {
-            Game1.Instance.SoundManager.PlaySound("Sounds/orb", false);
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB, false);
             Notification.Show(LocalResources.OrbWorked);
             Game1.Instance.ScreenManager.ShowItemFlash();
             ActionsCommon.StunSurroundingsArgs(tileTo, false).ForEach(x => thEvent.AddChild(x));

@@ -51,7 +51,7 @@ internal class ThrowShieldAction : BaseAction {
 			thEvent.NextArgs = this.MapModel.EventArgsTremble(onTile);
 		}
 		if (Game1.Instance.Inventory.HasItem(ItemType.OrbOfThunder)) {
-			Game1.Instance.SoundManager.PlaySound("Sounds/orb", false);
+			Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB, false);
 			Notification.Show(LocalResources.OrbWorked);
 			Game1.Instance.ScreenManager.ShowItemFlash();
 			ActionsCommon.StunSurroundingsArgs(tileTarget, false).ForEach(x => thEvent.AddChild(x));

@@ -114,7 +114,7 @@ namespace VikingTales.Common.Model.Characters {
 					Game1.Instance.ScreenManager.ShowItemFlash();
 					Rage += 5;
 					Controls.Notification.Show(LocalResources.OrbWorked);
-					Game1.Instance.SoundManager.PlaySound("Sounds/orb", false);
+					Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB, false);
 				}
 			}
 			return result;

@@ -66,7 +66,7 @@ namespace VikingTales.Common.View.Characters
 
         public void ShieldAppear(Action onDone)
         {
-            Game1.SoundManager.PlaySound("Sounds/boss3_shield_on", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_BOSS2_SHIELD_ON, false);
             // Suspends updates until the shield animation ends; cleared in the callback.
             SuspendUpdate = true;
             _shield.TurnOn(()=>
@@ -78,7 +78,7 @@ namespace VikingTales.Common.View.Characters
 
         public void ShieldDisappear(Action onDone)
         {
-            Game1.SoundManager.PlaySound("Sounds/boss3_shield_off", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_BOSS2_SHIELD_OFF, false);
             SuspendUpdate = true;
 
             _shield.TurnOff(() =>

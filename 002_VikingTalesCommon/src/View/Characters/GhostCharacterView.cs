@@ -26,7 +26,7 @@ namespace VikingTales.Common.View.Characters
             Animations[0].Visible = false;
             Animations[2].Visible = true;
             
-            Game1.SoundManager.PlaySound("Sounds/ghost_appearing", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_APPEARING_GHOST, false);
             
             Animations[2].Start(() =>
             {
@@ -41,7 +41,7 @@ namespace VikingTales.Common.View.Characters
 
         public void Disappear(Action onDone)
         {
-            Game1.SoundManager.PlaySound("Sounds/ghost_disappearing", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_DISAPPEARING_GHOST, false);
 
             Animations[0].Visible = false;
             Animations[1].Visible = true;

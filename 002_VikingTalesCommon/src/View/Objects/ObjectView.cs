@@ -239,7 +239,7 @@ namespace VikingTales.Common.View.Objects
         /// </summary>
         public override void OnTouched(CharacterView source, Action onDone)
         {
-            Game1.SoundManager.PlaySound("Sounds/sunduk_open", false);
+            Game1.SoundManager.PlaySound(Game1.SOUND_CHEST_OPEN, false);
             Animation.Start(onDone);
         }
     }

@@ -17,7 +17,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         protected override MapEventArgs PerformInternall(TileModel tileTarget)
         {
             Game1.Instance.ScreenManager.ShowItemFlash();
-            Game1.Instance.SoundManager.PlaySound("Sounds/rune", false);
+            Game1.Instance.SoundManager.PlaySound(Game1.SOUND_RUNE, false);
 
             // Single throws unless the map has exactly one StarsUp tile.
             var startTile = MapModel.Tiles.Single(x => x.Type == TileType.StarsUp);

@@ -65,7 +65,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
                 // The orb is a passive item: it only has to be in the inventory, and it adds a
                 // stun to every dagger throw.
                 Notification.Show(LocalResources.OrbWorked);
-                Game1.Instance.SoundManager.PlaySound("Sounds/orb");
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB);
                 Game1.Instance.ScreenManager.ShowItemFlash();
                 // The stun events are children of the throw event, so they go with the throw
                 // rather than waiting for the death chain.

@@ -60,7 +60,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             if (Game1.Instance.Inventory.HasItem(Items.ItemType.OrbOfThunder))
             {
                 Notification.Show(LocalResources.OrbWorked);
-                Game1.Instance.SoundManager.PlaySound("Sounds/orb");
+                Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB);
                 Game1.Instance.ScreenManager.ShowItemFlash();
                 // The stun is centred on the target tile only, not on each tile along the line.
                 ActionsCommon.StunSurroundingsArgs(tileTarget).ForEach(x => mapEvent.AddChild(x));
