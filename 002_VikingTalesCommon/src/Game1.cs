@@ -296,7 +296,7 @@ namespace VikingTales.Common
         public FrameCounter Counter { get; private set; }
         public Platform Platform { get; private set; }
 
-        public void CCC(string msg)
+        public void TraceCheckpoint(string msg)
         {
         }
 
@@ -528,6 +528,6 @@ namespace VikingTales.Common
 
         public string UniqueKey { get { return Persistent.UniqueKey; }}
 
-        public void RRR() { }
+        public void TraceStart() { }
     }
 }

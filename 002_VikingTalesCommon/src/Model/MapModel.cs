@@ -120,7 +120,7 @@ namespace VikingTales.Common.Model
 
 		public MapEventArgs EventArgsMove(CharacterModel source, TileModel tileTo, MapEventArgs nextArgs = null)
 		{
-			Game1.Instance.RRR();
+			Game1.Instance.TraceStart();
 			var result = new MapEventArgs
 			             {
 				             SourceCharacter = source,
@@ -129,7 +129,7 @@ namespace VikingTales.Common.Model
 				             NextArgs = nextArgs,
 				             Route = GetRoute(source.StandOnTile, tileTo, t => source.CanStepOnTile(t))
 			             };
-			Game1.Instance.CCC("m2");
+			Game1.Instance.TraceCheckpoint("m2");
 			// The route is computed from the old tile before the character is moved. The character
 			// is already moved when the missing-route exception is thrown.
 			source.StandOnTile = tileTo;

@@ -27,13 +27,13 @@ internal class ArcherAI : BaseAI {
 
 
 	protected override MapEventArgs MakeMoveInternal(MapModel mapModel) {
-        Game1.Instance.RRR();
+        Game1.Instance.TraceStart();
 		var targetWithPositions = mapModel.PlayerCharacters.Select(x => new TargetsWithPositions() {
 			Target = x,
 			Positions = mapModel.GetDiagonalTiles(x.StandOnTile, 5).Where(y => _CanShootTargetFromTile(x.StandOnTile, y)).ToArray(),
 		}).Where(x => x.Positions.Count() > 0).ToArray();
 
-        Game1.Instance.CCC("a1");
+        Game1.Instance.TraceCheckpoint("a1");
 		var targetWithRoute = GetTargetWithRouteToPosition(targetWithPositions, mapModel);
 		if (targetWithRoute == null)
 			return null;

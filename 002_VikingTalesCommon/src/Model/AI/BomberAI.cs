@@ -32,14 +32,14 @@ internal class BomberAI : BaseAI {
             mapModel.Objects.Add( obj);
             return mapModel.EventArgsThrowObject( mapModel.ActiveCharacter, oTile, obj);
         }
-        Game1.Instance.RRR();
+        Game1.Instance.TraceStart();
 
 
         var targetWithPositions = mapModel.PlayerCharacters.Select(x => new TargetsWithPositions() {
 			Target = x,
 			Positions = mapModel.GetDiagonalTiles(x.StandOnTile, 1).SelectMany(st => mapModel.GetNeighbors(st, 3).Where(t => _CanThrow(t, st) && Self.CanStepOnTile(t))).Distinct().ToArray(),
 		}).Where(x => x.Positions.Count() > 0).ToArray();
-        Game1.Instance.CCC("b1");
+        Game1.Instance.TraceCheckpoint("b1");
 
 		Func<TileModel, int> noAllyNear = (tile) => {
 			// Returns 1 when any AI character, the bomber included, is adjacent to the tile, so
@@ -70,7 +70,7 @@ internal class BomberAI : BaseAI {
                 var moveTo = possibleMoves.OrderByDescending( x => MapModel.Distance( target.Target.StandOnTile, x)).FirstOrDefault();
                 if (moveTo == null)
                     return null;
-                Game1.Instance.CCC("b4");
+                Game1.Instance.TraceCheckpoint("b4");
                 return mapModel.EventArgsMove( mapModel.ActiveCharacter, moveTo);
             }
 
@@ -79,7 +79,7 @@ internal class BomberAI : BaseAI {
             var tilesWithPosition = neighbours.Where(x => _CanThrow(Self.StandOnTile, x)).Where(x => MapModel.Distance(x, target.Target.StandOnTile) == 1);
 
 			var bestToBomb = tilesWithPosition.OrderBy(x => noAllyNear(x)).FirstOrDefault();
-            Game1.Instance.CCC("b5");
+            Game1.Instance.TraceCheckpoint("b5");
             if (bestToBomb == null)
             {
                 return null;

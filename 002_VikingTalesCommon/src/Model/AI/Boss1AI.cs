@@ -84,7 +84,7 @@ namespace VikingTales.Common.Model.AI
 
             var route = currentRoute.Route;
 
-            var target = new dummy<PlayerCharacterModel>(currentRoute.Target);
+            var target = new { Target = currentRoute.Target };
             // Each hero appears once in targetWithPosition, and the chosen target comes from that
             // list, so Single finds exactly one entry.
             var targetWithPositionForTarget = targetWithPosition.Single(x => x.Target == target.Target);

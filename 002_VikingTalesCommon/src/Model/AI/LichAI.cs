@@ -62,7 +62,7 @@ namespace VikingTales.Common.Model.AI
 
             var route = currentRoute.Route;
 
-            var target = new dummy<PlayerCharacterModel>(currentRoute.Target);
+            var target = new { Target = currentRoute.Target };
 
             if (route.Count == 0)
             {

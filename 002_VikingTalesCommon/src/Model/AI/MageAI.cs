@@ -31,7 +31,7 @@ namespace VikingTales.Common.Model.AI {
     }
 
     protected override MapEventArgs MakeMoveInternal(MapModel mapModel) {
-      Game1.Instance.RRR();
+      Game1.Instance.TraceStart();
       // Candidate firing spots are the tiles up to 5 steps along the diagonals from each player
       // that have a clear shot; players with none are dropped.
       var targetsWithPositions = mapModel.PlayerCharacters
@@ -39,7 +39,7 @@ namespace VikingTales.Common.Model.AI {
         .Where(x => x.Positions.Count() > 0)
         .Select(x => new TargetsWithPositions { Target = x.Target, Positions = x.Positions.ToArray() })
         .ToArray();
-      Game1.Instance.CCC("mg1");
+      Game1.Instance.TraceCheckpoint("mg1");
       var targetDescription = GetTargetWithRouteToPosition(targetsWithPositions, mapModel);
 
       // Null means no target can be reached, so the mage skips its move.
@@ -47,7 +47,7 @@ namespace VikingTales.Common.Model.AI {
       var route = targetDescription.Route;
       var target = targetDescription.Target as PlayerCharacterModel;
 
-      Game1.Instance.CCC("mg4");
+      Game1.Instance.TraceCheckpoint("mg4");
       // An empty route means the mage already stands on a firing spot, so it shoots instead of
       // moving.
       if (route.Count == 0) {
@@ -55,7 +55,7 @@ namespace VikingTales.Common.Model.AI {
         // Enemies standing on the line of fire are killed along with the shot, which is why they
         // do not block it.
         var aiCharactersInWay = Self.StandOnTile.LineTo(target.StandOnTile).Where(x => x.AICharacter != null).Select(x => x.AICharacter).ToArray();
-        Game1.Instance.CCC("mg5");
+        Game1.Instance.TraceCheckpoint("mg5");
         var res = new MapEventArgs {
           SourceCharacter  = mapModel.ActiveCharacter,
           TargetTile = target.StandOnTile,
@@ -63,7 +63,7 @@ namespace VikingTales.Common.Model.AI {
         };
         res.AddChild(attack);
         aiCharactersInWay.Select(x => mapModel.EventArgsDeath(x)).ForEach(x => res.AddChild(x));
-        Game1.Instance.CCC("mg6");
+        Game1.Instance.TraceCheckpoint("mg6");
         return res;
       } else {
         // no attack, just move closer

@@ -4,7 +4,7 @@ using VikingTales.Common.View.Characters;
 
 namespace System
 {
-    static class Extensions2
+    static class ContractExtensions
     {
         /// <summary>
         /// Runs action only when src is a T; otherwise, including when src is null, nothing
