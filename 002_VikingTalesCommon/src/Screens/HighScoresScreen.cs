@@ -17,8 +17,8 @@ namespace VikingTales.Common.Screens
         /// Both tables are built once and stacked at the same spot; Update shows one and hides the
         /// other, so switching modes never rebuilds them.
         /// </summary>
-        private DisplayObjectContainer _scores;
-        private DisplayObjectContainer _level;
+        private DisplayObjectContainer _byScoreTable;
+        private DisplayObjectContainer _byLevelTable;
         private readonly Button _btnByScore;
         private readonly Button _btnByLevel;
 
@@ -92,10 +92,10 @@ namespace VikingTales.Common.Screens
 
             //создаем и получаем обработчики и пакуем таблицы на экран
             //для обоих
-            _scores = _CreateTable(Game1.Persistent.HighscoresByScores, Game1.Persistent.LowscoresByScores);
-            _level = _CreateTable(Game1.Persistent.HighscoresByLevel, Game1.Persistent.LowscoresByLevel);
-            AddChild(_scores, 0, 36*Game1.ScreenPoint);
-            AddChild(_level, 0, 36*Game1.ScreenPoint);
+            _byScoreTable = _CreateTable(Game1.Persistent.HighscoresByScores, Game1.Persistent.LowscoresByScores);
+            _byLevelTable = _CreateTable(Game1.Persistent.HighscoresByLevel, Game1.Persistent.LowscoresByLevel);
+            AddChild(_byScoreTable, 0, 36*Game1.ScreenPoint);
+            AddChild(_byLevelTable, 0, 36*Game1.ScreenPoint);
             //обработчик для кнопки дров
             Game1.AndroidPressBack += Game1_AndroidPressBack;
         }
@@ -104,12 +104,12 @@ namespace VikingTales.Common.Screens
         {
             // The old tables must be removed before the new ones are made, otherwise both sets
             // would stay stacked on screen.
-            RemoveChild(_scores, true);
-            RemoveChild(_level, true);
-            _scores = _CreateTable(Game1.Persistent.HighscoresByScores, Game1.Persistent.LowscoresByScores);
-            _level = _CreateTable(Game1.Persistent.HighscoresByLevel, Game1.Persistent.LowscoresByLevel);
-            AddChild(_scores, 0, 36*Game1.ScreenPoint);
-            AddChild(_level, 0, 36*Game1.ScreenPoint);
+            RemoveChild(_byScoreTable, true);
+            RemoveChild(_byLevelTable, true);
+            _byScoreTable = _CreateTable(Game1.Persistent.HighscoresByScores, Game1.Persistent.LowscoresByScores);
+            _byLevelTable = _CreateTable(Game1.Persistent.HighscoresByLevel, Game1.Persistent.LowscoresByLevel);
+            AddChild(_byScoreTable, 0, 36*Game1.ScreenPoint);
+            AddChild(_byLevelTable, 0, 36*Game1.ScreenPoint);
         }
 
         /// <summary>
@@ -118,9 +118,6 @@ namespace VikingTales.Common.Screens
         /// </summary>
         private DisplayObjectContainer _CreateTable(IEnumerable<ScoreInfo> scores, IEnumerable<ScoreInfo> lowScores)
         {
-            //идентификатор. чтобы потом выделить запись, принадлежащую пользователю
-            var ownKey = Game1.Persistent.UniqueKey;
-
             var table = new DisplayObjectContainer();
             //создаем заголовок
             table.AddChild(_CreateTableHeader());
@@ -219,10 +216,10 @@ namespace VikingTales.Common.Screens
         /// <summary>
         ///     Создание данных для строки таблицы
         /// </summary>
-        private static TextBlock _AddText(string text, float x, float widh = 0, TextHAlignment align = TextHAlignment.Left,
+        private static TextBlock _AddText(string text, float x, float width = 0, TextHAlignment align = TextHAlignment.Left,
             Color? color = null)
         {
-            var line = new TextBlock(widh*Game1.Instance.ScreenPoint)
+            var line = new TextBlock(width*Game1.Instance.ScreenPoint)
             {
                 Text = text,
                 TextColor = color ?? Color.White,
@@ -266,10 +263,10 @@ namespace VikingTales.Common.Screens
             base.Update(gameTime);
 
             //эта штука нужна для того,чтобы производить контроль переключения критериев таблицы
-            if (_scores != null)
+            if (_byScoreTable != null)
             {
-                _scores.Visible = _isByScore;
-                _level.Visible = !_isByScore;
+                _byScoreTable.Visible = _isByScore;
+                _byLevelTable.Visible = !_isByScore;
             }
 
             // The button for the mode already showing is disabled, so each button can only switch

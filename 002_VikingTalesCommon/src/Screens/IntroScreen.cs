@@ -14,8 +14,8 @@ namespace VikingTales.Common.Screens
     {
         private SpriteDisplayObject _frameImage;
         private SpriteDisplayObject _frame;
-        private TextBlock _textBlock1;
-        private TextBlock _textBlock2;
+        private TextBlock _storyText;
+        private TextBlock _tapHint;
         /// <summary>
         /// _index counts the frames already started. When it equals _frames.Length, the next tap or
         /// hold calls _onDone.
@@ -43,7 +43,7 @@ namespace VikingTales.Common.Screens
             if (endingMode)
             {
                 // The ending has a single frame, so the first tap after it runs calls _onDone.
-                // Durations look like milliseconds, and StartX/EndX are pan offsets.
+                // Durations are tween milliseconds, and StartX/EndX are pan offsets.
                 _frames = new[]
                 {
                     new IntroFrameInfo()
@@ -187,7 +187,7 @@ namespace VikingTales.Common.Screens
             // The frame is centred horizontally using its scaled width.
             _frame.X = (Game1.ScaledDisplayWidth - _frame.Width*_frame.Scale)/2;
 
-            _textBlock1 = new TextBlock(Game1.ScaledDisplayWidth*0.8f)
+            _storyText = new TextBlock(Game1.ScaledDisplayWidth*0.8f)
             {
                 TextColor = "cfa958".ToColor(),
                 FontSize = 16*Game1.ScreenPoint,
@@ -195,9 +195,9 @@ namespace VikingTales.Common.Screens
                 Text = "...Это была тихая летняя ночь, наполненная разлитым светом луны..."
             };
             // The story text sits directly under the scaled frame image.
-            AddChild(_textBlock1, 0.1f*Game1.ScaledDisplayWidth, _frame.Height*_frame.Scale + 0*Game1.ScreenPoint);
+            AddChild(_storyText, 0.1f*Game1.ScaledDisplayWidth, _frame.Height*_frame.Scale + 0*Game1.ScreenPoint);
 
-            _textBlock2 = new TextBlock(Game1.ScaledDisplayWidth*0.8f)
+            _tapHint = new TextBlock(Game1.ScaledDisplayWidth*0.8f)
             {
                 TextColor = "5f461b".ToColor(),
                 FontSize = 14*Game1.ScreenPoint,
@@ -206,7 +206,7 @@ namespace VikingTales.Common.Screens
             };
             // Y is 0 here because Update pins this block to the bottom each frame, after its
             // height is known.
-            AddChild(_textBlock2, 0.1f*Game1.ScaledDisplayWidth, 0);
+            AddChild(_tapHint, 0.1f*Game1.ScaledDisplayWidth, 0);
 
             // The first frame starts at once, so _index is 1 before any tap.
             _Advance();
@@ -216,7 +216,7 @@ namespace VikingTales.Common.Screens
         {
             base.Update(gameTime);
             // This runs every frame because the height changes with the wrapped localized text.
-            _textBlock2.Y = Game1.ScaledDisplayHeight - _textBlock2.Height - 5*Game1.ScreenPoint;
+            _tapHint.Y = Game1.ScaledDisplayHeight - _tapHint.Height - 5*Game1.ScreenPoint;
         }
 
         public override void OnGesture(TouchGestureArgs args)

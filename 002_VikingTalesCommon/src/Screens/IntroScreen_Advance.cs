@@ -28,7 +28,7 @@ namespace VikingTales.Common.Screens
                 Scale = _frameScale*info.StartScale
             };
             window.AddChild(_frameImage, -info.StartX*_frameScale, -info.StartY*_frameScale);
-            _textBlock1.Text = _endingMode ? LocalResources.Intro_end_01
+            _storyText.Text = _endingMode ? LocalResources.Intro_end_01
                 : LocalResources.ResourceManager.GetString(string.Format("Intro_{0:00}", _index), LocalResources.Culture);
             if (!_endingMode)
                 Game1.SoundManager.PlaySound(string.Format(Game1.SOUND_INTRO_TEMPLATE, _index));

@@ -89,9 +89,6 @@ namespace VikingTales.Common.Screens
 
         #region ui
 
-        /// <summary>
-        /// These handlers are wired up outside this part of the class.
-        /// </summary>
         void btnResults_Click(object s, EventArgs e)
         {
             Game1.ScreenManager.ActivateHighScoresScreen();

@@ -14,14 +14,13 @@ namespace System
                 // Exact or assignable types return as is; anything else is parsed as an enum or
                 // converted.
                 if (src is K) return (K)src;
-                var rq = typeof(K);
-                var type = Type.GetTypeFromHandle(rq.TypeHandle);
+                var type = typeof(K);
                 // Types whose full name contains "VikingTales" are treated as enums parsed from a
                 // string; a non-string src throws and yields defaultValue.
                 if (type.FullName.Contains("VikingTales"))
                     return (K)Enum.Parse(type, (string)src);
                 else
-                    return (K)Convert.ChangeType(src, Type.GetTypeFromHandle(rq.TypeHandle));
+                    return (K)Convert.ChangeType(src, type);
             }
             catch { return defaultValue; }
         }
