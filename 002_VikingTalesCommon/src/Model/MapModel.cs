@@ -1112,8 +1112,6 @@ namespace VikingTales.Common.Model
 
 			List<TileModel> corners = new List<TileModel>();
 
-			int count = 0;
-
 			int max = 4;
 
 			int max2 = 4;
@@ -1140,8 +1138,6 @@ namespace VikingTales.Common.Model
 						{
 							corners.Add(added);
 						}
-
-						count++;
 					}
 				}
 			}
@@ -1185,7 +1181,6 @@ namespace VikingTales.Common.Model
 			// Enemies
 
 			var totalEnemies = 2;
-			var occupied = new List<TileModel>();
 			Action<MonsterType> addCharacter = monsterType =>
 			{
 				AICharacterModel aicharacter = new AICharacterModel(this, monsterType);
@@ -1216,7 +1211,6 @@ namespace VikingTales.Common.Model
 
 				aicharacter.StandOnTile = available.Random();
 				AICharacterAdd(aicharacter);
-				occupied.Add(aicharacter.StandOnTile);
 			};
 
 			for (int i = 0; i < totalEnemies; i++)
@@ -1234,8 +1228,6 @@ namespace VikingTales.Common.Model
 			Func<int, int, int> distance = (x, y) => (Math.Abs(x) + Math.Abs(y) + Math.Abs(x + y)) / 2;
 
 			List<TileModel> corners = new List<TileModel>();
-
-			int count = 0;
 
 			int max = 4;
 
@@ -1260,8 +1252,6 @@ namespace VikingTales.Common.Model
 						{
 							corners.Add(added);
 						}
-
-						count++;
 					}
 				}
 			}
@@ -1306,7 +1296,6 @@ namespace VikingTales.Common.Model
 			// Enemies
 
 			var totalEnemies = 5;
-			var occupied = new List<TileModel>();
 			Action<MonsterType> addCharacter = monsterType =>
 			                                   {
 				                                   AICharacterModel aicharacter = new AICharacterModel(this, monsterType);
@@ -1322,7 +1311,6 @@ namespace VikingTales.Common.Model
 
 				                                   aicharacter.StandOnTile = available.Random();
 				                                   AICharacterAdd(aicharacter);
-			                                        occupied.Add(aicharacter.StandOnTile);
 										       };
 
 			for (int i = 0; i < totalEnemies; i++)
@@ -1370,8 +1358,6 @@ namespace VikingTales.Common.Model
 
 			List<TileModel> corners = new List<TileModel>();
 
-			int count = 0;
-
 			int max = 5;
 
 			int max2 = 5;
@@ -1395,8 +1381,6 @@ namespace VikingTales.Common.Model
 						{
 							corners.Add(added);
 						}
-
-						count++;
 					}
 				}
 			}
@@ -1480,8 +1464,6 @@ namespace VikingTales.Common.Model
 
 			List<TileModel> corners = new List<TileModel>();
 
-			int count = 0;
-
 			const int radius = 5;
 
 			const int radius2 = 5;
@@ -1509,8 +1491,6 @@ namespace VikingTales.Common.Model
 						{
 							corners.Add(added);
 						}
-
-						count++;
 					}
 				}
 			}
