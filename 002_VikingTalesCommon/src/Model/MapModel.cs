@@ -55,8 +55,8 @@ namespace VikingTales.Common.Model
 		{
 			// The monster's AI needs its map before OnHit can act.
 			target.AI.MapModel = this;
-			var ai = target.AI.OnHit();
-			if (!ai.Item2)
+			var hitResult = target.AI.OnHit();
+			if (!hitResult.Item2)
 			{
 				// Lives are lost only when the monster's OnHit result does not set Item2. When
 				// Item2 is set, the monster's own event chain is returned and no Hit event is
@@ -94,7 +94,7 @@ namespace VikingTales.Common.Model
 				}
 			}
 
-			var aiResultEvent = ai.Item1;
+			var aiResultEvent = hitResult.Item1;
 			if (aiResultEvent == null)
 			{
 				return EventArgsHit(target, nextArgs);
@@ -110,7 +110,7 @@ namespace VikingTales.Common.Model
 			}
 			lastAiResultEvent.NextArgs = nextArgs;
 
-			if (ai.Item2)
+			if (hitResult.Item2)
 			{
 				return aiResultEvent;
 			}
@@ -207,7 +207,7 @@ namespace VikingTales.Common.Model
 			}
 			else
 			{
-				target.Rage = target.Rage;
+				target.Rage += Mechanics.RageOnGetHit;
 
 				result = EventArgsHit(target, nextArgs);
 			}
@@ -347,17 +347,17 @@ namespace VikingTales.Common.Model
 
 		public MapEventArgs EventArgsRemoveObjectOnTile(ObjectOnTile obj, MapEventArgs nextArgs = null)
 		{
-			var chObj = obj as CharacterModel;
-			var objObj = obj as ObjectModel;
+			var character = obj as CharacterModel;
+			var objectModel = obj as ObjectModel;
 
-			if (chObj != null)
+			if (character != null)
 			{
-				return EventArgsRemoveCharacter(chObj, nextArgs);
+				return EventArgsRemoveCharacter(character, nextArgs);
 			}
 
-			if (objObj != null)
+			if (objectModel != null)
 			{
-				return EventArgsRemoveObject(objObj, nextArgs);
+				return EventArgsRemoveObject(objectModel, nextArgs);
 			}
 
 			// Only characters and objects can be removed; any other kind of object throws.
@@ -667,7 +667,7 @@ namespace VikingTales.Common.Model
 					lastEvent = EventArgsMeleeKill(x, lastEvent);
 				}
 
-				((PlayerCharacterModel)ActiveCharacter).Rage += meleeKillList.Count * 10;
+				((PlayerCharacterModel)ActiveCharacter).Rage += meleeKillList.Count * Mechanics.RageOnHit;
 			}
 
 			// The move plays first and the kills follow as its next events.
@@ -792,9 +792,9 @@ namespace VikingTales.Common.Model
 			// end-of-game portal exists, the stairs no longer trigger.
 			if (tileTo.Type == TileType.StarsUp && !IsPortalOpened)
 			{
-				PlayerCharacterModel pr = (PlayerCharacterModel) ActiveCharacter;
+				PlayerCharacterModel activePlayer = (PlayerCharacterModel) ActiveCharacter;
 
-				if (!pr.HasAxe && (pr.Type == PlayerCharacterType.Ragnar || pr.Type == PlayerCharacterType.Rolan))
+				if (!activePlayer.HasAxe && (activePlayer.Type == PlayerCharacterType.Ragnar || activePlayer.Type == PlayerCharacterType.Rolan))
 				{
 					args = EventArgsTextPopup(LocalResources.Message_MustPickUpAxe, null, args);
 				}
@@ -802,7 +802,7 @@ namespace VikingTales.Common.Model
 				{
 					lock (PlayerCharacters)
 					{
-						PlayerCharacters.Remove(pr);
+						PlayerCharacters.Remove(activePlayer);
 					}
 					// The level is won only when every hero has left through the stairs.
 					if (PlayerCharacters.Count == 0)
@@ -869,19 +869,19 @@ namespace VikingTales.Common.Model
 
 			// The loot lands on a random clear normal tile next to the chest. If there is none, it
 			// lands on the hero's own tile.
-			var appContext = neighbors.Where(x => x.Type == TileType.Normal).Random();
+			var appearTile = neighbors.Where(x => x.Type == TileType.Normal).Random();
 
-			if (appContext == null)
+			if (appearTile == null)
 			{
-				appContext = ActiveCharacter.StandOnTile;
+				appearTile = ActiveCharacter.StandOnTile;
 			}
 
 			curArgs.AddChild(map.EventArgsTouch(ActiveCharacter, chest, map.EventArgsRemoveObject(chest)));
 
 			var item = _GetRandomItem();
 
-			// Tutorial stage 18 always drops a healing potion so the healing lesson can follow.
-			if (TutorialStage == 18)
+			// Tutorial stage T4_1 always drops a healing potion so the healing lesson can follow.
+			if (TutorialStage == (int) TutorialStages.T4_1)
 			{
 				item = ItemType.HealingPotion;
 			}
@@ -890,11 +890,11 @@ namespace VikingTales.Common.Model
 			// The item is registered and placed at once, while the leap animation only starts
 			// after a delay of 300.
 			_objects.Add(itemObject);
-			itemObject.StandOnTile = appContext;
+			itemObject.StandOnTile = appearTile;
 
 			var appDelay = map.EventArgsDelay(300);
 
-			var delayed = map.EventArgsObjectLeapAppearFromTile(itemObject, tileChest, appContext);
+			var delayed = map.EventArgsObjectLeapAppearFromTile(itemObject, tileChest, appearTile);
 
 			appDelay.AddChild(delayed);
 
@@ -902,13 +902,13 @@ namespace VikingTales.Common.Model
 
 			// Loot that lands under the hero is picked up straight away, and the pickup events
 			// play after the leap.
-			if (tileChest.DistanceTo(ActiveCharacter.StandOnTile) == 1 && ActiveCharacter.StandOnTile == appContext)
+			if (tileChest.DistanceTo(ActiveCharacter.StandOnTile) == 1 && ActiveCharacter.StandOnTile == appearTile)
 			{
-				var resul = PlayerMoved((PlayerCharacterModel)ActiveCharacter, appContext);
+				var pickup = PlayerMoved((PlayerCharacterModel)ActiveCharacter, appearTile);
 
-				if (resul != null)
+				if (pickup != null)
 				{
-					delayed.AddChild(resul.Children.First());
+					delayed.AddChild(pickup.Children.First());
 				}
 			}
 
@@ -956,15 +956,15 @@ namespace VikingTales.Common.Model
 
 		private MapUpdateResult _OnRolanaCage(ObjectModel rolanaCage)
 		{
-			var tileChest = rolanaCage.StandOnTile;
+			var cageTile = rolanaCage.StandOnTile;
 			var result = new MapUpdateResult();
 
 			var curArgs = result;
 
-			if (AICharacters.Count() == 0 && tileChest.DistanceTo(ActiveCharacter.StandOnTile) > 1)
+			if (AICharacters.Count() == 0 && cageTile.DistanceTo(ActiveCharacter.StandOnTile) > 1)
 			{
 				var route =
-					tileChest.Neighbors.Where(x => ActiveCharacter.CanStepOnTile(x))
+					cageTile.Neighbors.Where(x => ActiveCharacter.CanStepOnTile(x))
 							.Select(x => ActiveCharacter.StandOnTile.RouteTo(x, t => ActiveCharacter.CanStepOnTile(t)))
 							.Where(x => x != null)
 							.OrderBy(x => x.Count)
@@ -981,7 +981,7 @@ namespace VikingTales.Common.Model
 				curArgs = eventArgs;
 			}
 
-			if (tileChest.DistanceTo(ActiveCharacter.StandOnTile) > 1)
+			if (cageTile.DistanceTo(ActiveCharacter.StandOnTile) > 1)
 			{
 				return null;
 			}
@@ -993,23 +993,23 @@ namespace VikingTales.Common.Model
 				return null;
 			}
 
-			var eventArgs1 = EventArgsTextPopup(null, LocalResources.PopupText_YouFreedRolana);
-			result.AddChild(eventArgs1);
+			var freedPopup = EventArgsTextPopup(null, LocalResources.PopupText_YouFreedRolana);
+			result.AddChild(freedPopup);
 
 			// Rolana appears on a random clear normal tile next to the cage. If there is none, she
 			// appears on the cage tile itself.
-			var appContext = tileChest.Neighbors.Where(x => x.IsClear && x.Type == TileType.Normal).Random() ??
-							 tileChest;
+			var appearTile = cageTile.Neighbors.Where(x => x.IsClear && x.Type == TileType.Normal).Random() ??
+							 cageTile;
 
 			var rolana = new PlayerCharacterModel(this, PlayerCharacterType.Rolana);
-			rolana.StandOnTile = appContext;
+			rolana.StandOnTile = appearTile;
 			PlayerCharacters.Add(rolana);
-			eventArgs1.AddChild(EventArgsCreateCharacter(rolana));
-			eventArgs1.AddChild(EventArgsRemoveObject(rolanaCage));
+			freedPopup.AddChild(EventArgsCreateCharacter(rolana));
+			freedPopup.AddChild(EventArgsRemoveObject(rolanaCage));
 			// A broken cage replaces the cage on the same tile.
-			var brokenCage = new ObjectModel(this) { ObjectType = ObjectType.BrokenCage, StandOnTile = tileChest };
+			var brokenCage = new ObjectModel(this) { ObjectType = ObjectType.BrokenCage, StandOnTile = cageTile };
 			Objects.Add(brokenCage);
-			eventArgs1.AddChild(EventArgsCreateObject(brokenCage));
+			freedPopup.AddChild(EventArgsCreateObject(brokenCage));
 
 			return result;
 		}
@@ -1105,7 +1105,7 @@ namespace VikingTales.Common.Model
 			TotalMonsters = AICharacters.Count();
 		}
 
-		private void _GenerateLevel5()
+		private void _GenerateFirstBossLevel()
 		{
 			// Same hex distance as Distance, measured from the centre (0,0).
 			Func<int, int, int> distance = (x, y) => (Math.Abs(x) + Math.Abs(y) + Math.Abs(x + y)) / 2;
@@ -1158,9 +1158,9 @@ namespace VikingTales.Common.Model
 			// Wolves and Spirits that are still alive follow the active heroes onto the level.
 			var rear = Game1.Instance.GameState.PlayerInfo.Players.Where(x => x.Type == PlayerCharacterType.Wolf || x.Type == PlayerCharacterType.Spirit).Where(x => x.Lives > 0);
 
-			var send = rear.ToArray();
+			var companions = rear.ToArray();
 
-			foreach (var info in send)
+			foreach (var info in companions)
 			{
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
@@ -1223,7 +1223,7 @@ namespace VikingTales.Common.Model
 			ActiveCharacter = PlayerCharacters[0];
 		}
 
-		private void _GenerateLevel9()
+		private void _GenerateSecondBossLevel()
 		{
 			Func<int, int, int> distance = (x, y) => (Math.Abs(x) + Math.Abs(y) + Math.Abs(x + y)) / 2;
 
@@ -1269,13 +1269,13 @@ namespace VikingTales.Common.Model
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
 
-			var send =
+			var companions =
 				Game1.Instance.GameState.PlayerInfo.Players.Where(x => x.Type == PlayerCharacterType.Wolf
 																		|| x.Type == PlayerCharacterType.Spirit)
 					.Where(x => x.Lives > 0)
 					.ToArray();
 
-			foreach (var info in send)
+			foreach (var info in companions)
 			{
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
@@ -1288,7 +1288,7 @@ namespace VikingTales.Common.Model
 			// bosses
 
 			var boss = new AICharacterModel(this, MonsterType.Boss2);
-			// The first boss arena's boss takes three hits to kill.
+			// The second boss takes three hits to kill.
 			boss.Lives = 3;
 			boss.StandOnTile = Tiles.Where(x => boss.CanStepOnTile(x)).WhereMaxRank(x => entrance.DistanceTo(x)).Random();
 			AICharacterAdd(boss);
@@ -1334,18 +1334,18 @@ namespace VikingTales.Common.Model
 				};
 
 			// Picks at random among the five candidates farthest from the entrance.
-			var rolanCage =
+			var cageTile =
 				rolanaCorners.Where(x => x.IsClear && x.Type == TileType.Normal)
 					.OrderByDescending(x => x.DistanceTo(entrance))
 					.Take(5)
 					.Random();
 
-			var rolan = new ObjectModel(this)
+			var rolanaCage = new ObjectModel(this)
 			{
 				ObjectType = ObjectType.RolanaCage,
-				StandOnTile = rolanCage
+				StandOnTile = cageTile
 			};
-			Objects.Add(rolan);
+			Objects.Add(rolanaCage);
 
 			// FORST MOVE
 
@@ -1400,9 +1400,9 @@ namespace VikingTales.Common.Model
 
 			var rear = Game1.Instance.GameState.PlayerInfo.Players.Where(x => x.Type == PlayerCharacterType.Wolf || x.Type == PlayerCharacterType.Spirit).Where(x => x.Lives > 0);
 
-			var send = rear.ToArray();
+			var companions = rear.ToArray();
 
-			foreach (var info in send)
+			foreach (var info in companions)
 			{
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
@@ -1508,13 +1508,13 @@ namespace VikingTales.Common.Model
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
 
-			var send =
+			var companions =
 				Game1.Instance.GameState.PlayerInfo.Players.Where(x => x.Type == PlayerCharacterType.Wolf
 																		|| x.Type == PlayerCharacterType.Spirit)
 					.Where(x => x.Lives > 0)
 					.ToArray();
 
-			foreach (var info in send)
+			foreach (var info in companions)
 			{
 				PlayerCharacters.Add(new PlayerCharacterModel(this, info.Type));
 			}
@@ -1527,9 +1527,9 @@ namespace VikingTales.Common.Model
 			}
 
 			// The way up is placed on one of the tiles farthest from the entrance.
-			var appTiles = Tiles.WhereMaxRank(x => x.DistanceTo(entrance)).ToArray();
-			var appTile = appTiles.Random();
-			appTile.Type = TileType.StarsUp;
+			var farthestTiles = Tiles.WhereMaxRank(x => x.DistanceTo(entrance)).ToArray();
+			var exitTile = farthestTiles.Random();
+			exitTile.Type = TileType.StarsUp;
 
 			ActiveCharacter = PlayerCharacters[0];
 		}
@@ -1585,8 +1585,8 @@ namespace VikingTales.Common.Model
 			TutorialStage = xml.GetAttributeValue<int>("tutorialStage");
 			DeclinedPrayer = xml.GetAttributeValue<bool>("DeclinedPrayer");
 
-			// A game saved at tutorial stage 8 or 11 resumes one stage earlier.
-			if (TutorialStage == 8 || TutorialStage == 11)
+			// A game saved at tutorial stage T2_1 or T2_4 resumes one stage earlier.
+			if (TutorialStage == (int) TutorialStages.T2_1 || TutorialStage == (int) TutorialStages.T2_4)
 			{
 				TutorialStage -= 1;
 			}
@@ -1898,7 +1898,7 @@ namespace VikingTales.Common.Model
 										 {
 											 var ragnar = new PlayerCharacterModel(this, PlayerCharacterType.Ragnar);
 											 ragnar.StandOnTile = GetTile(x, y);
-											 ragnar.Rage = 100;
+											 ragnar.Rage = Mechanics.RageStart;
 											 ragnar.PlayerCharInfo.MaxLives = 3;
 											 PlayerCharacters.Add(ragnar);
 										 };
@@ -1914,7 +1914,7 @@ namespace VikingTales.Common.Model
 													AICharacterAdd(skeleton);
 												};
 
-			Action<int, int> addSkeletonMelee2 = (x, y) =>
+			Action<int, int> addActiveSkeletonMelee = (x, y) =>
 												{
 													var skeleton = new AICharacterModel(this, MonsterType.Melee);
 													skeleton.Lives = 1;
@@ -1924,10 +1924,10 @@ namespace VikingTales.Common.Model
 
 			Action<int, int> addBomber = (x, y) =>
 												{
-													var skeleton = new AICharacterModel(this, MonsterType.Bomber);
-													skeleton.Lives = 1;
-													skeleton.StandOnTile = GetTile(x, y);
-													AICharacterAdd(skeleton);
+													var bomber = new AICharacterModel(this, MonsterType.Bomber);
+													bomber.Lives = 1;
+													bomber.StandOnTile = GetTile(x, y);
+													AICharacterAdd(bomber);
 												};
 
 			ActiveCharacter = null;
@@ -2206,8 +2206,8 @@ namespace VikingTales.Common.Model
 			{
 				_GenerateEmpty(mapSizeRadius);
 				addRagnar(-2, 2);
-				addSkeletonMelee2(0, -2);
-				addSkeletonMelee2(2, -1);
+				addActiveSkeletonMelee(0, -2);
+				addActiveSkeletonMelee(2, -1);
 				Game1.Instance.ScreenManager.ShowScreenFlash();
 				Game1.Instance.ScreenManager.MapScreen.MapView.Reinit();
 				ActiveCharacter = null;
@@ -2278,7 +2278,7 @@ namespace VikingTales.Common.Model
 			{
 				if (TutorialAdditionalStage-- == 0)
 				{
-					Tutorial(3);
+					Tutorial((int) TutorialStages.T1_3);
 				}
 			}
 
@@ -2434,8 +2434,8 @@ namespace VikingTales.Common.Model
 					// with the default tile type.
 					if (distance(x, y) < radius + 1)
 					{
-						TileModel m = new TileModel(this) { X = x, Y = y };
-						TilesAdd(m);
+						TileModel tile = new TileModel(this) { X = x, Y = y };
+						TilesAdd(tile);
 					}
 				}
 			}

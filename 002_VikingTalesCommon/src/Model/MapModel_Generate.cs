@@ -25,11 +25,11 @@ namespace VikingTales.Common.Model
 
 			if (IsFirstBoss)
 			{
-				_GenerateLevel5();
+				_GenerateFirstBossLevel();
 			}
 			else if (IsSecondBoss)
 			{
-				_GenerateLevel9();
+				_GenerateSecondBossLevel();
 			}
 			else if (IsFinalBoss)
 			{
