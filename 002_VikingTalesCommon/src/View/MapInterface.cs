@@ -354,10 +354,10 @@ namespace VikingTales.Common.View
 
             // An active item action keeps the inventory button enabled so it can be clicked to
             // cancel. The same condition disables abilities.
-            var btnEnabled = MapModel.ActiveAction is BaseItemAction;
-            _buttonInventory.IsButtonEnabled = ((MapModel.ActiveAction == null || btnEnabled) && _playerChar != null && _settings == null && _abilities == null);
+            var isItemActionActive = MapModel.ActiveAction is BaseItemAction;
+            _buttonInventory.IsButtonEnabled = ((MapModel.ActiveAction == null || isItemActionActive) && _playerChar != null && _settings == null && _abilities == null);
             _buttonSettings.IsButtonEnabled = (MapModel.ActiveAction == null && _inventory == null && _playerChar != null && _abilities == null);
-            _buttonAbilities.IsButtonEnabled = (!btnEnabled && _inventory == null && _playerChar != null && _settings == null);
+            _buttonAbilities.IsButtonEnabled = (!isItemActionActive && _inventory == null && _playerChar != null && _settings == null);
 
             // Any tutorial stage overrides the normal rules. Only the buttons for the current step
             // stay enabled, and settings is always off.
@@ -461,14 +461,14 @@ namespace VikingTales.Common.View
             {
                 foreach (var arrows in new[] { _arrowsBottom, _arrowsLeft, _arrowsRight, _arrowsTop })
                 {
-                    foreach (var dict in arrows.Keys.ToArray())
+                    foreach (var charView in arrows.Keys.ToArray())
                     {
-                        if (arrows[dict] != null)
+                        if (arrows[charView] != null)
                         {
-                            RemoveChild(arrows[dict], true);
+                            RemoveChild(arrows[charView], true);
                         }
 
-                        arrows[dict] = null;
+                        arrows[charView] = null;
                     }
                 }
             }
@@ -481,10 +481,10 @@ namespace VikingTales.Common.View
                 // A character counts as off screen when its centre is outside the display. Global
                 // coordinates here are unscaled, and the arrow positions below divide by
                 // GlobalScale.
-                var cOut = globalX + charView.ActualWidth/2 < 0;
-                var dOut = globalX + charView.ActualWidth/2 > Game1.Instance.DisplayWidth;
-                var uOut = globalY + charView.ActualHeight/2 < 0;
-                var nOut = globalY + charView.ActualHeight/2 > Game1.Instance.DisplayHeight;
+                var leftOut = globalX + charView.ActualWidth/2 < 0;
+                var rightOut = globalX + charView.ActualWidth/2 > Game1.Instance.DisplayWidth;
+                var topOut = globalY + charView.ActualHeight/2 < 0;
+                var bottomOut = globalY + charView.ActualHeight/2 > Game1.Instance.DisplayHeight;
 
                 // The helper creates an arrow the first time a side is out, moves it every frame
                 // while it stays out, and removes it once the character is back in view.
@@ -518,7 +518,7 @@ namespace VikingTales.Common.View
 
                 var isPlayerChar = charView.CharacterModel is PlayerCharacterModel;
                 // Green arrows mark player characters and red arrows mark others.
-                modArrows(cOut, _arrowsLeft, isPlayerChar? "objects/arrows/arrow_green_left": "objects/arrows/arrow_red_left", arrow =>
+                modArrows(leftOut, _arrowsLeft, isPlayerChar? "objects/arrows/arrow_green_left": "objects/arrows/arrow_red_left", arrow =>
                 {
                     arrow.X = 0;
                     // Y is clamped at 0 so an arrow for a character above the screen still shows
@@ -526,19 +526,19 @@ namespace VikingTales.Common.View
                     arrow.Y = Math.Max(0, globalY / GlobalScale + charView.ActualHeight / 2);
                 });
 
-                modArrows(dOut, _arrowsRight, isPlayerChar ? "objects/arrows/arrow_green_right" : "objects/arrows/arrow_red_right", arrow =>
+                modArrows(rightOut, _arrowsRight, isPlayerChar ? "objects/arrows/arrow_green_right" : "objects/arrows/arrow_red_right", arrow =>
                 {
                     arrow.X = Game1.Instance.DisplayWidth / GlobalScale - arrow.Width - Margin;
                     arrow.Y = Math.Max(0, globalY / GlobalScale + charView.ActualHeight / 2);
                 });
 
-                modArrows(uOut, _arrowsTop, isPlayerChar ? "objects/arrows/arrow_green_up" : "objects/arrows/arrow_red_up", arrow =>
+                modArrows(topOut, _arrowsTop, isPlayerChar ? "objects/arrows/arrow_green_up" : "objects/arrows/arrow_red_up", arrow =>
                 {
                     arrow.X = globalX / GlobalScale + charView.ActualWidth / 2;
                     arrow.Y = arrow.Height;
                 });
 
-                modArrows(nOut, _arrowsBottom, isPlayerChar ? "objects/arrows/arrow_green_down" : "objects/arrows/arrow_red_down", arrow =>
+                modArrows(bottomOut, _arrowsBottom, isPlayerChar ? "objects/arrows/arrow_green_down" : "objects/arrows/arrow_red_down", arrow =>
                 {
                     arrow.X = globalX / GlobalScale + charView.ActualWidth / 2;
                     arrow.Y = Game1.Instance.DisplayHeight / GlobalScale - arrow.Height - Margin;
@@ -555,12 +555,12 @@ namespace VikingTales.Common.View
             NextLevelButton.Visible = false;
             foreach (var arrows in new[] { _arrowsBottom, _arrowsLeft, _arrowsRight, _arrowsTop })
             {
-                foreach (var dict in arrows.Keys.ToArray())
+                foreach (var charView in arrows.Keys.ToArray())
                 {
-                    if (arrows[dict] != null)
+                    if (arrows[charView] != null)
                     {
-                        RemoveChild(arrows[dict], true);
-                        arrows.Remove(dict);
+                        RemoveChild(arrows[charView], true);
+                        arrows.Remove(charView);
                     }
                 }
             }
@@ -581,28 +581,28 @@ namespace VikingTales.Common.View
                         {
                             AddChild(new LevelupPopup());
                         }
-                        var _boss = MapModel.Characters.FirstOrDefault(x => x is AICharacterModel && ((AICharacterModel)x).CharacterType == CharacterType.AIBossCharacter);
-                        if (_boss != null)
+                        var boss = MapModel.Characters.FirstOrDefault(x => x is AICharacterModel && ((AICharacterModel)x).CharacterType == CharacterType.AIBossCharacter);
+                        if (boss != null)
                         {
 
                             Random rand = new Random();
-                        int random = rand.Next(0, 100);
-                        if(random>=80)
+                        int roll = rand.Next(0, 100);
+                        if(roll>=80)
                         {
                             MapView.PerformQueueAction(() => new SpeechBubble("如果你不获得 \"一个通行证\", 找到一个方法来打开这扇门, 他会让你通过你的, 如果我的预感是正确的。"), null);
 
-                        }else if(random>=60)
+                        }else if(roll>=60)
                         {
                              MapView.PerformQueueAction(() => new SpeechBubble("我真的感觉到难满足这个生物的血液渴望...该死！"), null);
                             
-                        }else if(random>=40)
+                        }else if(roll>=40)
                         {
                              MapView.PerformQueueAction(() => new SpeechBubble("太好了,图标签上的\" M \"！ 我是获得邪恶的权力。 有多少成本"), null);
                          
-                        }else if(random>=20)
+                        }else if(roll>=20)
                         {
                              MapView.PerformQueueAction(() => new SpeechBubble("这是一整套新的技能！谢谢朋友"), null);
-                        }else if(random>1)
+                        }else if(roll>1)
                         {
                            
                              MapView.PerformQueueAction(() => new SpeechBubble("像海尔，但是更多。 神如我啊。。。 有多少成本"), null);
@@ -625,16 +625,15 @@ namespace VikingTales.Common.View
                     RemoveChild(rect, true);
                     Game1.SoundManager.StopAll();
                     Game1.SoundManager.PlaySound(Game1.SOUND_VICTORY_SHORT,false);
-                    VictoryPopup popup = null;
-                    var rect1 = new RectangleShape(Game1.ScaledDisplayWidth, Game1.ScaledDisplayHeight, Color.Black) { IsFilled = true, Priority = 10 };
-                    popup = new VictoryPopup(_menuTopMargin);
+                    var cover = new RectangleShape(Game1.ScaledDisplayWidth, Game1.ScaledDisplayHeight, Color.Black) { IsFilled = true, Priority = 10 };
+                    VictoryPopup popup = new VictoryPopup(_menuTopMargin);
                     // A black cover goes onto the screen manager just before the popup closes. It
                     // stays there while the callback runs and is removed afterwards.
-                    popup.OnBeforeClosed += (s, e) => Game1.ScreenManager.AddChild(rect1);
+                    popup.OnBeforeClosed += (s, e) => Game1.ScreenManager.AddChild(cover);
                     popup.OnClosed += (s, e) =>
                         {
                             action();
-                            Game1.ScreenManager.RemoveChild(rect1, true);
+                            Game1.ScreenManager.RemoveChild(cover, true);
                         };
                     Game1.ScreenManager.ShowVictoryFlash();
                     AddChild(popup);

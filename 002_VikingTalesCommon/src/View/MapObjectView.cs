@@ -77,11 +77,9 @@ namespace VikingTales.Common.View
 
             var mapView = Parent?.Parent as MapView;
 
-            var obj = Model;
-
             if (mapView != null)
             {
-                var isObject = obj is ObjectModel;
+                var isObject = Model is ObjectModel;
 
                 // The loop body always returns, so only the first animation sets the shadow
                 // layout. With no animations the method falls through to (0,0).
@@ -147,8 +145,7 @@ namespace VikingTales.Common.View
                         }
                     }
 
-                    translated = new Vector2(translated.X, posY);
-                    return translated;
+                    return new Vector2(translated.X, posY);
                 }
             }
 

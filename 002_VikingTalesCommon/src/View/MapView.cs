@@ -22,7 +22,7 @@ namespace VikingTales.Common.View
 {
     internal partial class MapView : DisplayObjectContainer
     {
-        #region Attics
+        #region Properties
 
         public MapModel MapModel { get; private set; }
         public List<CharacterView> Characters { get; private set; }
@@ -193,13 +193,13 @@ namespace VikingTales.Common.View
             if (args.Touch.State == TouchLocationState.Pressed)
             {
                 // ActiveCharacter is null when the model has none.
-                var er = ActiveCharacter;
-                if (er == null || er.CharacterModel == null)
+                var activeCharacter = ActiveCharacter;
+                if (activeCharacter == null || activeCharacter.CharacterModel == null)
                 {
                     return;
                 }
-                var sp = er.CharacterModel.StandOnTile;
-                if (sp == null)
+                var standOnTile = activeCharacter.CharacterModel.StandOnTile;
+                if (standOnTile == null)
                 {
                     throw new Exception("ActiveCharacter.CharacterModel.StandOnTile is null");
                 }
@@ -247,11 +247,11 @@ namespace VikingTales.Common.View
                     }
                 }
                 
-                var m = MapModel.GetRoute(ActiveCharacter.CharacterModel.StandOnTile, selected.TileModel, t => ActiveCharacter.CharacterModel.CanStepOnTile(t));
+                var path = MapModel.GetRoute(ActiveCharacter.CharacterModel.StandOnTile, selected.TileModel, t => ActiveCharacter.CharacterModel.CanStepOnTile(t));
                 _routedTiles.Clear();
-                if (m != null)
+                if (path != null)
                 {
-                    _routedTiles.AddRange(m);
+                    _routedTiles.AddRange(path);
                 }
             }
         }
@@ -359,9 +359,9 @@ namespace VikingTales.Common.View
             }
             if (pChar != null)
             {
-                var mName = LocalResources.ResourceManager.GetString("" + pChar.Type, Game1.Instance.CultureInfo);
-                var mDesc = LocalResources.ResourceManager.GetString("" + pChar.Type + "_Desc", Game1.Instance.CultureInfo);
-                DescriptionPopup.Show(mName, mDesc, _GetView(pChar).Animation.AnimNames[0],
+                var playerName = LocalResources.ResourceManager.GetString("" + pChar.Type, Game1.Instance.CultureInfo);
+                var playerDesc = LocalResources.ResourceManager.GetString("" + pChar.Type + "_Desc", Game1.Instance.CultureInfo);
+                DescriptionPopup.Show(playerName, playerDesc, _GetView(pChar).Animation.AnimNames[0],
                                       null, false);
                 return;
             }
@@ -371,15 +371,15 @@ namespace VikingTales.Common.View
                 var itemObj = obj as ItemObjectModel;
                 if (itemObj != null)
                 {
-                    var mName = LocalResources.ResourceManager.GetString("ItemName_" + itemObj.ItemType, Game1.Instance.CultureInfo);
-                    var mDesc = LocalResources.ResourceManager.GetString("ItemDesc_" + itemObj.ItemType, Game1.Instance.CultureInfo);
-                    DescriptionPopup.Show(mName, mDesc, InventoryView.GetImageName(itemObj.ItemType), 
+                    var itemName = LocalResources.ResourceManager.GetString("ItemName_" + itemObj.ItemType, Game1.Instance.CultureInfo);
+                    var itemDesc = LocalResources.ResourceManager.GetString("ItemDesc_" + itemObj.ItemType, Game1.Instance.CultureInfo);
+                    DescriptionPopup.Show(itemName, itemDesc, InventoryView.GetImageName(itemObj.ItemType), 
                                           null, false);
                     return;
                 }
-                var mName2 = LocalResources.ResourceManager.GetString("MapItemName_" + obj.ObjectType, Game1.Instance.CultureInfo);
-                var mDesc2 = LocalResources.ResourceManager.GetString("MapItemDesc_" + obj.ObjectType, Game1.Instance.CultureInfo);
-                DescriptionPopup.Show(mName2, mDesc2, _GetView(obj).Animation.AnimNames[0],
+                var objectName = LocalResources.ResourceManager.GetString("MapItemName_" + obj.ObjectType, Game1.Instance.CultureInfo);
+                var objectDesc = LocalResources.ResourceManager.GetString("MapItemDesc_" + obj.ObjectType, Game1.Instance.CultureInfo);
+                DescriptionPopup.Show(objectName, objectDesc, _GetView(obj).Animation.AnimNames[0],
                                       null, false);
                 return;
             }
@@ -1029,23 +1029,22 @@ namespace VikingTales.Common.View
             }
 
             var oldX = view.X;
-            var oldY = view.Y;
-            var sx = view.X;
-            var sy = view.Y;
-            var dx2 = view.X + dx;
-            var dy2 = view.Y + dy;
+            var startX = view.X;
+            var startY = view.Y;
+            var endX = view.X + dx;
+            var endY = view.Y + dy;
 
-            float x2 = (dx2 + sx) / 2f;
-            float y2 = Math.Min(sy, dy2) - Math.Abs(dy2 - sy) / 2;
-            // The following lines fit a parabola y = a*x^2 + b*x + c through the start point (sx,
-            // sy), the end point (dx2, dy2) and an apex at x2, raised above the higher endpoint by
-            // half the vertical span. dx is forced to be non-zero just above, because dx2 - sx
-            // would otherwise be zero and divide by zero.
-            float yy = ((sx * (dy2 - sy) + dx2 * sy - x2 * dy2) / (dx2 - sx));
-            float zz = (x2 * (x2 - sx - dx2) + sx * dx2);
-            float a = (y2 - yy) / zz;
-            float b = (dy2 - sy) / (dx2 - sx) - a * (sx + dx2);
-            float c = (dx2 * sy - sx * dy2) / (dx2 - sx) + a * sx * dx2;
+            float apexX = (endX + startX) / 2f;
+            float apexY = Math.Min(startY, endY) - Math.Abs(endY - startY) / 2;
+            // The following lines fit a parabola y = a*x^2 + b*x + c through the start point
+            // (startX, startY), the end point (endX, endY) and an apex at apexX, raised above the
+            // higher endpoint by half the vertical span. dx is forced to be non-zero just above,
+            // because endX - startX would otherwise be zero and divide by zero.
+            float yy = ((startX * (endY - startY) + endX * startY - apexX * endY) / (endX - startX));
+            float zz = (apexX * (apexX - startX - endX) + startX * endX);
+            float a = (apexY - yy) / zz;
+            float b = (endY - startY) / (endX - startX) - a * (startX + endX);
+            float c = (endX * startY - startX * endY) / (endX - startX) + a * startX * endX;
 
             view.Priority = 1;
 
@@ -1120,19 +1119,18 @@ namespace VikingTales.Common.View
             }
 
             var oldX = view.X;
-            var oldY = view.Y;
-            var sx = view.X;
-            var sy = view.Y;
-            var dx2 = view.X + dx;
-            var dy2 = view.Y + dy;
+            var startX = view.X;
+            var startY = view.Y;
+            var endX = view.X + dx;
+            var endY = view.Y + dy;
 
-            float x2 = (dx2 + sx) / 2f;
-            float y2 = Math.Min(sy, dy2) - Math.Abs(dy2 - sy) / 2;
-            float yy = ((sx * (dy2 - sy) + dx2 * sy - x2 * dy2) / (dx2 - sx));
-            float zz = (x2 * (x2 - sx - dx2) + sx * dx2);
-            float a = (y2 - yy) / zz;
-            float b = (dy2 - sy) / (dx2 - sx) - a * (sx + dx2);
-            float c = (dx2 * sy - sx * dy2) / (dx2 - sx) + a * sx * dx2;
+            float apexX = (endX + startX) / 2f;
+            float apexY = Math.Min(startY, endY) - Math.Abs(endY - startY) / 2;
+            float yy = ((startX * (endY - startY) + endX * startY - apexX * endY) / (endX - startX));
+            float zz = (apexX * (apexX - startX - endX) + startX * endX);
+            float a = (apexY - yy) / zz;
+            float b = (endY - startY) / (endX - startX) - a * (startX + endX);
+            float c = (endX * startY - startX * endY) / (endX - startX) + a * startX * endX;
 
             // Priority 10 keeps the thrown view above everything until it passes the landing
             // point.
@@ -1204,18 +1202,18 @@ namespace VikingTales.Common.View
             view.X = oldPos.X;
             view.Y = oldPos.Y;
 
-            var sx = oldPos.X;
-            var sy = oldPos.Y;
-            var dx2 = oldPos.X + dx;
-            var dy2 = oldPos.Y + dy;
+            var startX = oldPos.X;
+            var startY = oldPos.Y;
+            var endX = oldPos.X + dx;
+            var endY = oldPos.Y + dy;
 
-            float x2 = (dx2 + sx) / 2f;
-            float y2 = Math.Min(sy, dy2) - Math.Abs(dy2 - sy) / 2;
-            float yy = ((sx * (dy2 - sy) + dx2 * sy - x2 * dy2) / (dx2 - sx));
-            float zz = (x2 * (x2 - sx - dx2) + sx * dx2);
-            float a = (y2 - yy) / zz;
-            float b = (dy2 - sy) / (dx2 - sx) - a * (sx + dx2);
-            float c = (dx2 * sy - sx * dy2) / (dx2 - sx) + a * sx * dx2;
+            float apexX = (endX + startX) / 2f;
+            float apexY = Math.Min(startY, endY) - Math.Abs(endY - startY) / 2;
+            float yy = ((startX * (endY - startY) + endX * startY - apexX * endY) / (endX - startX));
+            float zz = (apexX * (apexX - startX - endX) + startX * endX);
+            float a = (apexY - yy) / zz;
+            float b = (endY - startY) / (endX - startX) - a * (startX + endX);
+            float c = (endX * startY - startX * endY) / (endX - startX) + a * startX * endX;
 
             // The new object flies as a static sprite from its source tile, then settles and
             // starts animating.
@@ -1406,9 +1404,9 @@ namespace VikingTales.Common.View
                                                   // per is the fraction of the path travelled. Blades
                                                   // play their slash sound once, after 80% of it.
                                                   float per = (currentValue - oldCharPos).Length() / (newCharPos - oldCharPos).Length();
-                                                  bool isAxe = e.Object.ObjectType == ObjectType.Axe ||
-                                                               (itemObj != null && (itemObj.ItemType == ItemType.Spear || itemObj.ItemType == ItemType.Dagger));
-                                                  if (isAxe && per > 0.8f)
+                                                  bool isBlade = e.Object.ObjectType == ObjectType.Axe ||
+                                                                 (itemObj != null && (itemObj.ItemType == ItemType.Spear || itemObj.ItemType == ItemType.Dagger));
+                                                  if (isBlade && per > 0.8f)
                                                   {
                                                       if (once)
                                                       {
@@ -1509,17 +1507,17 @@ namespace VikingTales.Common.View
 
         private void _MovePush(MapEventArgs e)
         {
-            float? speed = null;
+            float? stepDuration = null;
             if (e.Type == MapEventType.PushCharacter)
             {
-                // Pushes use a fixed speed of 100; ordinary moves pass null.
-                speed = 100;
+                // Pushes use a fixed step duration of 100 ms; ordinary moves pass null.
+                stepDuration = 100;
             }
 
             if (e.SourceCharacter != null)
             {
                 var view = _GetView(e.SourceCharacter);
-                _MoveCharacter(view, e.Route, e.NextArgs, 0, speed, () =>
+                _MoveCharacter(view, e.Route, e.NextArgs, 0, stepDuration, () =>
                                                                         {
                                                                             _OnMapEventDone(e);
                                                                         }, e);
@@ -1532,16 +1530,12 @@ namespace VikingTales.Common.View
 
         private void _MoveObject(MapEventArgs e)
         {
-            TileModel tileModel = e.TargetTile;
-
             ObjectView objView = _GetView(e.Object);
             var oldPos = new Vector2(objView.X, objView.Y);
-            var newPos = TileToObjectPosition(tileModel, objView);
-            var dst = new Vector2(newPos.X, newPos.Y);
-            // The value named speed is passed as the tween duration, 200 ms.
-            float speed = 200;
+            var newPos = TileToObjectPosition(e.TargetTile, objView);
+            float duration = 200;
 
-            Game1.Instance.TweenManager.AnimateVector(oldPos, dst, speed, null,
+            Game1.Instance.TweenManager.AnimateVector(oldPos, newPos, duration, null,
                                           currentValue =>
                                           {
                                               objView.X = currentValue.X;
@@ -1767,26 +1761,25 @@ namespace VikingTales.Common.View
         private void _TeleportCharacterOrObject(MapEventArgs e, MapEventArgs nextArgs = null)
         {
             // Objects take precedence; otherwise the source character's view is used.
-            var charView = e.Object != null ? _GetView(e.Object) : _GetView(e.SourceCharacter) as MapObjectView;
+            var view = e.Object != null ? _GetView(e.Object) : _GetView(e.SourceCharacter) as MapObjectView;
             var tileModel = e.TargetTile;
 
-            var oldPos = new Vector2(charView.X, charView.Y);
-            var newPos = TileToObjectPosition(tileModel, charView);
-            var dst = new Vector2(newPos.X, newPos.Y);
-            float speed = 200;
+            var oldPos = new Vector2(view.X, view.Y);
+            var newPos = TileToObjectPosition(tileModel, view);
+            float duration = 200;
 
-            Game1.Instance.TweenManager.AnimateVector(oldPos, dst, speed, null,
+            Game1.Instance.TweenManager.AnimateVector(oldPos, newPos, duration, null,
                                           currentValue =>
                                           {
-                                              charView.X = currentValue.X;
-                                              charView.Y = currentValue.Y;
+                                              view.X = currentValue.X;
+                                              view.Y = currentValue.Y;
                                           },
                                           () =>
                                           {
                                               // A teleported player is handed to the model as
                                               // having moved, and any resulting events become
                                               // children of this event, so they play after it.
-                                              charView.UpdatePosition();
+                                              view.UpdatePosition();
                                               var playerModel = e.SourceCharacter as PlayerCharacterModel;
                                               if (playerModel != null)
                                               {
@@ -2073,7 +2066,6 @@ namespace VikingTales.Common.View
 
             if (!updateResult.DoNotAdvanceState)
             {
-                updateResult.Children.Count();
                 // Input stays locked while events animate. A result with no children leaves the
                 // map unlocked.
                 Game1.IsLocked = updateResult.Children.Count() > 0;
@@ -2231,13 +2223,13 @@ namespace VikingTales.Common.View
 
                     // Child 0 is the tile layer; the rest are measured for the width. Any
                     // exception returns 0.
-                    var tiles2 = Children.Skip(1).ToArray();
-                    if (tiles2.Length == 0)
+                    var others = Children.Skip(1).ToArray();
+                    if (others.Length == 0)
                     {
                         return 0;
                     }
-                    var w2 = tiles2.Max(x => x.X + x.Width * x.Scale) - tiles2.Min(x => x.X);
-                    return Math.Max(w, w2) + 5;
+                    var othersWidth = others.Max(x => x.X + x.Width * x.Scale) - others.Min(x => x.X);
+                    return Math.Max(w, othersWidth) + 5;
                 }
                 catch
                 {
@@ -2260,9 +2252,9 @@ namespace VikingTales.Common.View
                     var h = tiles.Max(x => x.Y + x.Height * x.Scale) - tiles.Min(x => x.Y);
 
                     // Height adds a 10 pixel margin where width adds 5.
-                    var h2 = Children.Count() < 2 ? 0 :
-                             Children.Skip(1).Max(x => x.Y + x.Height * x.Scale) - Children.Skip(1).Min(x => x.Y);
-                    return Math.Max(h, h2) + 10;
+                    var othersHeight = Children.Count() < 2 ? 0 :
+                                       Children.Skip(1).Max(x => x.Y + x.Height * x.Scale) - Children.Skip(1).Min(x => x.Y);
+                    return Math.Max(h, othersHeight) + 10;
                 }
                 catch
                 {

@@ -66,11 +66,11 @@ namespace VikingTales.Common.View
         }
 
         /// <summary>
-        /// Walks the view one tile at a time along the route (speed is the time per tile). At the
-        /// end a hero is handed to the model as having moved there, and what that brings (pick-ups,
-        /// the way up) plays after this event.
+        /// Walks the view one tile at a time along the route (stepDuration is the time per tile).
+        /// At the end a hero is handed to the model as having moved there, and what that brings
+        /// (pick-ups, the way up) plays after this event.
         /// </summary>
-        private void _MoveCharacter(CharacterView view, List<TileModel> route, MapEventArgs nextArgs, int index, float? speed, Action onDone, MapEventArgs e)
+        private void _MoveCharacter(CharacterView view, List<TileModel> route, MapEventArgs nextArgs, int index, float? stepDuration, Action onDone, MapEventArgs e)
         {
             var player = view.CharacterModel as PlayerCharacterModel;
             if (index >= route.Count)
@@ -90,13 +90,13 @@ namespace VikingTales.Common.View
                 Game1.SoundManager.PlaySound(new[] { Game1.SOUND_STEPS1, Game1.SOUND_STEPS2, Game1.SOUND_STEPS3 }.Random(), false);
             }
 
-            Game1.TweenManager.AnimateVector(new Vector2(view.X, view.Y), view.GetTilePosition(route[index]), speed ?? 200, null,
+            Game1.TweenManager.AnimateVector(new Vector2(view.X, view.Y), view.GetTilePosition(route[index]), stepDuration ?? 200, null,
                                              v =>
                                              {
                                                  view.X = v.X;
                                                  view.Y = v.Y;
                                              },
-                                             () => _MoveCharacter(view, route, nextArgs, index + 1, speed, onDone, e));
+                                             () => _MoveCharacter(view, route, nextArgs, index + 1, stepDuration, onDone, e));
         }
     }
 }

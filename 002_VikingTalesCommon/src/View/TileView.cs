@@ -94,9 +94,9 @@ namespace VikingTales.Common.View
             var absMinY = (int) Math.Ceiling(Math.Abs(minY/2f));
 
 
-            X = (TextureTrueWidth*(TileModel.X + absMinX))*Scale + +5;
+            X = (TextureTrueWidth*(TileModel.X + absMinX))*Scale + 5;
             // Each column moves 10 units down per step of X, giving staggered columns.
-            Y = +(TextureTrueHeight*(TileModel.Y + absMinY))*Scale + 10*(TileModel.X + absMinX)*Scale + 5;
+            Y = (TextureTrueHeight*(TileModel.Y + absMinY))*Scale + 10*(TileModel.X + absMinX)*Scale + 5;
         }
 
         /// <summary>

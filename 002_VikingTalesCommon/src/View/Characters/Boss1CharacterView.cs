@@ -29,8 +29,7 @@ namespace VikingTales.Common.View.Characters
 
         public void UpdateState()
         {
-            var aiModel = ((AICharacterModel) Model);
-            var lives = aiModel.Lives;
+            var lives = ((AICharacterModel)Model).Lives;
 
             // At any other life count, all three stage sprites are hidden.
             Animations[0].Visible = (lives == 3);

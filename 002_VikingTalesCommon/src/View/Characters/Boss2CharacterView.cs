@@ -97,8 +97,7 @@ namespace VikingTales.Common.View.Characters
 
         public void UpdateState()
         {
-            var aiModel = ((AICharacterModel)Model);
-            var lives = aiModel.Lives;
+            var lives = ((AICharacterModel)Model).Lives;
 
             // At zero lives the death sprite is left alone.
             if (lives == 0)

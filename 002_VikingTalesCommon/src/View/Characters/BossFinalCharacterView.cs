@@ -47,8 +47,7 @@ namespace VikingTales.Common.View.Characters
 
         public void UpdateState()
         {
-            var aiModel = ((AICharacterModel)Model);
-            var lives = aiModel.Lives;
+            var lives = ((AICharacterModel)Model).Lives;
 
             Animations.ForEach(x => x.Visible = false);
 

@@ -11,7 +11,7 @@ namespace VikingTales.Common.View.Characters
     partial class CharacterView : MapObjectView
     {
         private bool _isStunned;
-        private TimeSpan _idlestart;
+        private TimeSpan _idleStart;
         private readonly int _idleDelayLow;
         private readonly int _idleDelayHigh;
         private float _idleDelay;
@@ -140,18 +140,18 @@ namespace VikingTales.Common.View.Characters
             }
 
             // A zero start time means the idle timer has not been armed yet.
-            if (_idlestart == TimeSpan.Zero)
+            if (_idleStart == TimeSpan.Zero)
             {
-                _idlestart = gameTime.TotalGameTime;
+                _idleStart = gameTime.TotalGameTime;
                 _idleDelay = _random.FromInterval(_idleDelayLow, _idleDelayHigh);
             }
 
             // Plays the idle sound once the random delay (in milliseconds) has passed, then
             // re-arms with a fresh delay. Views without an idle sound never fire.
-            if ((gameTime.TotalGameTime - _idlestart).TotalMilliseconds > _idleDelay && SoundIdle != null)
+            if ((gameTime.TotalGameTime - _idleStart).TotalMilliseconds > _idleDelay && SoundIdle != null)
             {
                 Game1.SoundManager.PlaySound(SoundIdle, false);
-                _idlestart = gameTime.TotalGameTime;
+                _idleStart = gameTime.TotalGameTime;
                 _idleDelay = _random.FromInterval(_idleDelayLow, _idleDelayHigh);
             }
         }

@@ -14,11 +14,10 @@ namespace VikingTales.Common.View.Menus
             // can't be used now is greyed and ignores taps; a hold shows the description.
             foreach (var action in abilities)
             {
-                var a = action;
-                var text = a.NameWithState + "\n" + LocalResources.Abilities_Rage + " " + a.RageCost + ", " + LocalResources.Abilities_Cooldown + " " + a.CoolDown;
-                var item = AddItem(text, GetAbilityImageName(a), () => _OnAbility(a), a.Description, null, null, a.Name);
+                var text = action.NameWithState + "\n" + LocalResources.Abilities_Rage + " " + action.RageCost + ", " + LocalResources.Abilities_Cooldown + " " + action.CoolDown;
+                var item = AddItem(text, GetAbilityImageName(action), () => _OnAbility(action), action.Description, null, null, action.Name);
                 item.TextBlock.FontSize = 11;
-                item.IsEnabled = a.IsEnabled;
+                item.IsEnabled = action.IsEnabled;
                 if (!item.IsEnabled)
                     item.TextBlock.TextColor = "a59785".ToColor();
             }
@@ -114,7 +113,7 @@ namespace VikingTales.Common.View.Menus
             }
         }
 
-        #region Overrides of MenuView
+        #region Overrides of BaseMenuView
 
         public override String Title
         {

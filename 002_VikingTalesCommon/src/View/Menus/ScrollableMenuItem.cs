@@ -36,9 +36,8 @@ namespace VikingTales.Common.View.Menus
             
             if (imgName != null)
             {
-                // imgName is known to be non-null inside this branch, so the fallback name is
-                // never used. Items built without an image get no Icon, and _imgName stays null.
-                _imgName = imgName ?? "interface/settings_button_disabled";
+                // Items built without an image get no Icon, and _imgName stays null.
+                _imgName = imgName;
                 Icon = new SpriteDisplayObject(_imgName);
                 Button.AddChild(Icon, 8, 7);
                 // The icon is scaled to a width of 36 whatever the source size; for example a
