@@ -157,23 +157,23 @@ namespace VikingTales.Common.View
             {
                 if (MapModel.ActiveAction == null)
                 {
-                    // Tutorial stage 16 only opens the abilities panel while a player character is
-                    // active.
-                    if (MapModel.TutorialStage == 16 && !(MapModel.ActiveCharacter is PlayerCharacterModel))
+                    // Tutorial stage T3_4 only opens the abilities panel while a player character
+                    // is active.
+                    if (MapModel.TutorialStage == (int)TutorialStages.T3_4 && !(MapModel.ActiveCharacter is PlayerCharacterModel))
                         return;
 
                     _abilities = _CreateAndShowAbilities();
 
-                    // Stages 7 and 10 move the tutorial on by one and lock scrolling. Stages 15
-                    // and 16 only lock scrolling.
-                    if (MapModel.TutorialStage == 7 || MapModel.TutorialStage == 10)
+                    // Stages T1_7 and T2_3 move the tutorial on by one and lock scrolling. Stages
+                    // T3_3 and T3_4 only lock scrolling.
+                    if (MapModel.TutorialStage == (int)TutorialStages.T1_7 || MapModel.TutorialStage == (int)TutorialStages.T2_3)
                     {
                         TutorialPopup.ClosePopup();
                         MapModel.Tutorial(MapModel.TutorialStage+1, false);
                         _abilities.PreventScrolling = true;
                     }
 
-                    if (MapModel.TutorialStage == 15 || MapModel.TutorialStage == 16)
+                    if (MapModel.TutorialStage == (int)TutorialStages.T3_3 || MapModel.TutorialStage == (int)TutorialStages.T3_4)
                     {
                         TutorialPopup.ClosePopup();
                         _abilities.PreventScrolling = true;
@@ -350,7 +350,7 @@ namespace VikingTales.Common.View
 
             // Skipping ahead is offered only on a cleared, non-boss level outside the tutorial,
             // with no open portal and no reward waiting.
-            NextLevelButton.Visible = MapModel.AICharacters.Count() == 0 && !MapModel.IsBossLevel && MapModel.TutorialStage == 0 && !MapModel.IsPortalOpened && !MapModel.RewardPending;
+            NextLevelButton.Visible = MapModel.AICharacters.Count() == 0 && !MapModel.IsBossLevel && MapModel.TutorialStage == (int)TutorialStage.Off && !MapModel.IsPortalOpened && !MapModel.RewardPending;
 
             // An active item action keeps the inventory button enabled so it can be clicked to
             // cancel. The same condition disables abilities.
@@ -365,9 +365,9 @@ namespace VikingTales.Common.View
             {
                 _buttonInventory.IsButtonEnabled = MapModel.TutorialStage == (int)TutorialStage.Inventory_Show || MapModel.TutorialStage == (int)TutorialStage.Inventory_UseItem;
                 _buttonSettings.IsButtonEnabled = false;
-                _buttonAbilities.IsButtonEnabled = (MapModel.TutorialStage == 7 ||
-                                                    MapModel.TutorialStage == 10 || MapModel.TutorialStage == 13 ||
-                                                    MapModel.TutorialStage == 15 || MapModel.TutorialStage == 16);
+                _buttonAbilities.IsButtonEnabled = (MapModel.TutorialStage == (int)TutorialStages.T1_7 ||
+                                                    MapModel.TutorialStage == (int)TutorialStages.T2_3 || MapModel.TutorialStage == (int)TutorialStages.T3_1 ||
+                                                    MapModel.TutorialStage == (int)TutorialStages.T3_3 || MapModel.TutorialStage == (int)TutorialStages.T3_4);
             }
 
             _UpdateArrows();

@@ -1014,9 +1014,9 @@ namespace VikingTales.Common.View
                 diff *= e.Distance;
             }
 
-            // 22 and 20 are used as the per-tile screen step in x and y.
-            float dx = diff.X*22;
-            float dy = diff.Y*20;
+            // The tile footprint is used as the per-tile screen step in x and y.
+            float dx = diff.X*TileView.TextureTrueWidth;
+            float dy = diff.Y*TileView.TextureTrueHeight;
             // A purely horizontal throw gets a downward drop of 20 so the arc still has height.
             // When dx is also zero, Math.Sign returns 0 and dy stays 0.
             if (dy == 0)
@@ -1107,8 +1107,8 @@ namespace VikingTales.Common.View
             // This is measured from the view's own tile rather than the source character's tile,
             // and Distance is not applied here.
             var diff = relTile.ToVector2() - view.Model.StandOnTile.ToVector2();
-            float dx = diff.X * 22;
-            float dy = diff.Y * 20;
+            float dx = diff.X * TileView.TextureTrueWidth;
+            float dy = diff.Y * TileView.TextureTrueHeight;
             if (dy == 0)
             {
                 dy = 20 * Math.Sign(dx);
@@ -1187,8 +1187,8 @@ namespace VikingTales.Common.View
                 diff *= e.Distance;
             }
 
-            float dx = diff.X*22;
-            float dy = diff.Y*20;
+            float dx = diff.X*TileView.TextureTrueWidth;
+            float dy = diff.Y*TileView.TextureTrueHeight;
             if (dy == 0)
             {
                 dy = 20*Math.Sign(dx);
@@ -2032,8 +2032,8 @@ namespace VikingTales.Common.View
             Game1.IsLocked = false;
             var updateResult = await MapModel.UpdateStateAsync();
 
-            // Tutorial stage 16 delays a leading ThrowObject by one second before animating it.
-            if (MapModel.TutorialStage == 16 && 
+            // Tutorial stage T3_4 delays a leading ThrowObject by one second before animating it.
+            if (MapModel.TutorialStage == (int)TutorialStages.T3_4 && 
                 updateResult.Children.Count() > 0 &&
                 updateResult.Children.First().Type == MapEventType.ThrowObject)
             {
@@ -2174,7 +2174,7 @@ namespace VikingTales.Common.View
                 {
                     DescriptionPopup.Show(null, LocalResources.PopupText_FinalBoss, null, null, false);
                 }
-                if (MapModel.TutorialStage > 0)
+                if (MapModel.TutorialStage > (int)TutorialStage.Off)
                 {
                     MapModel.Tutorial(MapModel.TutorialStage, true);
                 }

@@ -5,6 +5,7 @@ using VikingTales.Common.Controls;
 using VikingTales.Common.Common.Controls;
 using VikingTales.Common.Dependency;
 using VikingTales.Common.Display;
+using VikingTales.Common.Model;
 using Color = Microsoft.Xna.Framework.Color;
 
 namespace VikingTales.Common.View.Menus
@@ -67,7 +68,7 @@ namespace VikingTales.Common.View.Menus
             // The drop button is left out during any tutorial stage, so items cannot be thrown
             // away there. This check reads the current map, so GameState.MapModel must already be
             // set.
-            if (onRemove != null && Game1.Instance.GameState.MapModel.TutorialStage == 0)
+            if (onRemove != null && Game1.Instance.GameState.MapModel.TutorialStage == (int)TutorialStage.Off)
             {
                 RemoveButton = new Button("interface/inventory_cell_drop_item_button") { Priority = 1 };
                 Button.AddChild(RemoveButton, Width - RemoveButton.Width, 0);
