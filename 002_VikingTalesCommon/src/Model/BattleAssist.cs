@@ -42,53 +42,53 @@ namespace VikingTales.Common.Model {
       _ClearTimer();
       if (Game1.Instance.ScreenManager == null) return;
 
-      var pc = MapModel.ActiveCharacter as PlayerCharacterModel;
+      var player = MapModel.ActiveCharacter as PlayerCharacterModel;
 
       // Hints are cleared for enemy turns and for players who must skip turns.
-      if (pc == null || pc.SkipTurns > 0) {
+      if (player == null || player.SkipTurns > 0) {
         AssistTiles = null;
         Game1.Instance.ScreenManager.MapScreen.MapView.ClearAssist();
         return;
       }
 
-      var res = new List<AssistTile>();
-      Action<TileModel, int> addTileDistCandidate = (tile, d) => {
-        res.Add(new AssistTile(tile, d));
+      var candidates = new List<AssistTile>();
+      Action<TileModel, int> addCandidate = (tile, d) => {
+        candidates.Add(new AssistTile(tile, d));
       };
 
       // Without an active action, the hints are leap tiles next to enemies two steps away, then
       // tiles from which an adjacent enemy can be struck toward the player's side.
-      if (pc.HasAxe && MapModel.ActiveAction == null) {
-        var targets = MapModel.GetDiagonalTiles(pc.StandOnTile, 2)
-          .Where(x => x.AICharacter != null && x.DistanceTo(pc.StandOnTile) == 2).ToArray();
+      if (player.HasAxe && MapModel.ActiveAction == null) {
+        var targets = MapModel.GetDiagonalTiles(player.StandOnTile, 2)
+          .Where(x => x.AICharacter != null && x.DistanceTo(player.StandOnTile) == 2).ToArray();
 
         foreach (var target in targets) {
           // The first tile on the line to an enemy two steps away is the one between the player
           // and that enemy.
-          var candidate = pc.StandOnTile.LineTo(target)[0];
+          var candidate = player.StandOnTile.LineTo(target)[0];
           if (candidate.Type == TileType.Normal || candidate.Type == TileType.StairsDown) {
-            var delta = candidate.ToVector2() - pc.StandOnTile.ToVector2();
-            addTileDistCandidate(candidate, _DeltaToDirection(delta));
+            var delta = candidate.ToVector2() - player.StandOnTile.ToVector2();
+            addCandidate(candidate, _DeltaToDirection(delta));
           }
         }
 
-        var axeTargets = pc.StandOnTile.Neighbors.Where(x => x.AICharacter != null).ToArray();
+        var axeTargets = player.StandOnTile.Neighbors.Where(x => x.AICharacter != null).ToArray();
         foreach (var target in axeTargets) {
           // The tiles must also be next to the player, so the player can step there and strike the
           // enemy.
-          var tilesToPut = target.Neighbors.Where(x => x.DistanceTo(pc.StandOnTile) == 1 &&
+          var tilesToPut = target.Neighbors.Where(x => x.DistanceTo(player.StandOnTile) == 1 &&
                                                        (x.Type == TileType.Normal || x.Type == TileType.StairsDown) &&
                                                        x != target && x.IsClear).ToArray();
           foreach (var t in tilesToPut) {
             var delta = target.ToVector2() - t.ToVector2();
-            addTileDistCandidate(t, _DeltaToDirection(delta));
+            addCandidate(t, _DeltaToDirection(delta));
           }
         }
       }
 
-      if (MapModel.ActiveAction is LeapAction && pc.HasAxe) {
-        var la = (LeapAction)MapModel.ActiveAction;
-        var tilesFromWhichToCast = la.GetAttackableTiles(MapModel).Where(x => x.Neighbors.Any(y => y.AICharacter != null)).ToArray();
+      if (MapModel.ActiveAction is LeapAction && player.HasAxe) {
+        var leapAction = (LeapAction)MapModel.ActiveAction;
+        var tilesFromWhichToCast = leapAction.GetAttackableTiles(MapModel).Where(x => x.Neighbors.Any(y => y.AICharacter != null)).ToArray();
         foreach (var t in tilesFromWhichToCast) {
           var delta = t.ToVector2() - MapModel.ActiveCharacter.StandOnTile.ToVector2();
           delta.Normalize();
@@ -102,32 +102,32 @@ namespace VikingTales.Common.Model {
           foreach (var tile in variants) {
             var delta2 = tile.ToVector2() - t.ToVector2();
             // The landing spot must also lie within leap range on the player's diagonals.
-            if (MapModel.GetDiagonalTiles(pc.StandOnTile, la.LeapDistance).Contains(t)) {
-              addTileDistCandidate(t, _DeltaToDirection(delta2));
+            if (MapModel.GetDiagonalTiles(player.StandOnTile, leapAction.LeapDistance).Contains(t)) {
+              addCandidate(t, _DeltaToDirection(delta2));
             }
           }
         }
       }
 
-      if (AssistTiles == null && res.Count == 0) return;
+      if (AssistTiles == null && candidates.Count == 0) return;
       // Hints are compared by Key; when they are unchanged, no redraw and no new timer are
       // started, unless the pending timer was just dropped.
-      if (AssistTiles != null && AssistTiles.Count() == res.Count) {
+      if (AssistTiles != null && AssistTiles.Count() == candidates.Count) {
         var changed = false;
-        foreach (var f in AssistTiles) {
-          var ee = res.FirstOrDefault(x => x.Key == f.Key);
-          if (ee == null) { // new one found
+        foreach (var assistTile in AssistTiles) {
+          var match = candidates.FirstOrDefault(x => x.Key == assistTile.Key);
+          if (match == null) { // new one found
             changed = true;
             break;
           }
         }
         if (!changed && !wasPending) return; // no changes
       }
-      AssistTiles = res.Count > 0 ? res : null;
+      AssistTiles = candidates.Count > 0 ? candidates : null;
 
       // Tutorial stages 4 and 6 show only tiles that hint more than one direction.
-      if (MapModel.TutorialStage == 4 || MapModel.TutorialStage == 6) {
-        AssistTiles = res.Where(x=>x.Directions.Count > 1).ToArray();
+      if (MapModel.TutorialStage == (int) TutorialStages.T1_4 || MapModel.TutorialStage == (int) TutorialStages.T1_6) {
+        AssistTiles = candidates.Where(x=>x.Directions.Count > 1).ToArray();
       }
       if (AssistTiles == null) {
         Game1.Instance.ScreenManager.MapScreen.MapView.ClearAssist();

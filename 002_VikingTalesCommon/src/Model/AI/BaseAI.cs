@@ -14,12 +14,12 @@ internal abstract class BaseAI : IAI, IXmlPersistent {
 	public AICharacterModel Self { get; set; }
 	public MapModel MapModel { get; set; }
 	public virtual Tuple<MapEventArgs, bool> OnHit() {
-		bool skipDamade = false;
-		var ev = OnHitInternal(ref skipDamade);
-		return new Tuple<MapEventArgs, bool>(ev, skipDamade);
+		bool skipDamage = false;
+		var ev = OnHitInternal(ref skipDamage);
+		return new Tuple<MapEventArgs, bool>(ev, skipDamage);
 	}
 
-	protected virtual MapEventArgs OnHitInternal(ref bool skipDamade) {
+	protected virtual MapEventArgs OnHitInternal(ref bool skipDamage) {
 		return null;
 	}
 
@@ -32,9 +32,9 @@ internal abstract class BaseAI : IAI, IXmlPersistent {
 			return MapUpdateResult.Advance;
 		}
 
-		var mapParams = this.MakeMoveInternal(mapModel);
-		if (mapParams != null) {
-			return mapParams.ToMapUpdateResult();
+		var moveEvent = this.MakeMoveInternal(mapModel);
+		if (moveEvent != null) {
+			return moveEvent.ToMapUpdateResult();
 		}
 		return MapUpdateResult.Advance;
 	}
@@ -45,16 +45,16 @@ internal abstract class BaseAI : IAI, IXmlPersistent {
 	public TargetWithRoute GetTargetWithRouteToPosition(IEnumerable<TargetsWithPositions> targetPos, MapModel mapModel) {
 		var routes = new List<TargetWithRoute>();
 
-		foreach (var tp in targetPos) {
+		foreach (var targetPositions in targetPos) {
 			// Distance is from this character to a candidate position, and Rank is from that
 			// position to the target; nearer positions are tried first, and on ties the one
 			// farther from the target wins.
-			var pp = tp.Positions.Select(x => new { Pos = x, Distance = x.DistanceTo(Self.StandOnTile), Rank = x.DistanceTo(tp.Target.StandOnTile) }).ToList();
+			var candidates = targetPositions.Positions.Select(x => new { Pos = x, Distance = x.DistanceTo(Self.StandOnTile), Rank = x.DistanceTo(targetPositions.Target.StandOnTile) }).ToList();
 			List<TileModel> route = null;
 			var badRoutes = new List<List<TileModel>>();
 
 			while (true) {
-				var first = pp.OrderBy(x => x.Distance).ThenByDescending(x => x.Rank).FirstOrDefault();
+				var first = candidates.OrderBy(x => x.Distance).ThenByDescending(x => x.Rank).FirstOrDefault();
 				if (first == null)
 					break;
 
@@ -64,18 +64,18 @@ internal abstract class BaseAI : IAI, IXmlPersistent {
 					break;
 				}
 
-				pp.Remove(first);
-				var pf = first.Pos;
-				var r = mapModel.GetRoute(Self.StandOnTile, pf, Self.CanStepOnTile);
+				candidates.Remove(first);
+				var position = first.Pos;
+				var candidateRoute = mapModel.GetRoute(Self.StandOnTile, position, Self.CanStepOnTile);
 
-				if (r != null) {
+				if (candidateRoute != null) {
 					// A route whose length equals the straight distance is treated as direct and
 					// taken at once; longer routes are kept as fallbacks.
-					if (r.Count == first.Distance) {
-						route = r;
+					if (candidateRoute.Count == first.Distance) {
+						route = candidateRoute;
 						break;
 					} else {
-						badRoutes.Add(r);
+						badRoutes.Add(candidateRoute);
 					}
 				}
 			}
@@ -84,7 +84,7 @@ internal abstract class BaseAI : IAI, IXmlPersistent {
 				route = badRoutes.OrderBy(x => x.Count).FirstOrDefault();
 
 			if (route != null) {
-				routes.Add(new TargetWithRoute() { Target = tp.Target, Route = route });
+				routes.Add(new TargetWithRoute() { Target = targetPositions.Target, Route = route });
 			}
 
 		}

@@ -17,7 +17,6 @@ internal class BomberAI : BaseAI {
 		// A throw reaches tiles 2 or 3 away, and the landing tile must be clear floor or stairs
 		// down.
 		bool rozdileni = MapModel.Distance(tileFrom, tileTo) > 1 && MapModel.Distance(tileFrom, tileTo) <= 3;
-		var line = tileFrom.LineTo(tileTo);
 		bool volnost = tileTo.IsClear && (tileTo.Type == TileType.Normal || tileTo.Type == TileType.StairsDown);
 
 		return rozdileni && volnost;
@@ -26,11 +25,11 @@ internal class BomberAI : BaseAI {
 	protected override MapEventArgs MakeMoveInternal(MapModel mapModel) {
         // In this tutorial stage the bomb always lands on the fixed tile (0, 1), whatever the
         // heroes' positions.
-        if( mapModel.TutorialStage == 16) {
-            var oTile = mapModel.GetTile(x: 0, y: 1);
-            var obj = new ObjectModel( mapModel){ ObjectType = ObjectType.Bomb, StandOnTile = oTile};
-            mapModel.Objects.Add( obj);
-            return mapModel.EventArgsThrowObject( mapModel.ActiveCharacter, oTile, obj);
+        if( mapModel.TutorialStage == (int) TutorialStages.T3_4) {
+            var bombTile = mapModel.GetTile(x: 0, y: 1);
+            var bomb = new ObjectModel( mapModel){ ObjectType = ObjectType.Bomb, StandOnTile = bombTile};
+            mapModel.Objects.Add( bomb);
+            return mapModel.EventArgsThrowObject( mapModel.ActiveCharacter, bombTile, bomb);
         }
         Game1.Instance.TraceStart();
 
@@ -41,7 +40,7 @@ internal class BomberAI : BaseAI {
 		}).Where(x => x.Positions.Count() > 0).ToArray();
         Game1.Instance.TraceCheckpoint("b1");
 
-		Func<TileModel, int> noAllyNear = (tile) => {
+		Func<TileModel, int> allyNearRank = (tile) => {
 			// Returns 1 when any AI character, the bomber included, is adjacent to the tile, so
 			// sorting prefers tiles next to no AI character.
 			bool allyNear = mapModel.AICharacters.Any(x => MapModel.Distance(x.StandOnTile, tile) == 1);
@@ -78,7 +77,7 @@ internal class BomberAI : BaseAI {
             // Candidate bomb tiles must be throwable from here and adjacent to the target.
             var tilesWithPosition = neighbours.Where(x => _CanThrow(Self.StandOnTile, x)).Where(x => MapModel.Distance(x, target.Target.StandOnTile) == 1);
 
-			var bestToBomb = tilesWithPosition.OrderBy(x => noAllyNear(x)).FirstOrDefault();
+			var bestToBomb = tilesWithPosition.OrderBy(x => allyNearRank(x)).FirstOrDefault();
             Game1.Instance.TraceCheckpoint("b5");
             if (bestToBomb == null)
             {

@@ -18,7 +18,6 @@ namespace VikingTales.Common.Model.AI
             // valid landing spot, so an egg always lands at least one tile away from the thrower.
             var distanceOk = MapModel.Distance(tileFrom, tileTo) > 1 && MapModel.Distance(tileFrom, tileTo) <= 3;
 
-            var np = tileFrom.LineTo(tileTo);
             // The landing tile must be clear and be floor or stairs down. Walls, holes and
             // occupied tiles are rejected.
             var destinationOk = tileTo.IsClear && (tileTo.Type == TileType.Normal || tileTo.Type == TileType.StairsDown);
@@ -69,22 +68,22 @@ namespace VikingTales.Common.Model.AI
 
             // Returns 1 when any AI character is adjacent to the tile, else 0. Ordering by it
             // ascending therefore puts tiles with no ally next to them first.
-            var noAllyNear = new Func<TileModel, int>(
+            var allyNearRank = new Func<TileModel, int>(
                 tile =>
                 {
                     return mapModel.AICharacters.Any(x => MapModel.Distance(x.StandOnTile, tile) == 1) ? 1 : 0;
                 });
 
-            var currentRoute = GetTargetWithRouteToPosition(targetWithPosition, mapModel);
+            var targetWithRoute = GetTargetWithRouteToPosition(targetWithPosition, mapModel);
 
-            if (currentRoute == null)
+            if (targetWithRoute == null)
             {
                 return null;
             }
 
-            var route = currentRoute.Route;
+            var route = targetWithRoute.Route;
 
-            var target = new { Target = currentRoute.Target };
+            var target = new { Target = targetWithRoute.Target };
             // Each hero appears once in targetWithPosition, and the chosen target comes from that
             // list, so Single finds exactly one entry.
             var targetWithPositionForTarget = targetWithPosition.Single(x => x.Target == target.Target);
@@ -99,7 +98,7 @@ namespace VikingTales.Common.Model.AI
                 var nextPositionsToShoot = mapModel.GetNeighbors(Self.StandOnTile, 3).Where(x => _CanThrow(Self.StandOnTile, x))
                         .Where(x => MapModel.Distance(x, target.Target.StandOnTile) == 1)
                         .Where(x => x.DistanceTo(Self.StandOnTile) > 1)
-                        .OrderBy(x => noAllyNear(x)).Take(2).ToArray();
+                        .OrderBy(x => allyNearRank(x)).Take(2).ToArray();
 
                 Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_BOSS1);
 
@@ -107,29 +106,29 @@ namespace VikingTales.Common.Model.AI
                 {
                     // The egg is added to Objects before the throw event is built, so the egg
                     // filter on the move below already avoids tiles next to it.
-                    var defaultEggObject = new ObjectModel(mapModel) {ObjectType = ObjectType.BossEgg, StandOnTile = tile};
-                    mapModel.Objects.Add(defaultEggObject);
-                    mainEventArgs = mapModel.EventArgsThrowObject(Self, tile, defaultEggObject, mainEventArgs);
+                    var egg = new ObjectModel(mapModel) {ObjectType = ObjectType.BossEgg, StandOnTile = tile};
+                    mapModel.Objects.Add(egg);
+                    mainEventArgs = mapModel.EventArgsThrowObject(Self, tile, egg, mainEventArgs);
                 }
 
                 // Boss się przesuwa
                 var movePositions = mapModel.Tiles
                     .Where(x => x.DistanceTo(Self.StandOnTile) == 1 && Self.CanStepOnTile(x))
-                    .Where(x => noAllyNear(x) == 0)
+                    .Where(x => allyNearRank(x) == 0)
                     .Where(x => !mapModel.Objects.Any(o => o.StandOnTile.DistanceTo(x) == 1 && o.ObjectType == ObjectType.BossEgg));
 
                     var movePosition = movePositions.OrderByDescending(x => mapModel.PlayerCharacters.Min(c => c.StandOnTile.DistanceTo(x)))
                                                     .FirstOrDefault();
 
                 // This walks to the end of the event chain, so the move plays after every throw.
-                var tempArgs = mainEventArgs;
-                while (tempArgs.NextArgs != null)
+                var lastArgs = mainEventArgs;
+                while (lastArgs.NextArgs != null)
                 {
-                    tempArgs = tempArgs.NextArgs;
+                    lastArgs = lastArgs.NextArgs;
                 }
                 if (movePosition != null)
                 {
-                    tempArgs.NextArgs =
+                    lastArgs.NextArgs =
                     mapModel.EventArgsMove(Self, movePosition, null);
                 }
 

@@ -26,19 +26,17 @@ namespace VikingTales.Common.Model.AI
             // A tile off the map does not block the shot.
             if (tile == null) return true;
             var stop = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this.Self);
-            return stop == false ? tile.Type == TileType.Hole || tile.Type == TileType.Normal || tile.Type == TileType.StairsDown : false;
+            return !stop && (tile.Type == TileType.Hole || tile.Type == TileType.Normal || tile.Type == TileType.StairsDown);
         }
 
         private bool _CanShootTargetFromTile(TileModel tileTarget, TileModel tileFrom)
         {
-            // The name reads inverted: true means the tiles are more than one step apart, so an
-            // adjacent hero is never a valid target.
-            var isNeighbor = MapModel.Distance(tileFrom, tileTarget) > 1;
+            var farEnough = MapModel.Distance(tileFrom, tileTarget) > 1;
             var route = tileFrom.LineTo(tileTarget);
             // The last tile of the line is the target itself; it holds a hero, so it is left out
             // of the blocking check.
             var canShootRoute = route.TakeBut(1).All(_CanShootThroughTile);
-            return isNeighbor && canShootRoute && (tileTarget.Type == TileType.Normal || tileTarget.Type == TileType.StairsDown);
+            return farEnough && canShootRoute && (tileTarget.Type == TileType.Normal || tileTarget.Type == TileType.StairsDown);
         }
 
         protected override MapEventArgs OnHitInternal(ref bool skipDamage)
@@ -53,15 +51,15 @@ namespace VikingTales.Common.Model.AI
                 this.IsShielded = false;
                 eventArgs = new MapEventArgs { SourceCharacter = this.Self, Type = MapEventType.Boss2ShieldDisappear };
             }
-            var ft = this.Self.StandOnTile.Neighbors.FirstOrDefault(x => x.PlayerCharacter != null);
+            var heroTile = this.Self.StandOnTile.Neighbors.FirstOrDefault(x => x.PlayerCharacter != null);
 
-            if (ft != null)
+            if (heroTile != null)
             {
                 // The push mirrors the adjacent hero's position through the boss, e.g. hero at
                 // (3,4), boss at (4,4) gives (5,4).
-                var toPush = this.Self.StandOnTile.ToVector2() - ft.ToVector2();
-                var toVect = this.Self.StandOnTile.ToVector2() + toPush;
-                var to = this.MapModel.GetTile((int)Math.Round(toVect.X), (int)Math.Round(toVect.Y));
+                var pushOffset = this.Self.StandOnTile.ToVector2() - heroTile.ToVector2();
+                var pushTarget = this.Self.StandOnTile.ToVector2() + pushOffset;
+                var to = this.MapModel.GetTile((int)Math.Round(pushTarget.X), (int)Math.Round(pushTarget.Y));
                 if (to == null || !this.Self.CanStepOnTile(to))
                 {
                     // If the mirrored tile is off the map or blocked, any steppable neighbour is
@@ -114,12 +112,12 @@ namespace VikingTales.Common.Model.AI
             if (shortestRoute.Count == 0)
             {
                 var weaponAttack = mapModel.EventArgsDecreasePlayerLives(target.Target);
-                var weapon = new ObjectModel(mapModel) { ObjectType = ObjectType.Boss2Projectile, StandOnTile = this.Self.StandOnTile };
-                var removeEvent = mapModel.EventArgsRemoveObject(weapon);
+                var projectile = new ObjectModel(mapModel) { ObjectType = ObjectType.Boss2Projectile, StandOnTile = this.Self.StandOnTile };
+                var removeEvent = mapModel.EventArgsRemoveObject(projectile);
                 // The projectile is removed first and then the hero loses a life.
                 removeEvent.NextArgs = weaponAttack;
                 Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ATTACK_BOSS2);
-                return _Shield(new MapEventArgs { SourceCharacter = mapModel.ActiveCharacter, TargetCharacter = target.Target, Type = MapEventType.ThrowObject, Object = weapon, TargetTile = target.Target.StandOnTile, NextArgs = removeEvent });
+                return _Shield(new MapEventArgs { SourceCharacter = mapModel.ActiveCharacter, TargetCharacter = target.Target, Type = MapEventType.ThrowObject, Object = projectile, TargetTile = target.Target.StandOnTile, NextArgs = removeEvent });
             }
             else
             {

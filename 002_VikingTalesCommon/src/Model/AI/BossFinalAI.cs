@@ -26,10 +26,9 @@ namespace VikingTales.Common.Model.AI
         private bool _CanThrow(TileModel tileFrom, TileModel tileTo)
         {
             if (tileFrom == tileTo) return false;
-            var lineOfSight = MapModel.Distance(tileFrom, tileTo) > 1 && MapModel.Distance(tileFrom, tileTo) <= 3;
-            tileFrom.LineTo(tileTo);
-            var pathToTarget = tileTo.IsClear && (tileTo.Type == TileType.Normal || tileTo.Type == TileType.StairsDown);
-            return lineOfSight && pathToTarget;
+            var inRange = MapModel.Distance(tileFrom, tileTo) > 1 && MapModel.Distance(tileFrom, tileTo) <= 3;
+            var landingClear = tileTo.IsClear && (tileTo.Type == TileType.Normal || tileTo.Type == TileType.StairsDown);
+            return inRange && landingClear;
         }
 
         private MapEventArgs _MeteorAttack(MapModel mapModel)
@@ -37,11 +36,11 @@ namespace VikingTales.Common.Model.AI
             // Players standing next to a player checked earlier are skipped, so a group of
             // adjacent players gets one meteor cluster from the first of them in list order.
             var playersForRain = mapModel.PlayerCharacters.ToList();
-            PlayerCharacterModel[] shuffle = playersForRain.ToArray();
+            PlayerCharacterModel[] players = playersForRain.ToArray();
             playersForRain.Clear();
             var checkedPlayers = new List<PlayerCharacterModel>();
 
-            foreach (var player in shuffle)
+            foreach (var player in players)
             {
                 if (!checkedPlayers.Contains(player))
                     if (!playersForRain.Contains(player))
@@ -123,13 +122,12 @@ namespace VikingTales.Common.Model.AI
             // meteors have landed.
             if (_meteorTiles.Count > 0)
             {
-                mapModel.EventArgsTremble(Self);
                 var shake = mapModel.EventArgsWorldShake();
                 result.AddChild(shake);
                 _meteorTiles.ForEach(x => shake.AddChild(mapModel.EventArgsMeteorFall(x)));
                 var lastArgs = shake.Children.Last();
-                var chars = _meteorTiles.Where(x => x.Character != null).ToArray();
-                foreach (var tile in chars)
+                var occupiedTiles = _meteorTiles.Where(x => x.Character != null).ToArray();
+                foreach (var tile in occupiedTiles)
                 {
                     if (tile.PlayerCharacter != null)
                     {
@@ -173,7 +171,7 @@ namespace VikingTales.Common.Model.AI
                     })
                     .Where(x => x.Positions.Count() > 0).ToArray();
             var target = GetTargetWithRouteToPosition(targets, mapModel);
-            System.Func<TileModel, int> noAllyNear =
+            System.Func<TileModel, int> allyNearRank =
                 tile => mapModel.AICharacters.Any(x => MapModel.Distance(x.StandOnTile, tile) == 1) ? 1 : 0;
             if (target == null)
                 return result;
@@ -195,7 +193,7 @@ namespace VikingTales.Common.Model.AI
                     .Where(x => _CanThrow(Self.StandOnTile, x))
                     .Where(x => MapModel.Distance(x, targetedPlayer.StandOnTile) == 1)
                     .Where(x => x.DistanceTo(Self.StandOnTile) > 1)
-                    .OrderBy(x => noAllyNear(x))
+                    .OrderBy(x => allyNearRank(x))
                     .Take(2)
                     .ToArray();
 
@@ -250,8 +248,8 @@ namespace VikingTales.Common.Model.AI
             Game1.Instance.SoundManager.PlaySound(Game1.SOUND_BOSS3_HIT);
             _meteorCooldown = 0;
         
-            var playerTile = MapModel.PlayerCharacters.FirstOrDefault(x => x.StandOnTile.DistanceTo(Self.StandOnTile) <= 2);
-            if (playerTile != null)
+            var nearbyPlayer = MapModel.PlayerCharacters.FirstOrDefault(x => x.StandOnTile.DistanceTo(Self.StandOnTile) <= 2);
+            if (nearbyPlayer != null)
             {
                 var tile = MapModel.Tiles.Where(x => Self.CanStepOnTile(x))
                     .WhereMaxRank(x => MapModel.PlayerCharacters.Min(c => c.StandOnTile.DistanceTo(x)))
@@ -285,11 +283,11 @@ namespace VikingTales.Common.Model.AI
             {
                 // Saved tiles are read only for their coordinates and swapped for the map's own
                 // tile objects, so state changes reach the live map.
-                var arr = tiles.Elements("tile").Select(x => new TileModel(MapModel).Load(x)).ToArray();
-                arr = arr.Select(x => MapModel.GetTile(x.X, x.Y)).ToArray();
-                if (arr.Length > 0)
+                var savedTiles = tiles.Elements("tile").Select(x => new TileModel(MapModel).Load(x)).ToArray();
+                savedTiles = savedTiles.Select(x => MapModel.GetTile(x.X, x.Y)).ToArray();
+                if (savedTiles.Length > 0)
                 {
-                    _meteorTiles.AddRange(arr);
+                    _meteorTiles.AddRange(savedTiles);
                 }
             }
         }

@@ -53,16 +53,16 @@ namespace VikingTales.Common.Model.AI
                                 })
                         .Where(x => x.Positions.Count() > 0).ToArray();
 
-            var currentRoute = GetTargetWithRouteToPosition(targetWithPosition, mapModel);
+            var targetWithRoute = GetTargetWithRouteToPosition(targetWithPosition, mapModel);
 
-            if (currentRoute == null)
+            if (targetWithRoute == null)
             {
                 return null;
             }
 
-            var route = currentRoute.Route;
+            var route = targetWithRoute.Route;
 
-            var target = new { Target = currentRoute.Target };
+            var target = new { Target = targetWithRoute.Target };
 
             if (route.Count == 0)
             {

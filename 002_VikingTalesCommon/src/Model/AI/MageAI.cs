@@ -13,10 +13,10 @@ namespace VikingTales.Common.Model.AI {
       if (tile == null) return true;
 
       // Only player characters other than the mage block the line; enemies standing in it do not.
-      var x = tile.MapModel.Characters
+      var blockedByPlayer = tile.MapModel.Characters
         .Any(c => c.StandOnTile == tile && c != Self && c is PlayerCharacterModel);
 
-      return !x && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown || tile.Type == TileType.Hole);
+      return !blockedByPlayer && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown || tile.Type == TileType.Hole);
     }
 
     private bool _CanShootTargetFromTile(TileModel tileTarget, TileModel tileFrom) {
@@ -45,7 +45,7 @@ namespace VikingTales.Common.Model.AI {
       // Null means no target can be reached, so the mage skips its move.
       if (targetDescription == null) return null; // no moves available
       var route = targetDescription.Route;
-      var target = targetDescription.Target as PlayerCharacterModel;
+      var target = targetDescription.Target;
 
       Game1.Instance.TraceCheckpoint("mg4");
       // An empty route means the mage already stands on a firing spot, so it shoots instead of
