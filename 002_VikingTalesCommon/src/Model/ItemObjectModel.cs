@@ -63,12 +63,12 @@ namespace VikingTales.Common.Model
         }
 
         /// <summary>
-        /// This method is used only for testing purposes.
+        /// Creates an item object of the given type.
         /// </summary>
         /// <param name="mapModel">The map model.</param>
         /// <param name="itemType">The type of item.</param>
         /// <returns>Created object.</returns>
-        public static new ItemObjectModel Create(MapModel mapModel, ItemType itemType)
+        public static ItemObjectModel Create(MapModel mapModel, ItemType itemType)
         {
             // Creates an item with no tile set; the caller must set StandOnTile.
             return new ItemObjectModel(mapModel)

@@ -56,10 +56,10 @@ namespace VikingTales.Common.Model {
 		/// order.
 		/// </summary>
 		private static IEnumerable<MapEventArgs> _GetAllEvents(MapEventArgs args) {
-			var args2 = new List<MapEventArgs>();
-			args2.Add(args);
-			args2.AddRange(args.Children.SelectMany(x => _GetAllEvents(x)));
-			return args2;
+			var events = new List<MapEventArgs>();
+			events.Add(args);
+			events.AddRange(args.Children.SelectMany(x => _GetAllEvents(x)));
+			return events;
 		}
 
 		public override string ToString() {

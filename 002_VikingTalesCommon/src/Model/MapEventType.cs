@@ -21,9 +21,6 @@ namespace VikingTales.Common.Model
         PushCharacter,
         TrembleCharacter,
         #region Objects
-        /// <summary>
-        /// The region only groups the entry; it has no effect on the enum value.
-        /// </summary>
         RemoveObject,
         #endregion
         TeleportCharacter,

@@ -27,7 +27,7 @@ namespace VikingTales.Common.Model.Actions {
 		/// </summary>
 		public static IEnumerable<MapEventArgs> StunSurroundingsArgs(TileModel targetTile, bool includePlayers = false) {
 			var targetCharacters = targetTile.MapModel.Characters
-				.Where(x => x.StandOnTile.DistanceTo(targetTile) == 1 && (x is AICharacterModel || includePlayers == true)).ToArray();
+				.Where(x => x.StandOnTile.DistanceTo(targetTile) == 1 && (x is AICharacterModel || includePlayers)).ToArray();
 
 			targetCharacters.ForEach(x => x.SkipTurns += 1);
 

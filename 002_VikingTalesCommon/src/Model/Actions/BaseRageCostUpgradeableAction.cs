@@ -5,13 +5,13 @@ namespace VikingTales.Common.Model.Actions {
 		private readonly int _rageCostStep;
 		private readonly int _minRageCost;
 		private readonly int _maxLevel;
-		private readonly int _startRage;
+		private readonly int _startRageCost;
 		private int _level;
 
 		protected BaseRageCostUpgradeableAction(int rageCost, int coolDown, bool avaibleAtStart = true,
 			bool doNotAdvanceState = false, int rageCostStep = 0, int minRageCost = 0)
 			: base(rageCost, coolDown, avaibleAtStart, doNotAdvanceState) {
-			this._startRage = rageCost;
+			this._startRageCost = rageCost;
 			this._rageCostStep = rageCostStep;
 			this._minRageCost = minRageCost;
 			// Number of upgrade levels until the cost reaches the minimum, e.g. cost 9, minimum 3,
@@ -58,7 +58,7 @@ namespace VikingTales.Common.Model.Actions {
 			// A missing level counts as 0, so the cost is the starting cost; level 2 with step 2
 			// and start 9 gives 5.
 			this._level = actionInfo.GetValue("level", 0); // Rolana ma zerowy poziom na starcie dlatego 0
-			this.RageCost = this._startRage - this._level * this._rageCostStep;
+			this.RageCost = this._startRageCost - this._level * this._rageCostStep;
 		}
 	}
 }

@@ -6,8 +6,7 @@ namespace VikingTales.Common.Model.Actions
     class ConsumeBombAction : BaseRageCostUpgradeableAction
     {
         /// <summary>
-        /// The base constructor takes the same argument pattern as HealAction's, here with 80 in
-        /// place of 60 and 30 in place of 20.
+        /// Costs 80 rage at first and 30 less per upgrade, down to 20; not available at the start.
         /// </summary>
         public ConsumeBombAction() : base(80, 0, false, false, 30, 20) { }
 

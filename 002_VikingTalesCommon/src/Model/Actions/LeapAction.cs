@@ -76,7 +76,7 @@ namespace VikingTales.Common.Model.Actions
             // True only for whole-number steps, which hold for exact diagonal leaps.
             bool isDiagonal = Math.Round(direction.X) == direction.X && Math.Round(direction.Y) == direction.Y;
 
-            if(direction.X == 0 || direction.Y == 0 || isDiagonal==true)// this check that we jump in vertical, horizontal or diagonal line
+            if(direction.X == 0 || direction.Y == 0 || isDiagonal)// this check that we jump in vertical, horizontal or diagonal line
             {
                 // checkList[0] is the tile past the landing spot and checkList[1] the tile back
                 // toward the start.
@@ -88,8 +88,8 @@ namespace VikingTales.Common.Model.Actions
             // The reversed order checks the tile behind the hero first and the tile ahead last.
             foreach (Vector2 toVector2 in checkList.ToArray().Reverse())//check if an enemy is behind you, or in front of you
             {
-                TileModel backTile = MapModel.GetTile(toVector2);
-                AICharacterModel aiCharacterModel = MapModel.AICharacters.SingleOrDefault(x => x.StandOnTile == backTile);
+                TileModel checkTile = MapModel.GetTile(toVector2);
+                AICharacterModel aiCharacterModel = MapModel.AICharacters.SingleOrDefault(x => x.StandOnTile == checkTile);
                 if (aiCharacterModel != null)
                 {
                     // Holding an axe kills enemies on both sides; without one, only the enemy

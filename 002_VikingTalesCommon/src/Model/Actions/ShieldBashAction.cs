@@ -26,7 +26,7 @@ namespace VikingTales.Common.Model.Actions
             // A character on the tile takes priority, so it is killed outright even if an object
             // shares the tile. A non-boss check is not applied here.
             var target = MapModel.AICharacters.SingleOrDefault(x => x.StandOnTile == tileTo);
-            var barrel = MapModel.Objects.SingleOrDefault(x => x.StandOnTile == tileTo);
+            var targetObject = MapModel.Objects.SingleOrDefault(x => x.StandOnTile == tileTo);
             Game1.Instance.SoundManager.PlayRandom(new string[] {Game1.SOUND_ROLAN_ATTACK1, Game1.SOUND_ROLAN_ATTACK2, Game1.SOUND_ROLAN_ATTACK3 });
 
             if (target != null)
@@ -36,11 +36,11 @@ namespace VikingTales.Common.Model.Actions
 
                 return result;
             }
-            if (barrel != null)
+            if (targetObject != null)
             {
                 // Objects are pushed one tile with the default single-object push. Any object type
                 // is passed in, including ones that _GetObjectOnTile ignores.
-                var result = MapModel.EventArgsAdvanceOnTile(Self, tileTo, ShieldPushAction.PushCharOrObj(Self, barrel,MapModel));
+                var result = MapModel.EventArgsAdvanceOnTile(Self, tileTo, ShieldPushAction.PushCharOrObj(Self, targetObject,MapModel));
                 
             return result;
             }

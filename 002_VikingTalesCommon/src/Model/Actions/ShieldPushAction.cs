@@ -82,18 +82,18 @@ namespace VikingTales.Common.Model.Actions
         /// behind it along the push direction. The result is one Empty event that holds the move,
         /// hole, bump or break events as children.
         /// </summary>
-        public static MapEventArgs PushCharOrObj(CharacterModel Self, ObjectOnTile obj, MapModel MapModel, int charCount = 1, int distance = 1)
+        public static MapEventArgs PushCharOrObj(CharacterModel self, ObjectOnTile obj, MapModel mapModel, int charCount = 1, int distance = 1)
         {
             var resultArgs = new MapEventArgs { Type = MapEventType.Empty };
 
             var startTile = obj.StandOnTile;
             
-            // The push direction is taken from the active character's tile, not from Self.
+            // The push direction is taken from the active character's tile, not from self.
             // Rounding the normalized vector snaps it to a unit step, so a diagonal (1,1) becomes
             // (0.707,0.707) and then (1,1).
-            var shieldPosition = (startTile.ToVector2() - MapModel.ActiveCharacter.StandOnTile.ToVector2());
-            shieldPosition.Normalize();
-            shieldPosition = new Vector2((float)Math.Round(shieldPosition.X), (float)Math.Round(shieldPosition.Y));
+            var pushDirection = (startTile.ToVector2() - mapModel.ActiveCharacter.StandOnTile.ToVector2());
+            pushDirection.Normalize();
+            pushDirection = new Vector2((float)Math.Round(pushDirection.X), (float)Math.Round(pushDirection.Y));
 
 
             var maxPushedDistance = distance;
@@ -105,9 +105,9 @@ namespace VikingTales.Common.Model.Actions
                 // reset to the full push length for each object.
                 distance = maxPushedDistance;
 
-                var startTileForThisObject = startTile.ToVector2() + shieldPosition * (float)i;
+                var startTileForThisObject = startTile.ToVector2() + pushDirection * i;
 
-                var startTileForThisObjectModel = MapModel.GetTile(startTileForThisObject);
+                var startTileForThisObjectModel = mapModel.GetTile(startTileForThisObject);
                 
                 if (startTileForThisObjectModel == null)
                 {
@@ -121,8 +121,8 @@ namespace VikingTales.Common.Model.Actions
                 if(targetObj == null)
                     continue;
 
-                var tileTo = targetObj.StandOnTile.ToVector2() + shieldPosition * (float)distance;
-                var resultTile = MapModel.GetTile(tileTo);
+                var tileTo = targetObj.StandOnTile.ToVector2() + pushDirection * distance;
+                var resultTile = mapModel.GetTile(tileTo);
 
                 var realDistance = 1;
                 var isBlocked = false;
@@ -131,8 +131,8 @@ namespace VikingTales.Common.Model.Actions
                 for (; realDistance <= distance; realDistance++)
                 {
 
-                    tileTo = targetObj.StandOnTile.ToVector2() + shieldPosition * (float)realDistance;
-                    var checkingTileModel = MapModel.GetTile(tileTo);
+                    tileTo = targetObj.StandOnTile.ToVector2() + pushDirection * realDistance;
+                    var checkingTileModel = mapModel.GetTile(tileTo);
 
                     if (_CanPushOnTile(checkingTileModel))
                     {
@@ -173,24 +173,24 @@ namespace VikingTales.Common.Model.Actions
                         if (!animatedTarget.IsBoss)
                         {
                             animatedTarget.SkipTurns = 1;
-                            return MapModel.EventArgsTremble(animatedTarget, arg);
+                            return mapModel.EventArgsTremble(animatedTarget, arg);
                         }
                     }
 
-                    var barrel = targetObj as ObjectModel;
-                    if (barrel != null)
+                    var pushedObject = targetObj as ObjectModel;
+                    if (pushedObject != null)
                     {
-                        if (barrel.ObjectType == ObjectType.Bomb || barrel.ObjectType == ObjectType.BossEgg)
+                        if (pushedObject.ObjectType == ObjectType.Bomb || pushedObject.ObjectType == ObjectType.BossEgg)
                         {
-                            return MapModel.EventArgsTriggerBomb(barrel, arg);
+                            return mapModel.EventArgsTriggerBomb(pushedObject, arg);
                         }
                     }
 
-                    if (barrel != null)
+                    if (pushedObject != null)
                     {
-                        if (barrel.ObjectType == ObjectType.BarrelClosed || barrel.ObjectType == ObjectType.BarrelOpen)
+                        if (pushedObject.ObjectType == ObjectType.BarrelClosed || pushedObject.ObjectType == ObjectType.BarrelOpen)
                         {
-                            return MapModel.EventArgsObjectAnimation(barrel, MapEventType.BarrelBreak, MapModel.EventArgsRemoveObject(barrel));
+                            return mapModel.EventArgsObjectAnimation(pushedObject, MapEventType.BarrelBreak, mapModel.EventArgsRemoveObject(pushedObject));
                         }
                     }
 
@@ -203,8 +203,8 @@ namespace VikingTales.Common.Model.Actions
 
                     // The value distance - i is passed to the throw-into-hole event, so objects
                     // farther back in the line get a smaller value.
-                    var tempEvent = MapModel.EventArgsThrowIntoHole(Self, targetObj, distance - i,
-                                                    MapModel.EventArgsRemoveObjectOnTile(targetObj));
+                    var tempEvent = mapModel.EventArgsThrowIntoHole(self, targetObj, distance - i,
+                                                    mapModel.EventArgsRemoveObjectOnTile(targetObj));
 
                     resultArgs.AddChild(
                         tempEvent
@@ -218,7 +218,7 @@ namespace VikingTales.Common.Model.Actions
                         {
                             MapEventArgs moveArgs = null;
                             
-                            moveArgs = MapModel.EventArgsMoveObject(targetObj, resultTile, moveArgs);
+                            moveArgs = mapModel.EventArgsMoveObject(targetObj, resultTile, moveArgs);
 
                             // An object that moved but then hit an obstacle is also bumped, as a
                             // child of its move event.

@@ -116,8 +116,8 @@ namespace VikingTales.Common.Model.Characters
             base.LoadFromNode(xml);
             // Type must be read before Init, because Init picks the AI from it; lives come from
             // the saved value, not the per-kind default.
-            MonsterType = System.Extensions.To<MonsterType>(xml.Attribute("type").Value);  
-            Lives=  System.Extensions.To<int>(xml.Attribute("lives").Value);
+            MonsterType = xml.Attribute("type").Value.To<MonsterType>();  
+            Lives=  xml.Attribute("lives").Value.To<int>();
             Init();
             // The AI gets the map before its own LoadFromNode so it can resolve saved state
             // against the map.
@@ -134,18 +134,16 @@ namespace VikingTales.Common.Model.Characters
 
         public override bool CanStepOnTile(TileModel tile)
         {
-            // Despite its name, canStep is true when another character blocks the tile.
-            bool canStep =  tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this);
+            bool isBlocked =  tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this);
 
             // These kinds ignore player characters when testing for blockers, so they may move
             // onto a player's tile.
             if (AI is MeleeAI || AI is GhostAI || AI is GolemAI)
-                canStep = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this && !(x is PlayerCharacterModel));
+                isBlocked = tile.MapModel.Characters.Any(x => x.StandOnTile == tile && x != this && !(x is PlayerCharacterModel));
             
             bool isObject = tile.MapModel.Objects.Any(x => x.StandOnTile == tile);
             // Only free Normal or StairsDown tiles with no object on them are walkable.
-            bool step = !canStep && !isObject && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown);
-            return step;
+            return !isBlocked && !isObject && (tile.Type == TileType.Normal || tile.Type == TileType.StairsDown);
         }
 
         public override void Dispose()

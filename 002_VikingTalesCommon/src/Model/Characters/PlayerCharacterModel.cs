@@ -88,7 +88,7 @@ namespace VikingTales.Common.Model.Characters {
 		/// </summary>
 		public override MapEventArgs UpdateState() {
 			base.UpdateState();
-			var result = default(MapEventArgs);
+			MapEventArgs result = null;
 			if (this.State == PlayerCharacterState.Stone) {
 				this.State = PlayerCharacterState.Normal;
 				if (this.Type == PlayerCharacterType.Rolan)
@@ -103,16 +103,16 @@ namespace VikingTales.Common.Model.Characters {
 			// 3 + 6 + 5 = 14.
 			if (this.MapModel.AICharacters.Count() > 0) {
 				if(this.Type==PlayerCharacterType.Rolana)
-					Rage += 3;
+					Rage += Mechanics.RageOnTurnRolana;
 				else 
-					Rage = Rage;
+					Rage += Mechanics.RageOnTurn;
 
-				int num = MapModel.AICharacters.Count(x => x.StandOnTile.DistanceTo(this.StandOnTile) == 1);
-				Rage += 3 * num;
+				int adjacentEnemies = MapModel.AICharacters.Count(x => x.StandOnTile.DistanceTo(this.StandOnTile) == 1);
+				Rage += Mechanics.RagePerSurroundingEnemy * adjacentEnemies;
 
 				if (Game1.Instance.Inventory.HasItem(ItemType.OrbOfRage)) {
 					Game1.Instance.ScreenManager.ShowItemFlash();
-					Rage += 5;
+					Rage += Mechanics.RageForOrbOfRage;
 					Controls.Notification.Show(LocalResources.OrbWorked);
 					Game1.Instance.SoundManager.PlaySound(Game1.SOUND_ORB, false);
 				}
@@ -222,36 +222,36 @@ namespace VikingTales.Common.Model.Characters {
 				if (this._ActionCanPerform<ThrowShieldAction>())
 					return true;
 
-				if (this._ItemAction<AxeReturnAction>(a => this.MapModel.PlayerCharacters.Where(x => x.Type == PlayerCharacterType.Rolan || x.Type == PlayerCharacterType.Ragnar).Where(x => !x.HasAxe).Count() > 0))
+				if (this._ItemCanPerform<AxeReturnAction>(a => this.MapModel.PlayerCharacters.Where(x => x.Type == PlayerCharacterType.Rolan || x.Type == PlayerCharacterType.Ragnar).Where(x => !x.HasAxe).Count() > 0))
 					return true;
 
-				if (this._ItemAction<CheatAction>())
+				if (this._ItemCanPerform<CheatAction>())
 					return true;
 
 				// Single throws unless exactly one Spirit player info exists; the item is usable
 				// only while the Spirit has no lives.
-				if (this._ItemAction<CreateSpiritAction>(a => Game1.Instance.GameState.PlayerInfo.Players.Single(x => x.Type == PlayerCharacterType.Spirit).Lives == 0))
+				if (this._ItemCanPerform<CreateSpiritAction>(a => Game1.Instance.GameState.PlayerInfo.Players.Single(x => x.Type == PlayerCharacterType.Spirit).Lives == 0))
 					return true;
 
-				if (this._ItemAction<CreateTileAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<CreateTileAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<CrushingLeapAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<CrushingLeapAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<DestroyTileAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<DestroyTileAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<FireAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<FireAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<GravityAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<GravityAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<KillAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<KillAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<PetrificationAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<PetrificationAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
 				// The healing potion is checked straight from the inventory, not through an item
@@ -259,26 +259,26 @@ namespace VikingTales.Common.Model.Characters {
 				if (Game1.Instance.Inventory.HasItem(ItemType.HealingPotion) && this.Lives < this.PlayerCharInfo.MaxLives)
 					return true;
 
-				if (this._ItemAction<TeleportAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<TeleportAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<TeleportLesserAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<TeleportLesserAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
 				// An axe lying on a tile counts only if this hero could step onto that tile.
-				if (this._ItemAction<TeleportToAxeAction>(a => this.MapModel.Objects.Any(x => x.ObjectType == ObjectType.Axe && this.CanStepOnTile(x.StandOnTile))))
+				if (this._ItemCanPerform<TeleportToAxeAction>(a => this.MapModel.Objects.Any(x => x.ObjectType == ObjectType.Axe && this.CanStepOnTile(x.StandOnTile))))
 					return true;
 
-				if (this._ItemAction<ThrowBombAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<ThrowBombAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<ThrowDaggerAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<ThrowDaggerAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<ThrowSpearAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<ThrowSpearAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
-				if (this._ItemAction<ThunderStoneAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
+				if (this._ItemCanPerform<ThunderStoneAction>(a => a.GetAttackableTiles(this.MapModel).Count() > 0))
 					return true;
 
 				return false;
@@ -299,13 +299,13 @@ namespace VikingTales.Common.Model.Characters {
 		/// A fresh item action is built for each check, so only its type-level state and Self are
 		/// seen, not any state from earlier use.
 		/// </summary>
-		private bool _ItemAction<T>(Func<T, bool> func = null) where T : BaseItemAction, new() {
-			var item = new T() {
+		private bool _ItemCanPerform<T>(Func<T, bool> func = null) where T : BaseItemAction, new() {
+			var action = new T() {
 				Self = this
 			};
-			if (!Game1.Instance.Inventory.HasItem(item.ItemType))
+			if (!Game1.Instance.Inventory.HasItem(action.ItemType))
 				return false;
-			return item.IsEnabled && item.IsActive && (func == null || func(item));
+			return action.IsEnabled && action.IsActive && (func == null || func(action));
 		}
 	}
 }

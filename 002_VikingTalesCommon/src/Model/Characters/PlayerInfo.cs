@@ -22,7 +22,7 @@ namespace VikingTales.Common.Model.Characters
 				Lives = 3,
 				MaxLives = 3,
 				MaxRage = 100,
-				Rage = 100,
+				Rage = Mechanics.RageStart,
 				Type = PlayerCharacterType.Ragnar,
 				Actions = new[]
 				{
@@ -39,7 +39,7 @@ namespace VikingTales.Common.Model.Characters
 				Lives = 6,
 				MaxLives = 6,
 				MaxRage = 100,
-				Rage = 100,
+				Rage = Mechanics.RageStart,
 				Type = PlayerCharacterType.Rolan,
 				Actions = new[]
 				{
@@ -57,7 +57,7 @@ namespace VikingTales.Common.Model.Characters
 				Lives = 2,
 				MaxLives = 2,
 				MaxRage = 100,
-				Rage = 100,
+				Rage = Mechanics.RageStart,
 				Type = PlayerCharacterType.Rolana,
 				Actions = new[]
 				{

@@ -19,18 +19,16 @@ namespace VikingTales.Common.Model.Items {
 
     public string Name {
       get {
-        var t = Type;
-        var r = Localization.LocalResources.ResourceManager.GetString("ItemName_" + t, Game1.Instance.CultureInfo);
+        var name = Localization.LocalResources.ResourceManager.GetString("ItemName_" + Type, Game1.Instance.CultureInfo);
         // Falls back to the enum name when no localized name exists.
-        return r ?? t.ToString();
+        return name ?? Type.ToString();
       }
     }
 
     public string Description {
       get {
-        var t = Type;
         // No fallback here, so this is null when the resource is missing.
-        return Localization.LocalResources.ResourceManager.GetString("ItemDesc_" + t, Game1.Instance.CultureInfo);
+        return Localization.LocalResources.ResourceManager.GetString("ItemDesc_" + Type, Game1.Instance.CultureInfo);
       }
     }
   }

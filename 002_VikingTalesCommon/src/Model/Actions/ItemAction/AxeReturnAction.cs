@@ -30,12 +30,12 @@ namespace VikingTales.Common.Model.Actions.ItemAction
 				return null;
 			}
 			// Self is sorted first, so the caster gets first pick of the nearest axe.
-			var viking = MapModel.PlayerCharacters.Where(x => x.Type == PlayerCharacterType.Rolan || x.Type == PlayerCharacterType.Ragnar)
+			var vikings = MapModel.PlayerCharacters.Where(x => x.Type == PlayerCharacterType.Rolan || x.Type == PlayerCharacterType.Ragnar)
 								     .Where(x => !x.HasAxe)
 								     .OrderBy(x => x == Self ? 0 : 1)
 								     .ToArray();
 
-			if (viking.Length == 0)
+			if (vikings.Length == 0)
 			{
 				Notification.Show(LocalResources.AbilityText_ENOUGHAXES);
 				return null;
@@ -43,15 +43,15 @@ namespace VikingTales.Common.Model.Actions.ItemAction
 
 			var eventArgsAnimation = new MapEventArgs { Type = MapEventType.Empty };
 			ObjectModel nearest;
-			foreach (var ch in viking)
+			foreach (var viking in vikings)
 			{
 				// Null once every axe is taken. For example, with two heroes and one axe, only the
 				// first hero gets it.
-				nearest = axesAtMap.OrderBy(x => x.StandOnTile.DistanceTo(ch.StandOnTile)).FirstOrDefault();
+				nearest = axesAtMap.OrderBy(x => x.StandOnTile.DistanceTo(viking.StandOnTile)).FirstOrDefault();
 				if (nearest == null)
 					break;
-				eventArgsAnimation.AddChild(MapModel.EventArgsTeleportObject(nearest, ch.StandOnTile, MapModel.EventArgsRemoveObject(nearest, null)));
-				ch.HasAxe = true;
+				eventArgsAnimation.AddChild(MapModel.EventArgsTeleportObject(nearest, viking.StandOnTile, MapModel.EventArgsRemoveObject(nearest, null)));
+				viking.HasAxe = true;
 				// Removed so that the next hero cannot claim the same axe.
 				axesAtMap.Remove(nearest);
 			}

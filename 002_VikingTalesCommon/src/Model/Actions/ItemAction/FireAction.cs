@@ -19,18 +19,18 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         protected override MapEventArgs PerformInternall(TileModel tileTarget)
         {
             // The target is never SelfTile (GetAttackableTiles excludes it), so the distance that
-            // divides z is never zero.
-            var z = tileTarget.ToVector2() - SelfTile.ToVector2();
-            z /= MapModel.Distance(SelfTile, tileTarget);
+            // divides step is never zero.
+            var step = tileTarget.ToVector2() - SelfTile.ToVector2();
+            step /= MapModel.Distance(SelfTile, tileTarget);
 
             var hitTiles = new List<TileModel>();
-            // z is one step along the target's line, so i = 1..4 visits the next four tiles in
+            // step is one tile along the target's line, so i = 1..4 visits the next four tiles in
             // line.
             for (int i = 1; i <= 4; i++)
             {
-                var p = SelfTile.ToVector2() + z * i;
+                var position = SelfTile.ToVector2() + step * i;
                 var tileHit =
-                    MapModel.GetTile((int)System.Math.Round(p.X), (int)System.Math.Round(p.Y));
+                    MapModel.GetTile((int)System.Math.Round(position.X), (int)System.Math.Round(position.Y));
                 hitTiles.Add(tileHit);
             }
 

@@ -33,7 +33,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             // Bosses can never be pushed.
             return mapModel.Tiles.Where(x =>
                 x.AICharacter != null
-                && x.AICharacter.IsBoss == false
+                && !x.AICharacter.IsBoss
                 && x.Neighbors.Any(y => y.Type == TileType.Hole));
         }
 

@@ -24,7 +24,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         {
             // Any non-boss enemy anywhere on the map can be picked; distance plays no part.
             return mapModel.Tiles.Where(x => x.AICharacter != null
-                                             && x.AICharacter.IsBoss == false);
+                                             && !x.AICharacter.IsBoss);
         }
 
         public override bool IsTargetedAction

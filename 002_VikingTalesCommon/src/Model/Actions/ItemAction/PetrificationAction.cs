@@ -26,7 +26,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         {
             // Same targets as the Rune of Death: any non-boss enemy on the map.
             return mapModel.Tiles.Where(x => x.AICharacter != null
-                                             && x.AICharacter.IsBoss == false);
+                                             && !x.AICharacter.IsBoss);
         }
 
         public override bool IsTargetedAction

@@ -20,13 +20,13 @@ namespace VikingTales.Common.Model.Actions.ItemAction
             Game1.Instance.SoundManager.PlaySound(Game1.SOUND_RUNE, false);
 
             // Single throws unless the map has exactly one StarsUp tile.
-            var startTile = MapModel.Tiles.Single(x => x.Type == TileType.StarsUp);
+            var exitTile = MapModel.Tiles.Single(x => x.Type == TileType.StarsUp);
             // That tile is turned Normal first, then the portal object is placed on it.
-            MapModel.ChangeTile(startTile, TileType.Normal, 0);
+            MapModel.ChangeTile(exitTile, TileType.Normal, 0);
 
             var portal = new ObjectModel(Self.MapModel);
             portal.ObjectType = ObjectType.PortalEndOfGame;
-            portal.StandOnTile = startTile;
+            portal.StandOnTile = exitTile;
             Self.MapModel.Objects.Add(portal);
 
             return Self.MapModel.EventArgsCreateObject(portal);
