@@ -18,11 +18,11 @@ namespace VikingTales.Common.Controls
             screens.ShowRuneFlash();
 
             var image = new SpriteDisplayObject(InventoryView.GetImageName(type)) { Priority = 20, Alpha = 0 };
-            var size = Game1.Instance.DisplayWidth / 3 / image.Width;
+            var baseScale = Game1.Instance.DisplayWidth / 3 / image.Width;
             screens.AddChild(image);
             screens.TweenFloat(0, 1, 500, f =>
             {
-                image.Scale = size * (1 + f);
+                image.Scale = baseScale * (1 + f);
                 image.Alpha = 1 - f;
                 image.X = (Game1.Instance.DisplayWidth - image.Width * image.Scale) / 2;
                 image.Y = (Game1.Instance.DisplayHeight - image.Height * image.Scale) / 2;

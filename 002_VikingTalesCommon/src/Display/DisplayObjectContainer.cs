@@ -70,8 +70,8 @@ namespace VikingTales.Common.Display
 
     public void AddChilds(IEnumerable<DisplayObject> children)
     {
-      foreach (var dObj in children)
-        AddChild(dObj);
+      foreach (var child in children)
+        AddChild(child);
     }
 
 
@@ -221,10 +221,10 @@ namespace VikingTales.Common.Display
         GraphicsDevice.Clear(Color.Transparent);
 
         // Use a separate SpriteBatch here, because we might change some stuff!
-        using (var spriteBatch1 = new SpriteBatch(GraphicsDevice))
+        using (var cacheBatch = new SpriteBatch(GraphicsDevice))
         {
           // Point-Clamp to fix shader
-          spriteBatch1.Begin(SpriteSortMode.Deferred, blendState, SamplerState.PointClamp);
+          cacheBatch.Begin(SpriteSortMode.Deferred, blendState, SamplerState.PointClamp);
 
           _lock.ReaderLock(() =>
           {
@@ -235,7 +235,7 @@ namespace VikingTales.Common.Display
               // Draw it in its place
 
               // Get the scale
-              var scal = c.Scale;
+              var childScale = c.Scale;
               var xx = c.X*GlobalScale;
               var yy = c.Y*GlobalScale;
 
@@ -247,24 +247,24 @@ namespace VikingTales.Common.Display
               
               // Offsets from every ancestor are summed to get an absolute position inside the
               // render target.
-              var pcs = c.ParentChain.ToArray();
-              foreach (var parent in pcs)
+              var parents = c.ParentChain.ToArray();
+              foreach (var parent in parents)
               {
                 if (!c.IgnoreGlobalScale)
                 {
-                  scal *= parent.Scale;
+                  childScale *= parent.Scale;
                 }
                 xx += parent.X*parent.ParentGlobalScale;
                 yy += parent.Y*parent.ParentGlobalScale;
               }
               
-              c.DrawSpriteBatch(spriteBatch1, (c.OverlayColor ?? color)*c.GlobalAlpha, scal, xx, yy);
+              c.DrawSpriteBatch(cacheBatch, (c.OverlayColor ?? color)*c.GlobalAlpha, childScale, xx, yy);
 
             }
             // After caching, every child's Scale is reset to 1.
             Children.ForEach(t => t.Scale = 1);
           }, "tag1");
-          spriteBatch1.End();
+          cacheBatch.End();
           blendState?.Dispose();
           StopParentChain = false;
           Parent.StopParentChain = false;
@@ -318,10 +318,10 @@ namespace VikingTales.Common.Display
           return;
         foreach (var child in children)
         {
-          var pcs = child.ParentChain.ToArray();
+          var parents = child.ParentChain.ToArray();
 
           // Get the scale
-          var scal = child.Scale;
+          var childScale = child.Scale;
           var xx = child.X*GlobalScale;
           var yy = child.Y*GlobalScale;
 
@@ -331,11 +331,11 @@ namespace VikingTales.Common.Display
             yy = child.Y;
           }
 
-          foreach (var parent in pcs)
+          foreach (var parent in parents)
           {
             if (!child.IgnoreGlobalScale)
             {
-              scal *= parent.Scale;
+              childScale *= parent.Scale;
             }
             xx += parent.X*parent.ParentGlobalScale;
             yy += parent.Y*parent.ParentGlobalScale;
@@ -347,7 +347,7 @@ namespace VikingTales.Common.Display
           {
             var cr = spriteBatch.GraphicsDevice.ScissorRectangle;
             spriteBatch.End();
-            child.Draw((child.OverlayColor ?? color)*Alpha, scal, xx, yy);
+            child.Draw((child.OverlayColor ?? color)*Alpha, childScale, xx, yy);
             GraphicsDevice.ScissorRectangle = cr;
 
             // Restarts the batch with scissor testing; pixel-art containers use point sampling so
@@ -360,7 +360,7 @@ namespace VikingTales.Common.Display
                 rasterizerState: _scissorTest);
           }
           else
-            child.DrawSpriteBatch(spriteBatch, (child.OverlayColor ?? color)*child.GlobalAlpha, scal, xx, yy);
+            child.DrawSpriteBatch(spriteBatch, (child.OverlayColor ?? color)*child.GlobalAlpha, childScale, xx, yy);
         }
       }
     }

@@ -253,11 +253,11 @@ namespace VikingTales.Common.Common.Controls
             // drag detection
             if (_isPressed && touch.State == TouchLocationState.Moved)
             {
-                var t1 = touch.Position - _pressLocation;
-                var t2 = _pressPos - new Vector2(GlobalX + ActualWidth / 2, GlobalY + ActualHeight / 2);
+                var fingerMove = touch.Position - _pressLocation;
+                var buttonMove = _pressPos - new Vector2(GlobalX + ActualWidth / 2, GlobalY + ActualHeight / 2);
                 // The press is cancelled once the finger has travelled two thirds of the width or
                 // height, or once the button itself has moved more than 4 px, as during a scroll.
-                if (t1.Length() > (Width * GlobalScale) * 2 / 3 || t1.Length() > (Height * GlobalScale) * 2 / 3 || t2.Length() > 4)
+                if (fingerMove.Length() > (Width * GlobalScale) * 2 / 3 || fingerMove.Length() > (Height * GlobalScale) * 2 / 3 || buttonMove.Length() > 4)
                 {
                     IsPressed = false;
                 }

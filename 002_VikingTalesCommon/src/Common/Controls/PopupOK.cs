@@ -35,12 +35,12 @@ namespace VikingTales.Common.Common.Controls
             _text = new TextEdit(360) {Text = message, TextColor = Color.White, TextHAlignment = TextHAlignment.Center, FontSize = 32};
             AddChild(_text, 20 + x, 20 + y);
 
-            Button b;
+            Button okButton;
 
             // The button is centred in the 400x300 box, 10 above its bottom edge. For example, it
             // sits at x + (400-160)/2 = x + 120 and y + 300-100-10 = y + 190.
-            AddChild(b = new Button("OK", 160, 100) {TextSize = 32}, (rect.Width - b.Width)/2 + x, rect.Height - b.Height - 10 + y);
-            b.Click += (s, e) =>
+            AddChild(okButton = new Button("OK", 160, 100) {TextSize = 32}, (rect.Width - okButton.Width)/2 + x, rect.Height - okButton.Height - 10 + y);
+            okButton.Click += (s, e) =>
             {
                 // Removal and unlock run before _onDone, so a callback that calls Show again
                 // leaves input locked for the new popup.

@@ -202,7 +202,7 @@ namespace VikingTales.Common.Common.Controls
             }
 
             var recreate = false;
-            RenderTarget2D t = null;
+            RenderTarget2D renderTarget = null;
 
             var originalSpriteBatch = spriteBatch;
             var origPos = new Vector2(x ?? 0, y ?? 0);
@@ -250,11 +250,11 @@ namespace VikingTales.Common.Common.Controls
                     height += 5;
                 }
 
-                t = new RenderTarget2D(GraphicsDevice, width,
+                renderTarget = new RenderTarget2D(GraphicsDevice, width,
                     height, false, GraphicsDevice.PresentationParameters.BackBufferFormat, DepthFormat.Depth24);
 
                 // set the render target as our back buffer, so that everything renders to it instead of the screen
-                GraphicsDevice.SetRenderTarget(t);
+                GraphicsDevice.SetRenderTarget(renderTarget);
                 // A new render target starts with its contents undefined, so the clear to
                 // transparent below is needed before text is drawn.
                 GraphicsDevice.DepthStencilState = DepthStencilState.Default;
@@ -353,7 +353,7 @@ namespace VikingTales.Common.Common.Controls
             if (recreate)
             {
                 // unset the rendertarget
-                Texture = t;
+                Texture = renderTarget;
 
                 // The private batch is ended before the render target is unset, so its draws land
                 // in the texture.
