@@ -19,7 +19,7 @@ namespace VikingTales.Common.Model.Actions.ItemAction
         protected override MapEventArgs PerformInternall(TileModel tileTarget)
         {
             // The target is never SelfTile (GetAttackableTiles excludes it), so the distance that
-            // divides step is never zero.
+            // step is divided by is never zero.
             var step = tileTarget.ToVector2() - SelfTile.ToVector2();
             step /= MapModel.Distance(SelfTile, tileTarget);
 
