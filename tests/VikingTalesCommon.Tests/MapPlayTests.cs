@@ -270,6 +270,23 @@ namespace VikingTalesCommon.Tests
         }
 
         [Fact]
+        public void Bomb_TakesTheLastLife_Defeat()
+        {
+            var hero = _game.Run(() => Board(0, 2));
+            var map = hero.MapModel;
+            _game.Run(() => Monster(map.GetTile(0, -1), MonsterType.Bomber));
+            _game.Run(() => hero.Lives = 1);
+            Show(map);
+
+            Step(map);
+            Step(map);
+            Step(map);
+
+            Assert.Equal(MapState.Defeat, map.State);
+            Assert.Equal(MapUpdateResultType.Defeat, Step(map).ResultType);
+        }
+
+        [Fact]
         public void TapNextToAMonster_HeroMovesAndKillsItInMelee()
         {
             var hero = _game.Run(() => Board(0, 2));

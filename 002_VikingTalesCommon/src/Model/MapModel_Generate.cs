@@ -173,6 +173,7 @@ namespace VikingTales.Common.Model
 					return result;
 				}
 
+				State = MapState.AITurn;
 				// Bombs and boss eggs explode on the turn after they were thrown, or later for
 				// those set to skip turns.
 				foreach (var bomb in Objects.Where(x => x.ObjectType == ObjectType.Bomb || x.ObjectType == ObjectType.BossEgg).ToArray())
@@ -183,7 +184,6 @@ namespace VikingTales.Common.Model
 					}
 				}
 
-				State = MapState.AITurn;
 				if (result.Children.Any())
 				{
 					return result;
